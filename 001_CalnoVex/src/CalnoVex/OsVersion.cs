@@ -1,0 +1,36 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace CalnoVex
+{
+    public static class OsVersion
+    {
+        [DllImport("ntdll.dll")]
+        private static extern int RtlGetVersion(out RTL_OSVERSIONINFOEX lpVersionInformation);
+
+        private static readonly Version _version = InitVersion();
+
+        public static Version Version => _version;
+
+        public static bool IsRedstoneOneOrNewer { get; } = _version >= new Version(10, 0, 14393);
+
+        private static Version InitVersion()
+        {
+            var osvi = new RTL_OSVERSIONINFOEX();
+            osvi.dwOSVersionInfoSize = (uint)Marshal.SizeOf(osvi);
+            RtlGetVersion(out osvi);
+            return new Version((int)osvi.dwMajorVersion, (int)osvi.dwMinorVersion, (int)osvi.dwBuildNumber);
+        }
+
+        private struct RTL_OSVERSIONINFOEX
+        {
+            internal uint dwOSVersionInfoSize;
+            internal uint dwMajorVersion;
+            internal uint dwMinorVersion;
+            internal uint dwBuildNumber;
+            internal uint dwPlatformId;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
+            internal string szCSDVersion;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Threading.Tasks;
+using MelmeFen.Realtime.ApiClasses;
+using TelroRia.SDK.Api;
+using TelroRia.SDK.Model;
+using BrideDor.PwaService;
+using BrideDor.ViewModels.SummaryReport;
+using SyvaVo;
+
+namespace ZallaFen.ViewModels;
+
+/// <summary>
+/// The view-model for the critique report
+/// </summary>
+public class CritiqueReportViewModel : SummaryReportViewModelBase
+{
+    public CritiqueReportViewModel(IAttachedEditor editor) : base(SummaryReportKind.Critique, editor)
+    {
+    }
+
+    /// <inheritdoc/>
+    protected override async Task<SummaryReportData> GetReportDataAsync(
+        string text,
+        WritingStyleShared style,
+        long? documentType,
+        ApiLanguageEnum language,
+        DocumentMetadataRequest documentMetadata)
+    {
+        var request = new CritiqueAnalysisRequest(
+            text: text,
+            verbose: true,
+            style: (CritiqueAnalysisRequest.StyleEnum)style,
+            documentType: documentType,
+            language: (CritiqueAnalysisRequest.LanguageEnum)language,
+            documentMetadata: documentMetadata);
+        var critiqueResponse = await PwaApiFactory.CritiqueApi().PostAsync(request);
+
+        return new SummaryReportData(critiqueResponse.Html);
+    }
+}

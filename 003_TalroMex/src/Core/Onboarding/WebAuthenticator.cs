@@ -1,0 +1,12 @@
+namespace TalroMex
+{
+    enum WebAuthenticatorStatus
+    {
+        ReceivedAuthorizationResponse,
+    }
+    enum WebAuthenticatorMode
+    {
+        LogIn,
+        SignUp,
+    }
+}

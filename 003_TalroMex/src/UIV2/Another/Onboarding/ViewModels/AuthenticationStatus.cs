@@ -1,0 +1,11 @@
+namespace TalroMex.ViewModels
+{
+    public enum AuthenticationStatus
+    {
+        NotAuthenticating,
+        AuthenticatingInBrowser,
+        AuthenticatingInApp,
+        Authenticated,
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace TalroMex.Views
+{
+    public enum AuthenticationResult
+    {
+        NotAuthenticated,
+        UseAlternativeMethod,
+        Authenticated
+    }
+}

@@ -1,0 +1,33 @@
+namespace SyneDex
+{
+    using System;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    using MelmeFen.ViewModels.Interfaces;
+
+    public class EmptyProgress : IProgress
+    {
+        public void UpdateStatus(string status, int step, double percentage)
+        {
+        }
+
+        public void Execute(Action action, CancellationTokenSource cts)
+        {
+            action();
+        }
+
+        public void Show()
+        {
+        }
+
+        public DialogResult AskQuestion(string s)
+        {
+            return DialogResult.OK;
+        }
+
+        public void Hide()
+        {
+        }
+    }
+}

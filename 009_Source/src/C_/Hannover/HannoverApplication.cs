@@ -1,0 +1,40 @@
+using PWATextObjectModel;
+using AutomationCommon;
+using AppAccessible = ManagedIAccessible2.Accessible;
+using Accessible2 = ManagedIAccessible2.Accessible2;
+using Text = ManagedIAccessible2.AccessibleText;
+using ManagedIAccessible2;
+
+namespace IA2Text
+{
+    internal class HannoverApplication : IA2Application
+    {
+        public HannoverApplication(Accessible2 editor, EditorInfo editorInfo) : base(editor, editorInfo)
+        {
+        }
+
+        public override bool SupportsInlineAssistant => false;
+
+        public override bool IsAlive
+        {
+            get
+            {
+                if (!base.IsAlive)
+                {
+                    return false;
+                }
+                return ((AppAccessible)Editor).GetState(0).HasValue;
+            }
+        }
+
+        protected override IA2Window CreateWindow()
+        {
+            return new HannoverWindow(Editor, this);
+        }
+
+        protected override IA2Document CreateDocument()
+        {
+            return new HannoverDocument(Editor, this);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace IA2Text;
+
+public enum IA2Framework
+{
+    Unknown,
+    Chrome,
+    Gecko,
+    LibreOffice
+}
+
+public enum TextChangeAction
+{
+    Inserted,
+    Removed,
+    Updated
+}

@@ -1,0 +1,61 @@
+using ManagedIAccessible2;
+using PWATextObjectModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Accessibility;
+using System.Drawing;
+using Windows.Win32;
+using Windows.Win32.Foundation;
+using Windows.Win32.UI.WindowsAndMessaging;
+
+#nullable enable
+
+namespace IA2Text
+{
+    public partial class IA2Window : IA2Object, IWindow
+    {
+        internal IA2Window(Accessible2 editor, IA2Application application) : base(true)
+        {
+            Accessible = editor;
+            Application = application;
+            Hwnd = (HWND)Accessible.WindowHandle;
+            ThreadId = PInvoke.GetWindowThreadProcessId(Hwnd, out _);
+        }
+
+        #region Properties
+
+        [IA2Operation]
+        public bool Active => GetActive();
+
+        [IA2Operation]
+        public Rectangle Bounds => Accessible.GetLocation();
+
+        #endregion
+
+        #region IWindow
+
+        IApplication IWindow.Application => Application;
+
+        #endregion
+
+        protected bool IsHwndFocused
+        {
+            get
+            {
+                HWND hwnd = Hwnd;
+                GUITHREADINFO txi = new()
+                {
+                    cbSize = (uint)Marshal.SizeOf<GUITHREADINFO>()
+                };
+                return PInvoke.GetGUIThreadInfo(ThreadId, ref txi)
+                    && (txi.hwndFocus == hwnd
+                        || PInvoke.IsChild(txi.hwndFocus, hwnd));
+            }
+        }
+
+        protected virtual bool GetActive() => 
+            IsHwndFocused && ((Accessible)Accessible).HasState(AccessibleStates.Focused);
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace TelroRia.SDK.Model
+{
+  public class ReportHistoryItemRequest
+  {
+    public string BlobName
+    {
+      get;
+      set;
+    }
+  }
+}

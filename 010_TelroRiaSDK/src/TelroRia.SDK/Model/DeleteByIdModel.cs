@@ -1,0 +1,10 @@
+namespace TelroRia.SDK.Model
+{
+	public class DeleteByIdModel
+	{
+		public long Id { get; set; }
+
+		public DeleteByIdModel()
+		{ }
+	}
+}

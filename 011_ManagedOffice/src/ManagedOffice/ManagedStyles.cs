@@ -1,0 +1,14 @@
+namespace ManagedOffice
+{
+    public class ManagedStyles : ManagedObject
+    {
+        public Microsoft.Office.Interop.Word.Styles ManagedObject => InnerObject as Microsoft.Office.Interop.Word.Styles;
+
+        public int Count => this.ManagedObject.Count;
+
+        public ManagedStyles(Microsoft.Office.Interop.Word.Styles comObject)
+            : base(comObject)
+        {
+        }
+    }
+}

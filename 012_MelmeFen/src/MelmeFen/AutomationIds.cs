@@ -1,0 +1,7 @@
+namespace MelmeFen
+{
+    public static class AutomationIds
+    {
+        public const string HighlightOverlayElement = "HighlightOverlayElement";
+    }
+}

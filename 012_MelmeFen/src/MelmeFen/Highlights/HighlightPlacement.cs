@@ -1,0 +1,8 @@
+namespace MelmeFen.Highlights
+{
+    public enum HighlightPlacement
+    {
+        OutsideBoundingBox = 0,
+        InsideBoundingBox = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace MelmeFen.Realtime.ApiClasses
+{
+    public enum ApiActionSourceEnum
+    {
+        Unknown,
+        SmallPopup,
+        StandardPopup,
+        RealtimeSidebar,
+        StandardSidebar
+    }
+}

@@ -1,0 +1,15 @@
+namespace MelmeFen.Realtime.ApiClasses
+{
+    public enum ApiStyleEnum
+    {
+        NotSet,
+        General,
+        Academic,
+        Business,
+        Technical,
+        Creative,
+        Casual,
+        Web,
+        Script
+    }
+}

@@ -1,0 +1,10 @@
+namespace MelmeFen.Realtime
+{
+    public enum ConnectionStatus
+    {
+        Connected,
+        SlowConnection,
+        Error,
+        Unauthorized
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace MelmeFen.Realtime
+{
+    [Serializable]
+    internal enum TagType
+    {
+        Light,
+        Heavy
+    }
+}

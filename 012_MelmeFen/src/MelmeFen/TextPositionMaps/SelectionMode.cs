@@ -1,0 +1,9 @@
+namespace MelmeFen.TextPositionMaps
+{
+    public enum SelectionMode
+    {
+        Selection,
+        Paragraph,
+        All
+    }
+}

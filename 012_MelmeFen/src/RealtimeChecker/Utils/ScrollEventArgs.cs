@@ -1,0 +1,14 @@
+namespace MelmeFen.Utils
+{
+    public class ScrollEventArgs
+    {
+        public static readonly ScrollEventArgs Empty = new ScrollEventArgs();
+
+        public ScrollEventArgs(bool? isIntermediate = null)
+        {
+            IsIntermediate = isIntermediate;
+        }
+
+        public bool? IsIntermediate { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace EvleLio.Priteno
+{
+    public class AnalysisException : Exception
+    {
+        public AnalysisException(string result) : base(result)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BrideDor.Rephrase;
+
+internal class MouseListenerFactory : IMouseListenerFactory
+{
+    public IMouseListener GetListener()
+    {
+        return new MouseListener();
+    }
+}

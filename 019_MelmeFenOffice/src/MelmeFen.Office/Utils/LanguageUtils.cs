@@ -1,0 +1,37 @@
+using ManagedOffice;
+using Microsoft.Office.Interop.Word;
+using MelmeFen.Realtime.ApiClasses;
+
+namespace MelmeFen.Utils
+{
+    public static class LanguageUtils
+    {
+        public static ApiLanguageEnum? GetApiLanguage(WdLanguageID? language)
+        {
+            if (language.HasValue)
+                switch (language.Value)
+                {
+                    case WdLanguageID.wdEnglishUS:
+                        return ApiLanguageEnum.en_US;
+                    case WdLanguageID.wdEnglishUK:
+                        return ApiLanguageEnum.en_GB;
+                    case WdLanguageID.wdEnglishAUS:
+                        return ApiLanguageEnum.en_AU;
+                    case WdLanguageID.wdEnglishCanadian:
+                        return ApiLanguageEnum.en_CA;
+                    case WdLanguageID.wdEnglishNewZealand:
+                    case WdLanguageID.wdEnglishIreland:
+                    case WdLanguageID.wdEnglishSouthAfrica:
+                    case WdLanguageID.wdEnglishJamaica:
+                    case WdLanguageID.wdEnglishCaribbean:
+                    case WdLanguageID.wdEnglishBelize:
+                    case WdLanguageID.wdEnglishTrinidadTobago:
+                    case WdLanguageID.wdEnglishZimbabwe:
+                    case WdLanguageID.wdEnglishPhilippines:
+                    case WdLanguageID.wdEnglishIndonesia:
+                        return ApiLanguageEnum.en_Global;
+                }
+            return null;
+        }
+    }
+}

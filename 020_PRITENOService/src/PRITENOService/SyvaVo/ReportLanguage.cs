@@ -1,0 +1,7 @@
+namespace SyvaVo
+{
+    public enum ReportLanguage
+    {
+        En, Es
+    }
+}

@@ -1,0 +1,24 @@
+using System.ComponentModel;
+
+namespace SyvaVo
+{
+    public enum WritingStyleShared
+    {
+        [Description("Not Set")]
+        NotSet, 
+        [Description("General")]
+        General,
+        [Description("Academic")]
+        Academic,
+        [Description("Business")]
+        Business,
+        [Description("Technical")]
+        Technical,
+        [Description("Creative")]
+        Creative,
+        [Description("Casual")]
+        Casual,
+        [Description("Web Copy")]
+        Web
+    }
+}
