@@ -2,6 +2,7 @@ namespace SyvaVo
 {
     public enum ReportLanguage
     {
-        En, Es
+        En, Es,
+        All
     }
 }

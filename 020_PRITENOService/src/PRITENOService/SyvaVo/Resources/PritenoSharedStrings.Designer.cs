@@ -959,6 +959,22 @@ namespace SyvaVo.Resources {
             }
         }
         
+        public static string Sensory_Report
+        {
+            get
+            {
+                return ResourceManager.GetString("Sensory_Report", resourceCulture);
+            }
+        }
+        
+        public static string Sensory_Report_Text
+        {
+            get
+            {
+                return ResourceManager.GetString("Sensory_Report_Text", resourceCulture);
+            }
+        }
+        
         public static string Sentence_Length_Check
         {
             get

@@ -20,5 +20,8 @@ namespace SyvaVo
         IOS = 15,
         Android = 16,
         WinOutlook = 17,
+        Word = 18,
+        Outlook = 19,
+        PowerPoint = 20,
     }
 }

@@ -1,0 +1,2 @@
+// The Pwa* names that the code uses for classes that stand under Priteno* names (see PLAN.md, "One thing under two names").
+global using PWAProduct = SyvaVo.PRITENOProduct;
