@@ -7,7 +7,7 @@ using TelroRia.SDK.Model;
 
 namespace WixCustomActions
 {
-    public class PritenoApiFactory
+    public partial class PritenoApiFactory
     {
         public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(5);
 

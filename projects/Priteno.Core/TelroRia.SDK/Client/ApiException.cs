@@ -14,13 +14,21 @@ namespace TelroRia.SDK.Client
         public int ErrorCode { get; set; }
 
         /// <summary>
+        /// Gets or sets the error content (body json object)
+        /// </summary>
+        /// <value>The error content (Http response body).</value>
+        public object ErrorContent { get; private set; }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="ApiException"/> class.
         /// </summary>
         /// <param name="errorCode">HTTP status code.</param>
         /// <param name="message">Error message.</param>
-        public ApiException(int errorCode, string message) : base(message)
+        /// <param name="errorContent">Error content.</param>
+        public ApiException(int errorCode, string message, object errorContent = null) : base(message)
         {
             this.ErrorCode = errorCode;
+            this.ErrorContent = errorContent;
         }
     }
 }

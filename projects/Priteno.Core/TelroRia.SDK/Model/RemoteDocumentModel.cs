@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace TelroRia.SDK.Model
+{
+    [DataContract]
+    public partial class RemoteDocumentModel
+    {
+    }
+}

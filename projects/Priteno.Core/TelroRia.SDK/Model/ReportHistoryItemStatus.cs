@@ -1,0 +1,6 @@
+namespace TelroRia.SDK.Model
+{
+    public enum ReportHistoryItemStatus
+    {
+    }
+}

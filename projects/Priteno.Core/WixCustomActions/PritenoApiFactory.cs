@@ -1,0 +1,31 @@
+using TelroRia.SDK.Api;
+
+namespace WixCustomActions
+{
+    /// <summary>
+    /// The API classes the program calls beside AuthApi, on this factory's base path and timeout.
+    /// Only AuthApi's requests are signed: HmacAuthenticator signs a request body, and the polls of a task have none.
+    /// </summary>
+    public partial class PritenoApiFactory
+    {
+        public SummaryApi SummaryApi()
+        {
+            return new SummaryApi(Config());
+        }
+
+        public CritiqueApi CritiqueApi()
+        {
+            return new CritiqueApi(Config());
+        }
+
+        public TextApi TextApi()
+        {
+            return new TextApi(Config());
+        }
+
+        public TokenizeApi TokenizeApi()
+        {
+            return new TokenizeApi(Config());
+        }
+    }
+}
