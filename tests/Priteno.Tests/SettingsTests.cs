@@ -7,9 +7,10 @@ using Xunit;
 
 namespace Priteno.Tests
 {
+    [Collection(TestDataFolder.SettingsFile)]
     public class SettingsTests
     {
-        private static readonly string Folder = TestDataFolder.Path;
+        private readonly string Folder = TestDataFolder.Path;
 
         [Fact]
         public void PritenoSettingsSaveAndLoadRoundTrip()

@@ -8,6 +8,9 @@ namespace Priteno.Tests
     /// </summary>
     internal static class TestDataFolder
     {
+        /// <summary>The test collection of the tests that write the settings files there.</summary>
+        public const string SettingsFile = "settings file";
+
         public static readonly string Path = Create();
 
         private static string Create()

@@ -130,6 +130,12 @@ namespace BrideDor
         [JsonIgnore]
         public string PritenoServiceBasePath => DefaultIfNullOrWhiteSpace(PritenoServiceBasePathOverride, GetWebsiteUrl("en/Appclick/Office"));
 
+        [JsonProperty("MetricsTrackUrl")]
+        public string MetricsTrackUrlOverride { get; set; }
+
+        [JsonIgnore]
+        public string MetricsTrackUrl => DefaultIfNullOrWhiteSpace(MetricsTrackUrlOverride, "https://dc.services.visualstudio.com/v2/track");
+
         public string[] ExcludedRealtimeCategories { get; set; }
         
         public string LastUsedRephraseModel { get; set; }

@@ -68,7 +68,7 @@ namespace WixCustomActions
 
             using (var client = new HttpClient {Timeout = HttpTimeout})
             {
-                await client.PostAsync("https://dc.services.visualstudio.com/v2/track", content).ConfigureAwait(false);
+                await client.PostAsync(_settings.MetricsTrackUrl, content).ConfigureAwait(false);
             }
         }
         
