@@ -1,5 +1,5 @@
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

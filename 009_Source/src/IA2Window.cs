@@ -1,5 +1,5 @@
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -4,7 +4,7 @@ using ManagedIAccessible2;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Contracts;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using Windows.Win32.Foundation;
 using Windows.Win32;
 

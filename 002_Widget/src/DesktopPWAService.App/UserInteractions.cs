@@ -9,7 +9,7 @@ using MelmeFen.UserInteractions;
 using MelmeFen.ViewModels;
 using MelmeFen.ViewModels.Tags;
 using MelmeFen.WordHighlights;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows;

@@ -4,7 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace AutomationCommon
 {

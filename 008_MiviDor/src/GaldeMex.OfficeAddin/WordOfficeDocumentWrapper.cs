@@ -12,7 +12,7 @@ using BrideDor.Office;
 using BrideDor.Utils;
 using CalnoVex;
 using MelmeFen.ViewModels.Interfaces;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using EvleLio;
 using Utils.Memory;
 using Application = Microsoft.Office.Interop.Word.Application;

@@ -32,7 +32,7 @@ using MelmeFen.ViewModels;
 using MelmeFen.ViewModels.Interfaces;
 using MelmeFen.Wizard;
 using MelmeFen.WordHighlights;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using EvleLio.Common;
 using EvleLio.Settings;
 using TelroRia.SDK.Api;

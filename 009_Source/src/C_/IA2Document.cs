@@ -5,7 +5,7 @@ using Windows.Win32.Foundation;
 using Windows.Win32;
 using Accessibility;
 using AutomationCommon;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using ManagedIAccessible2;
 using MethodBoundaryAspect.Fody.Attributes;
 using System.Runtime.CompilerServices;

@@ -8,7 +8,7 @@ using AutomationCommon;
 using IA2Text.Message;
 using IAccessible2Lib;
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using Rectangle = System.Drawing.Rectangle;
 
 namespace IA2Text

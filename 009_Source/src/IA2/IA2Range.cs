@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace IA2Text
 {

@@ -8,7 +8,7 @@ using AutomationCommon;
 using DiffMatchPatch;
 using IAccessible2Lib;
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace IA2Text
 {

@@ -2,7 +2,7 @@ namespace ManagedOffice
 {
     using System;
     using System.Threading;
-    using PWATextObjectModel;
+    using PRITENOTextObjectModel;
 
     public class ManagedWindow : ManagedObject, PWATextObjectModel.IWindow
     {

@@ -1,6 +1,6 @@
 namespace ManagedOffice
 {
-    using PWATextObjectModel;
+    using PRITENOTextObjectModel;
 
     /// <summary>
     /// Provides static services/properties depending on the environment (Word or Outlook).

@@ -8,7 +8,7 @@ using CalnoVex;
 using MelmeFen.Realtime;
 using MelmeFen.Utils;
 using MelmeFen.ViewModels.Tags;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 using System;
 using System.Collections.Generic;

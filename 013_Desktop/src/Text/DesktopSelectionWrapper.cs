@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using MelmeFen.Text;
 using MelmeFen.ViewModels.Interfaces;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using IA2IRange = IA2Text.IA2Range;
 using UIAIRange = UIAText.UIARange;
 

@@ -4,7 +4,7 @@ using MelmeFen.Office;
 using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.TextPositionMaps;
 using MelmeFen.ViewModels.Interfaces;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace MelmeFen.Text
 {

@@ -5,7 +5,7 @@ using Windows.Win32;
 using Windows.Win32.Foundation;
 using Windows.Win32.UI.HiDpi;
 using ManagedOffice;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using MelmeFen.Dpi;
 using Microsoft.Office.Interop.Word;
 

@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Messaging;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System.Threading;
 
 namespace ZallaFen.Reports

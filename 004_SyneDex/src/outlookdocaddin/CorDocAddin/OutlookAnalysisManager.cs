@@ -30,7 +30,7 @@ using MelmeFen.ViewModels.Interfaces;
 using MelmeFen.ViewModels.Tags;
 using MelmeFen.WordHighlights;
 using SyvaVo;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using EvleLio.Common;
 using TelroRia.SDK.Api;
 using TelroRia.SDK.Client;

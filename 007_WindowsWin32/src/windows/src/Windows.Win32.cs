@@ -59,6 +59,8 @@ public static class PInvoke // Windows.Win32.PInvoke
 	public const uint KF_REPEAT = 16384u;
 	public const uint KF_UP = 32768u;
 	public const uint EVENT_SYSTEM_FOREGROUND = 3u;
+	public const uint WM_NCDESTROY = 130u;
+	public static readonly global::Windows.Win32.Foundation.HRESULT S_OK = (global::Windows.Win32.Foundation.HRESULT)0;
 
 	[global::System.Runtime.InteropServices.DllImport("OLEACC", ExactSpelling = true)]
 	[global::System.Runtime.InteropServices.DefaultDllImportSearchPaths(global::System.Runtime.InteropServices.DllImportSearchPath.System32)]

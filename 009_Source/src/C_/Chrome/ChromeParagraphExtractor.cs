@@ -4,7 +4,7 @@ using A2 = ManagedIAccessible2.Accessible2;
 using A = ManagedIAccessible2.Accessible;
 using Text = ManagedIAccessible2.AccessibleText;
 using Hypertext = ManagedIAccessible2.AccessibleHypertext;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using AutomationCommon;
 using ManagedIAccessible2;
 

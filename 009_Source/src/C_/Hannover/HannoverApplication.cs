@@ -1,4 +1,4 @@
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using AutomationCommon;
 using AppAccessible = ManagedIAccessible2.Accessible;
 using Accessible2 = ManagedIAccessible2.Accessible2;

@@ -3,7 +3,7 @@ using Windows.Win32.Foundation;
 using Accessibility;
 using AutomationCommon;
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System.Collections.Generic;
 
 namespace IA2Text

@@ -1,5 +1,5 @@
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System;
 
 namespace IA2Text;

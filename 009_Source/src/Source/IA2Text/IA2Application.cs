@@ -1,7 +1,7 @@
 using AutomationCommon;
 using ManagedIAccessible2;
 using MethodBoundaryAspect.Fody.Attributes;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System;
 using System.Runtime.CompilerServices;
 

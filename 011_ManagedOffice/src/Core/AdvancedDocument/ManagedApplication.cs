@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Word;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using Application = Microsoft.Office.Interop.Word.Application;
 using Range = Microsoft.Office.Interop.Word.Range;
 using Window = Microsoft.Office.Interop.Word.Window;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Word;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace ManagedOffice
 {

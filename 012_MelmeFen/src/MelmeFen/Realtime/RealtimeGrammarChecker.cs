@@ -15,7 +15,7 @@ using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.Realtime.Scores;
 using MelmeFen.Utils;
 using MelmeFen.ViewModels.Tags;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace MelmeFen.Realtime {
     public class RealtimeGrammarChecker : ObservableObject, IDisposable {

@@ -1,6 +1,6 @@
 using System;
 using MelmeFen.ViewModels.Tags;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace MelmeFen.Rephrase
 {

@@ -6,7 +6,7 @@ using IA2Text;
 using MelmeFen.Office;
 using MelmeFen.ViewModels.Interfaces;
 using MelmeFen.WordHighlights;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace MelmeFen.Text
 {

@@ -2,7 +2,7 @@ using System.Drawing;
 using MelmeFen.Office;
 using MelmeFen.ViewModels.Interfaces;
 using MelmeFen.WordHighlights;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using UIAText;
 
 namespace MelmeFen.Text

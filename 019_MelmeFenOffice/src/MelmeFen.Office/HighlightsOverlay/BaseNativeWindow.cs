@@ -9,7 +9,7 @@ using Windows.Win32;
 using Windows.Win32.Foundation;
 using Windows.Win32.UI.HiDpi;
 using ManagedOffice;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using Microsoft.Office.Interop.Word;
 using MelmeFen.Highlights;
 

@@ -2,7 +2,7 @@ using Accessibility;
 using AutomationCommon;
 using IAccessible2Lib;
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 
 namespace IA2Text;
 

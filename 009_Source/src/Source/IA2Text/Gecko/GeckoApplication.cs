@@ -1,7 +1,7 @@
 using AutomationCommon;
 using IAccessible2Lib;
 using ManagedIAccessible2;
-using PWATextObjectModel;
+using PRITENOTextObjectModel;
 using System.Windows.Forms;
 
 namespace IA2Text;

@@ -1,0 +1,7 @@
+namespace PRITENOTextObjectModel
+{
+    public interface IWindow
+    {
+        IApplication Application { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PRITENOTextObjectModel.TomValues
+{
+    /// <summary>
+    /// The constants of the Text Object Model (tomConstants of tom.h). 002's AttachedEditorBase imports this
+    /// namespace but names none of them yet, so none is declared.
+    /// </summary>
+    public enum tomConstants
+    {
+    }
+}

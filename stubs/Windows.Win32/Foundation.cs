@@ -1,0 +1,363 @@
+// Stand-in for the Microsoft.Windows.CsWin32 generated code (the generator is not available here).
+using global::System.CodeDom.Compiler;
+using global::System.Diagnostics;
+
+namespace Windows.Win32.Foundation
+{
+	/// <summary>The Win32 BOOL (a 32-bit integer; nonzero is true).</summary>
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct BOOL : global::System.IEquatable<BOOL>
+	{
+		public readonly int Value;
+
+		public BOOL(int value) => this.Value = value;
+
+		public BOOL(bool value) => this.Value = value ? 1 : 0;
+
+		public static implicit operator bool(BOOL value) => value.Value != 0;
+
+		public static implicit operator BOOL(bool value) => new BOOL(value);
+
+		public static explicit operator BOOL(int value) => new BOOL(value);
+
+		public static bool operator ==(BOOL left, BOOL right) => left.Value == right.Value;
+
+		public static bool operator !=(BOOL left, BOOL right) => !(left == right);
+
+		public bool Equals(BOOL other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is BOOL other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct HANDLE : global::System.IEquatable<HANDLE>
+	{
+		public readonly nint Value;
+
+		public HANDLE(nint value) => this.Value = value;
+
+		public static HANDLE Null => default;
+
+		public bool IsNull => this.Value == 0;
+
+		public static implicit operator nint(HANDLE value) => value.Value;
+
+		public static explicit operator HANDLE(nint value) => new HANDLE(value);
+
+		public static bool operator ==(HANDLE left, HANDLE right) => left.Value == right.Value;
+
+		public static bool operator !=(HANDLE left, HANDLE right) => !(left == right);
+
+		public bool Equals(HANDLE other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is HANDLE other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct HINSTANCE : global::System.IEquatable<HINSTANCE>
+	{
+		public readonly nint Value;
+
+		public HINSTANCE(nint value) => this.Value = value;
+
+		public static HINSTANCE Null => default;
+
+		public bool IsNull => this.Value == 0;
+
+		public static implicit operator nint(HINSTANCE value) => value.Value;
+
+		public static explicit operator HINSTANCE(nint value) => new HINSTANCE(value);
+
+		public static bool operator ==(HINSTANCE left, HINSTANCE right) => left.Value == right.Value;
+
+		public static bool operator !=(HINSTANCE left, HINSTANCE right) => !(left == right);
+
+		public bool Equals(HINSTANCE other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is HINSTANCE other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct HRESULT : global::System.IEquatable<HRESULT>
+	{
+		public readonly int Value;
+
+		public HRESULT(int value) => this.Value = value;
+
+		/// <summary>S_OK (0).</summary>
+		public static readonly HRESULT S_OK = new HRESULT(0);
+
+		/// <summary>S_FALSE (1).</summary>
+		public static readonly HRESULT S_FALSE = new HRESULT(1);
+
+		/// <summary>E_INVALIDARG (0x80070057).</summary>
+		public static readonly HRESULT E_INVALIDARG = new HRESULT(unchecked((int)0x80070057));
+
+		/// <summary>RPC_E_SERVERCALL_RETRYLATER (0x8001010A).</summary>
+		public static readonly HRESULT RPC_E_SERVERCALL_RETRYLATER = new HRESULT(unchecked((int)0x8001010A));
+
+		public static implicit operator int(HRESULT value) => value.Value;
+
+		public static explicit operator HRESULT(int value) => new HRESULT(value);
+
+		public static bool operator ==(HRESULT left, HRESULT right) => left.Value == right.Value;
+
+		public static bool operator !=(HRESULT left, HRESULT right) => !(left == right);
+
+		public bool Equals(HRESULT other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is HRESULT other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+
+		public bool Succeeded => this.Value >= 0;
+
+		public bool Failed => this.Value < 0;
+
+		public override string ToString() => string.Format(global::System.Globalization.CultureInfo.InvariantCulture, "0x{0:X8}", this.Value);
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct HWND : global::System.IEquatable<HWND>
+	{
+		public readonly nint Value;
+
+		public HWND(nint value) => this.Value = value;
+
+		public static HWND Null => default;
+
+		/// <summary>HWND_MESSAGE ((HWND)-3), the parent of message-only windows.</summary>
+		public static HWND HWND_MESSAGE => new HWND(-3);
+
+		public bool IsNull => this.Value == 0;
+
+		public static implicit operator nint(HWND value) => value.Value;
+
+		public static explicit operator HWND(nint value) => new HWND(value);
+
+		public static bool operator ==(HWND left, HWND right) => left.Value == right.Value;
+
+		public static bool operator !=(HWND left, HWND right) => !(left == right);
+
+		public bool Equals(HWND other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is HWND other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct LPARAM : global::System.IEquatable<LPARAM>
+	{
+		public readonly nint Value;
+
+		public LPARAM(nint value) => this.Value = value;
+
+		public static implicit operator nint(LPARAM value) => value.Value;
+
+		public static implicit operator LPARAM(nint value) => new LPARAM(value);
+
+		public static bool operator ==(LPARAM left, LPARAM right) => left.Value == right.Value;
+
+		public static bool operator !=(LPARAM left, LPARAM right) => !(left == right);
+
+		public bool Equals(LPARAM other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is LPARAM other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct LRESULT : global::System.IEquatable<LRESULT>
+	{
+		public readonly nint Value;
+
+		public LRESULT(nint value) => this.Value = value;
+
+		public static implicit operator nint(LRESULT value) => value.Value;
+
+		public static explicit operator LRESULT(nint value) => new LRESULT(value);
+
+		public static bool operator ==(LRESULT left, LRESULT right) => left.Value == right.Value;
+
+		public static bool operator !=(LRESULT left, LRESULT right) => !(left == right);
+
+		public bool Equals(LRESULT other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is LRESULT other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct NTSTATUS : global::System.IEquatable<NTSTATUS>
+	{
+		public readonly int Value;
+
+		public NTSTATUS(int value) => this.Value = value;
+
+		public static implicit operator int(NTSTATUS value) => value.Value;
+
+		public static explicit operator NTSTATUS(int value) => new NTSTATUS(value);
+
+		public static bool operator ==(NTSTATUS left, NTSTATUS right) => left.Value == right.Value;
+
+		public static bool operator !=(NTSTATUS left, NTSTATUS right) => !(left == right);
+
+		public bool Equals(NTSTATUS other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is NTSTATUS other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+
+	/// <summary>A pointer to a constant, null-terminated UTF-16 string.</summary>
+	[DebuggerDisplay("{" + nameof(DebuggerDisplay) + "}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly unsafe struct PCWSTR : global::System.IEquatable<PCWSTR>
+	{
+		public readonly char* Value;
+
+		public PCWSTR(char* value) => this.Value = value;
+
+		public static explicit operator char*(PCWSTR value) => value.Value;
+
+		public static implicit operator PCWSTR(char* value) => new PCWSTR(value);
+
+		public static implicit operator PCWSTR(PWSTR value) => new PCWSTR(value.Value);
+
+		public static bool operator ==(PCWSTR left, PCWSTR right) => left.Value == right.Value;
+
+		public static bool operator !=(PCWSTR left, PCWSTR right) => !(left == right);
+
+		public bool Equals(PCWSTR other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is PCWSTR other && this.Equals(other);
+
+		public override int GetHashCode() => unchecked((int)this.Value);
+
+		public override string ToString() => this.Value is null ? null : new string(this.Value);
+
+		private string DebuggerDisplay => this.ToString();
+	}
+
+	/// <summary>A pointer to a null-terminated UTF-16 string.</summary>
+	[DebuggerDisplay("{" + nameof(DebuggerDisplay) + "}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly unsafe struct PWSTR : global::System.IEquatable<PWSTR>
+	{
+		public readonly char* Value;
+
+		public PWSTR(char* value) => this.Value = value;
+
+		public static implicit operator char*(PWSTR value) => value.Value;
+
+		public static implicit operator PWSTR(char* value) => new PWSTR(value);
+
+		public static bool operator ==(PWSTR left, PWSTR right) => left.Value == right.Value;
+
+		public static bool operator !=(PWSTR left, PWSTR right) => !(left == right);
+
+		public bool Equals(PWSTR other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is PWSTR other && this.Equals(other);
+
+		public override int GetHashCode() => unchecked((int)this.Value);
+
+		public override string ToString() => this.Value is null ? null : new string(this.Value);
+
+		private string DebuggerDisplay => this.ToString();
+	}
+
+	/// <summary>POINTL: a point with 32-bit coordinates.</summary>
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	[global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Sequential)]
+	public struct POINTL
+	{
+		public int x;
+
+		public int y;
+
+		public POINTL(int x, int y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public static implicit operator global::System.Drawing.Point(POINTL value) => new global::System.Drawing.Point(value.x, value.y);
+	}
+
+	/// <summary>RECT: a rectangle by its left, top, right and bottom edges.</summary>
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	[global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Sequential)]
+	public struct RECT
+	{
+		public int left;
+
+		public int top;
+
+		public int right;
+
+		public int bottom;
+
+		public RECT(int left, int top, int right, int bottom)
+		{
+			this.left = left;
+			this.top = top;
+			this.right = right;
+			this.bottom = bottom;
+		}
+
+		public readonly int Width => this.right - this.left;
+
+		public readonly int Height => this.bottom - this.top;
+
+		public readonly bool IsEmpty => this.left >= this.right || this.top >= this.bottom;
+
+		public static implicit operator global::System.Drawing.Rectangle(RECT value) => new global::System.Drawing.Rectangle(value.left, value.top, value.Width, value.Height);
+	}
+
+	/// <summary>WIN32_ERROR: the Win32 error codes (GetLastError).</summary>
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public enum WIN32_ERROR : uint
+	{
+	}
+
+	[DebuggerDisplay("{Value}")]
+	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
+	public readonly struct WPARAM : global::System.IEquatable<WPARAM>
+	{
+		public readonly nuint Value;
+
+		public WPARAM(nuint value) => this.Value = value;
+
+		public static implicit operator nuint(WPARAM value) => value.Value;
+
+		public static implicit operator WPARAM(nuint value) => new WPARAM(value);
+
+		public static bool operator ==(WPARAM left, WPARAM right) => left.Value == right.Value;
+
+		public static bool operator !=(WPARAM left, WPARAM right) => !(left == right);
+
+		public bool Equals(WPARAM other) => this.Value == other.Value;
+
+		public override bool Equals(object obj) => obj is WPARAM other && this.Equals(other);
+
+		public override int GetHashCode() => this.Value.GetHashCode();
+	}
+}
