@@ -330,6 +330,8 @@ namespace Windows.Win32.Foundation
 		public readonly bool IsEmpty => this.left >= this.right || this.top >= this.bottom;
 
 		public static implicit operator global::System.Drawing.Rectangle(RECT value) => new global::System.Drawing.Rectangle(value.left, value.top, value.Width, value.Height);
+
+		public static implicit operator RECT(global::System.Drawing.Rectangle value) => new RECT(value.Left, value.Top, value.Right, value.Bottom);
 	}
 
 	/// <summary>WIN32_ERROR: the Win32 error codes (GetLastError).</summary>

@@ -4,12 +4,14 @@ using PRITENOTextObjectModel;
 
 namespace IA2Text
 {
-	internal enum HtmlEditorType
+	public enum HtmlEditorType
 	{
 		Default,
 		Input,
 		Textarea,
-		Quill
+		Quill,
+		Modern,
+		Native
 	}
 
 	public enum IA2App
