@@ -2,3 +2,4 @@
 global using PWAProduct = SyvaVo.PRITENOProduct;
 global using PwaApiFactory = BrideDor.PritenoService.PritenoApiFactory;
 global using PWATextObjectModel = PRITENOTextObjectModel;
+global using PwaConfig = MelmeFen.PritenoConfig;

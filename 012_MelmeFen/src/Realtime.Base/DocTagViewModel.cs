@@ -11,7 +11,6 @@ using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.UserInteractions;
 using MelmeFen.Utils;
-using MelmeFen.ViewModels.Popups;
 using MelmeFen.WordHighlights;
 using PRITENOTextObjectModel;
 using TelroRia.SDK.Model;

@@ -4,7 +4,6 @@ using System.Windows.Threading;
 using MelmeFen;
 using MelmeFen.Highlights;
 using MelmeFen.Office;
-using MelmeFen.Options;
 using MelmeFen.Utils;
 using Debouncer = MelmeFen.Utils.Debouncer;
 using MelmeFen.ViewModels.Tags;

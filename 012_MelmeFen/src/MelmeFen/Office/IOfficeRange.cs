@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using MelmeFen.Highlights;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Realtime;
 using MelmeFen.WordHighlights;
@@ -173,6 +174,10 @@ namespace MelmeFen.Office
         None,
         Double,
         Single,
-        DashedSingle
+        DashedSingle,
+        Dotted,
+        HIGHLIGHT,
+        WavyDoubleLine,
+        Error
     }
 }

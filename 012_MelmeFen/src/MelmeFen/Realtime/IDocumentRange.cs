@@ -20,7 +20,7 @@ namespace MelmeFen.Realtime
         /// <param name="tagColor">The color of the underline</param>
         /// <param name="tagText">The text of the tag encompassing this document range - the IHighlightableItem will only include this and none of the surrounding text</param>
         /// <returns>A [potentially] filterable IHighlightableItem if there is a highlighter installed, otherwise an ITextObject representing this document range</returns>
-        IOfficeRange GetRange(int tagStartPosInDoc, int tagEndPosInDoc, System.Drawing.Color tagColor, string tagText);
+        IOfficeRange GetRange(int tagStartPosInDoc, int tagEndPosInDoc, System.Drawing.Color tagColor = default, string tagText = null);
         Task<ITextOffsetMap> GetTextOffsetMapAsync(CancellationToken ct);
         Task<string> GetTextAsync(CancellationToken ct);
         Task<string> GetCurrentTextAsync();

@@ -24,7 +24,7 @@ namespace MelmeFen.Realtime
         Task AddIgnorePatternAsync(string report, string category, string subCat, string term, string tagHelpId);
 
         void SendUserAction(ApiActionTypeEnum editActionType, string category, string text, string suggestedText,
-            string tagHelpId, string tagReport, int? suggestionIndex, bool? alsoMoveNext,
-            ApiActionSourceEnum? actionSource, long? documentTypeId, bool? premiumSuggestion, bool? hiddenSuggestion);
+            string tagHelpId, string report, int? suggestionIndex = null, bool? moveNext = null,
+            ApiActionSourceEnum? actionSource = null, long? documentType = null, bool? premiumSuggestion = null, bool? hiddenSuggestion = null);
     }
 }

@@ -8,7 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight;
-using PriorityQueue;
+using Priority_Queue;
 using CalnoVex;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Realtime.ApiClasses;
@@ -109,21 +109,21 @@ namespace MelmeFen.Realtime {
                     _queueProcessors = new MainThreadTimerJobs(
                         "Grammar Checker",
                         _documentName,
-                        interval: 1000,
+                        intervalMilliseconds: 1000,
                         ct,
                         t => ProcessQueue(t),
-                        numJobs: NUM_QUEUE_PROCESSORS);
+                        numberToRun: NUM_QUEUE_PROCESSORS);
                 } else {
                     _queueProcessors = new TimerJobs(
                         "Grammar Checker",
                         _documentName, 
-                        interval: 1000,
+                        intervalMilliseconds: 1000,
                         ct,
                         t => ProcessQueue(t),
-                        numJobs: NUM_QUEUE_PROCESSORS);
+                        numberToRun: NUM_QUEUE_PROCESSORS);
                 }
 
-                int idleTimeMilliseconds = PwaConfig.Product == SyvaVo.PWAProduct.MSWord ? 1000 : 1;
+                int idleTimeMilliseconds = PwaConfig.Product == SyvaVo.PRITENOProduct.Word ? 1000 : 1;
                 _wrapper.Start(idleTimeMilliseconds);
                 _documentSettings.Changed += OnDocumentSettingsChanged;
                 _user.IsPremiumChanged += OnUserIsPremiumChanged;
@@ -196,7 +196,7 @@ namespace MelmeFen.Realtime {
             _api.CancelPendingRequests();
             _cache.Clear();
             _tagCache.Clear();
-            _wrapper.Start(idleTimeMilliseconds: 1);
+            _wrapper.Start(initialDelayMilliseconds: 1);
         }
 
         private async void WrapperBlockChanged(object sender, BlockChangedEventArgs e) {

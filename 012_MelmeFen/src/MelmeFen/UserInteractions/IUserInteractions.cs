@@ -19,7 +19,7 @@ namespace MelmeFen.UserInteractions
         void ConfirmWithUser(object message, string caption, Action<bool> onResponse,
             string primaryButtonText = null, string secondaryButtonText = null);
         void ShowExclamation(string message, string caption);
-        void ShowSuggestionsPopup(DocTagViewModel docTagViewModel, Point point);
+        void ShowSuggestionsPopup(DocTagViewModel docTagViewModel, Point point = default);
 
         Task ShowRephrasePopupAsync(IRange targetRange, RephraseOptionsBase options,
             CancellationToken cancellationToken);

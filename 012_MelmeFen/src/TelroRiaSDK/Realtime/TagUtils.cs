@@ -6,6 +6,8 @@ namespace MelmeFen.Realtime
 {
     public static class TagUtils
     {
+        public const MelmeFen.Office.RangeUnderlineStyle DefaultUnderlineStyle = MelmeFen.Office.RangeUnderlineStyle.Single;
+
         public static IExtendedDocTag[] RemoveCollidedTags(IExtendedDocTag[] ascSortedTags, bool backward = true)
         {
             var result = new List<IExtendedDocTag>();

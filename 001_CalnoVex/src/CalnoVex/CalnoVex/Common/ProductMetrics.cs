@@ -38,7 +38,8 @@ namespace CalnoVex
         CritiqueTip,
         ManuscriptAnalysisLauncher,
         CritiqueLauncher,
-        ReportReadyPopup
+        ReportReadyPopup,
+        PremiumFeatures
     }
 
     public enum ProductMetricsType
@@ -47,7 +48,8 @@ namespace CalnoVex
         ReportAction,
         SettingChangedAction,
         EditAction,
-        MenuAction
+        MenuAction,
+        Blob
     }
 
     public static class EventNames

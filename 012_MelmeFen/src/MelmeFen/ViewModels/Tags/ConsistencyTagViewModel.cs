@@ -21,7 +21,6 @@ using MelmeFen.Utils;
 using TelroRia;
 using TelroRia.SDK.Api;
 using TelroRia.SDK.Model;
-using TelroRia.UI.TextOperations;
 
 
 namespace MelmeFen.ViewModels.Tags

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using MelmeFen.Office;
+using MelmeFen.TextPositionMaps;
 using MelmeFen.ViewModels.Interfaces;
 
 namespace MelmeFen.Realtime
