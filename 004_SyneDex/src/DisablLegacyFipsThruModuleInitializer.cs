@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using BrideDor;
 using BrideDor.ApplicationShared;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.Views.Dialogs.SettingsControl;
 using MelmeFen.Utils;
 using EvleLio.Common;

@@ -1,6 +1,6 @@
 using PRITENO.UI.Automation;
 using BrideDor;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using CalnoVex;
 using TalroMex;
 using System;

@@ -14,7 +14,7 @@ using BrideDor;
 using BrideDor.InApp;
 using BrideDor.InlineAssistant;
 using BrideDor.Messages;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.Utils;
 using CalnoVex;
 using TalroMex;

@@ -4,7 +4,7 @@ using IA2Text;
 using log4net;
 using ManagedIAccessible2;
 using ZallaFen.Settings;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using CalnoVex;
 using MelmeFen.Utils;
 using System;

@@ -1,5 +1,5 @@
 using ManagedOffice;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using CalnoVex;
 using MelmeFen.ArchitectureInterfaces;
 using MelmeFen.Realtime;

@@ -5,7 +5,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using MelmeFen.Utils;
 using System.Windows.Threading;
 using MelmeFen.Realtime;

@@ -6,7 +6,7 @@ using BrideDor;
 using BrideDor.ApplicationShared;
 using BrideDor.Dialogs;
 using BrideDor.Messages;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.Rephrase;
 using BrideDor.Resources;
 using BrideDor.SmartTemplate;

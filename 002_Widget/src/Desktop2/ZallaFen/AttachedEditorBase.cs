@@ -11,7 +11,7 @@ using UIAutomationClient;
 using GalaSoft.MvvmLight;
 using UIAText;
 using BrideDor.ViewModels;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using System.Drawing;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using MelmeFen.Realtime.ApiClasses;
 using TelroRia.SDK.Api;
 using TelroRia.SDK.Model;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.ViewModels.SummaryReport;
 using SyvaVo;
 

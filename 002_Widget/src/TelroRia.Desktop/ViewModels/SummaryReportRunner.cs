@@ -9,7 +9,7 @@ using TelroRia.SDK.Api.Async;
 using TelroRia.SDK.Client;
 using TelroRia.SDK.Model;
 using BrideDor;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using MelmeFen.Utils;
 using MelmeFen.Realtime.ApiClasses;
 using ApplicationInsights = CalnoVex.AppInsights;

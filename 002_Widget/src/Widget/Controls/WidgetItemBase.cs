@@ -1,4 +1,4 @@
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using CalnoVex;
 using System;
 using System.Windows;

@@ -3,7 +3,7 @@ using log4net;
 using PRITENO.UI;
 using BrideDor;
 using BrideDor.ExtensionMethods;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

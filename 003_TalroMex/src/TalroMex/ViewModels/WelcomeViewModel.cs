@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using BrideDor;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using CalnoVex;
 using MelmeFen.Utils;
 using TelroRia.SDK;

@@ -2,7 +2,7 @@ using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
 using BrideDor;
 using BrideDor.ExtensionMethods;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using CalnoVex;
 using MelmeFen;
 using MelmeFen.Utils;

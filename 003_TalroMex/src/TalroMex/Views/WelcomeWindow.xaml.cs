@@ -1,5 +1,5 @@
 using Microsoft.Web.WebView2.Core;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.Views.Controls;
 using CalnoVex;
 using MelmeFen.Utils;

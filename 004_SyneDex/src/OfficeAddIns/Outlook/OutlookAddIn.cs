@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using GalaSoft.MvvmLight.Messaging;
 using BrideDor;
 using BrideDor.Messages;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.UISupport;
 using BrideDor.Views.Controls;
 using BrideDor.Views.Dialogs.SettingsControl;

@@ -4,7 +4,7 @@ using Microsoft.Office.Tools;
 using BrideDor;
 using BrideDor.ApplicationShared;
 using BrideDor.Messages;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.Rephrase;
 using BrideDor.Resources;
 using BrideDor.Spark;

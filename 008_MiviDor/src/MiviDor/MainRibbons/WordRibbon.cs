@@ -386,7 +386,7 @@ namespace MiviDor.MainRibbons
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public bool CreateSnippet_GetVisible(IRibbonControl control)
         {
-            if (BrideDor.PwaService.AuthenticationService.Current.User.HasFeature("SnippetInlineAssistant"))
+            if (BrideDor.PritenoService.AuthenticationService.Current.User.HasFeature("SnippetInlineAssistant"))
             {
                 using (var sel = ManagedApplication.Current?.Selection)
                 {

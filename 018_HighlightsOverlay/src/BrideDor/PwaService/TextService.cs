@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using TelroRia.SDK.Api.Async;
 using TelroRia.SDK.Model;
 
-namespace BrideDor.PwaService
+namespace BrideDor.PritenoService
 {
     /// <summary>
     /// Provides interaction with the text analysis API.

@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 using GalaSoft.MvvmLight;
 
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 
 using MelmeFen.Utils;
 

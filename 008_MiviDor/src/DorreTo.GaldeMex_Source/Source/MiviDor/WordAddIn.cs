@@ -5,7 +5,7 @@ using BrideDor;
 using BrideDor.ApplicationShared;
 using BrideDor.InlineAssistant;
 using BrideDor.Messages;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.ViewModels.SettingsPwa;
 using BrideDor.Views.Controls;
 using BrideDor.Views.Dialogs.SettingsControl;

@@ -2,7 +2,7 @@ using ManagedOffice;
 using BrideDor;
 using BrideDor.InlineAssistant;
 using BrideDor.Messages;
-using BrideDor.PwaService;
+using BrideDor.PritenoService;
 using BrideDor.Resources;
 using BrideDor.Ribbons;
 using BrideDor.StoryEdit;

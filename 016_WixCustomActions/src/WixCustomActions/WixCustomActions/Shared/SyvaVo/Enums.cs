@@ -23,5 +23,6 @@ namespace SyvaVo
         Word = 18,
         Outlook = 19,
         PowerPoint = 20,
+        OfficeAddin = 21,
     }
 }
