@@ -84,6 +84,7 @@ namespace MelmeFen.Realtime
                 return;
             }
 
+            _deletions.Sort((a, b) => a.Start.CompareTo(b.Start));
             var i = 1;
 
             while (i < _deletions.Count)
