@@ -21,7 +21,7 @@ namespace UIAText
         public static void FixParagraphStart(UIARange para, out int paraStartOffset)
         {
             EditorType editorType = para.Application.EditorType;
-            if (editorType == EditorType.EditorType_Word)
+            if (editorType == EditorType.Word)
             {
                 int diff = para.End  - para.Start;
                 int textLen = para.Text.Length;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using AutomationCommon;
 using MethodBoundaryAspect.Fody.Attributes;
 using PRITENOTextObjectModel;
-using UIAText.Extern.Aspects;
 using UIAText.Utils;
 using UIAutomationClient;
 
@@ -17,6 +16,7 @@ namespace UIAText
 	{
 		private const int TextSelectionChangedEventId = 20014;
 		private const int TextChangedEventId = 20015;
+		private static readonly diff_match_patch Dmp = new diff_match_patch();
 
 		public event EventHandler<TextChangedEventArgs> TextChanged;
 
@@ -306,7 +306,7 @@ namespace UIAText
 				IReadOnlyList<TrackedRange> trackedRanges = TrackedRanges;
 				if (trackedRanges.Count > 0)
 				{
-					List<Diff> diffs = diff_match_patch.Default.diff_main(oldText, newText);
+					List<Diff> diffs = Dmp.diff_main(oldText, newText);
 
 					if (diffs.Count(x => !(x.operation == Operation.EQUAL)) > 100)
 					{
@@ -462,7 +462,7 @@ namespace UIAText
 				if (string.IsNullOrWhiteSpace(text) == false)
 				{
 					bool isValid = true;
-					if (Application.EditorApp == EditorApp.OutlookApp && Application.EditorType == EditorType.RemoteDocumentOnlyText)
+					if (Application.EditorApp == EditorApp.Outlook && Application.EditorType == EditorType.RemoteDocumentOnlyText)
 					{
 						if (text.Contains("\v"))
 						{
@@ -538,7 +538,7 @@ namespace UIAText
 			}
 
 			int start = r.Start;
-			int offset = diff_match_patch.Default.diff_xIndex(diffs, start) - start;
+			int offset = Dmp.diff_xIndex(diffs, start) - start;
 
 			return offset;
 		}
@@ -555,8 +555,8 @@ namespace UIAText
 			int start = r.Start;
 			int end = r.End;
 
-			int newStart = diff_match_patch.Default.diff_xIndex(diffs, start);
-			int newEnd = diff_match_patch.Default.diff_xIndex(diffs, end);
+			int newStart = Dmp.diff_xIndex(diffs, start);
+			int newEnd = Dmp.diff_xIndex(diffs, end);
 
 			startOffset = newStart - start;
 			endOffset = newEnd - end;

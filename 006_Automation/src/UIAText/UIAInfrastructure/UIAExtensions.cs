@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.InteropServices.ComTypes;
 using AutomationCommon;
 using PRITENOTextObjectModel;
-using UIAText.Interop;
 using UIAutomationClient;
 
 namespace UIAText
@@ -163,7 +162,7 @@ namespace UIAText
 
 		internal static string GetText(this IUIAutomationTextRange range, EditorInfo editorInfo)
 		{
-			if (editorInfo.Type == EditorType.Deck)
+			if (editorInfo.Type == EditorType.PowerPoint)
 			{
 				return PowerPointHelper.GetText(range);
 			}

@@ -1,6 +1,5 @@
 using CalnoVex;
 using System;
-using static AutomationCommon.ParagraphAutomationEventHandler;
 using UIAutomationClient;
 
 namespace UIAText

@@ -13,7 +13,7 @@ namespace UIAText
     {
 
         internal UIAWindow(IUIAutomationElement editor, UIAApplication application) : 
-            base(isMultithreaded: true)
+            base(suppressDispose: true)
         {
             Editor = editor;
             Application = application;

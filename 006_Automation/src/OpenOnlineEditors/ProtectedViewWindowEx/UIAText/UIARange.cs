@@ -249,7 +249,7 @@ namespace UIAText
         public void Collapse(RangeEndpoint direction = RangeEndpoint.Start)
         {
             VerifyMutable();
-            InnerObject.Collapse(direction);
+            InnerObject.Collapse((TextPatternRangeEndpoint)direction);
         }
 
         [UIAOperation]
@@ -325,7 +325,7 @@ namespace UIAText
             var tarTextRange = (targetEndPoint == RangeEndpoint.Start)
                 ? tarRange.GetRangeForStartComparison()
                 : tarRange.InnerObject;
-            return srcTextRange.CompareEndpoints(srcEndPoint, tarTextRange, targetEndPoint);
+            return srcTextRange.CompareEndpoints((TextPatternRangeEndpoint)srcEndPoint, tarTextRange, (TextPatternRangeEndpoint)targetEndPoint);
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace UIAText
         public void MoveEndpointByRange(RangeEndpoint endpoint, IRange targetRange, RangeEndpoint targetEndPoint)
         {
             VerifyMutable();
-            InnerObject.MoveEndpointByRange(endpoint, ((UIARange) targetRange).InnerObject, targetEndPoint);
+            InnerObject.MoveEndpointByRange((TextPatternRangeEndpoint)endpoint, ((UIARange) targetRange).InnerObject, (TextPatternRangeEndpoint)targetEndPoint);
         }
 
         [UIAOperation]
@@ -365,7 +365,7 @@ namespace UIAText
         public int MoveEndpointByUnit(RangeEndpoint endpoint, TextUnit unit, int count)
         {
             VerifyMutable();
-            return InnerObject.MoveEndpointByUnit(endpoint, unit, count);
+            return InnerObject.MoveEndpointByUnit((TextPatternRangeEndpoint)endpoint, unit, count);
         }
 
         [UIAOperation]
