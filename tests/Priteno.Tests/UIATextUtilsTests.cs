@@ -1,0 +1,50 @@
+using System.Collections.Concurrent;
+using System.Threading;
+using UIAText.Utils;
+using Xunit;
+
+namespace Priteno.Tests
+{
+    public class UIATextUtilsTests
+    {
+        [Theory]
+        [InlineData(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }, true)]
+        [InlineData(new[] { 1, 2, 3 }, new[] { 1, 2, 4 }, false)]
+        [InlineData(new[] { 1, 2 }, new[] { 1, 2, 3 }, false)]
+        public void RuntimeIdsAreEqualWhenTheirElementsAre(int[] x, int[] y, bool expected)
+        {
+            Assert.Equal(expected, RuntimeIdComparer.Default.Equals(x, y));
+        }
+
+        [Fact]
+        public void WeakCollectionRemovesOnlyTheGivenItem()
+        {
+            string a = "a", b = "b", c = "c";
+            var collection = new WeakCollection<string>();
+            collection.Add(a);
+            collection.Add(b);
+            collection.Add(c);
+
+            Assert.True(collection.Remove(b));
+            Assert.False(collection.Remove(b));
+            Assert.Equal(new[] { a, c }, collection.GetLiveItems());
+        }
+
+        [Fact]
+        public void DebouncerRunsOnlyTheLastCall()
+        {
+            var calls = new ConcurrentQueue<object>();
+            var fired = new ManualResetEventSlim();
+            using (var debouncer = new Debouncer())
+            {
+                for (var i = 1; i <= 3; i++)
+                    debouncer.Debounce(50, p => { calls.Enqueue(p); fired.Set(); }, i);
+
+                fired.Wait(5000);
+                Thread.Sleep(150);
+            }
+
+            Assert.Equal(new object[] { 3 }, calls);
+        }
+    }
+}
