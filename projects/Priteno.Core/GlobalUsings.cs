@@ -3,3 +3,5 @@ global using PWAProduct = SyvaVo.PRITENOProduct;
 global using PwaApiFactory = BrideDor.PritenoService.PritenoApiFactory;
 global using PWATextObjectModel = PRITENOTextObjectModel;
 global using PwaConfig = MelmeFen.PritenoConfig;
+global using PwaService = BrideDor.PritenoService.PritenoService;
+global using PwaSettings = BrideDor.PritenoSettings;

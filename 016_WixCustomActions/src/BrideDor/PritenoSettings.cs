@@ -23,7 +23,7 @@ namespace BrideDor
         ManualUrl
     }
 
-    public class PritenoSettings : SettingsBase
+    public class PritenoSettings : SettingsBase, IPwaSettings
     {
         public const string AppMetricsKey = "APP_METRICS_KEY_PLACEHOLDER";
         public const string AppMetricsDevelopKey = "APP_METRICS_DEVELOP_KEY_PLACEHOLDER";
@@ -169,6 +169,8 @@ namespace BrideDor
         public long? SessionId { get; set; }
         
         public string SessionName { get; set; }
+
+        public bool BlockSendingAngryEmails { get; set; } = true;
 
         public bool IsSessionOrLicenseSet()
         {

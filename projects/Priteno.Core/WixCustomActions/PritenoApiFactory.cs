@@ -27,5 +27,15 @@ namespace WixCustomActions
         {
             return new TokenizeApi(Config());
         }
+
+        public InAppApi InAppApi()
+        {
+            return new InAppApi(Config());
+        }
+
+        public ReportHistoryApi ReportHistoryApi()
+        {
+            return new ReportHistoryApi(Config());
+        }
     }
 }

@@ -3,6 +3,7 @@ namespace TalroMex
     enum WebAuthenticatorStatus
     {
         ReceivedAuthorizationResponse,
+        SignedIn,
     }
     enum WebAuthenticatorMode
     {

@@ -27,5 +27,9 @@ namespace BrideDor.PritenoService
         public static TextApi TextApi() => Factory.TextApi();
 
         public static TokenizeApi TokenizeApi() => Factory.TokenizeApi();
+
+        public static InAppApi InAppApi() => Factory.InAppApi();
+
+        public static ReportHistoryApi ReportHistoryApi() => Factory.ReportHistoryApi();
     }
 }

@@ -2,5 +2,8 @@ namespace TelroRia.SDK.Model
 {
     public enum ReportHistoryItemStatus
     {
+        Pending,
+        Completed,
+        Failed,
     }
 }
