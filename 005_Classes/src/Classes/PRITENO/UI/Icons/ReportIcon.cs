@@ -72,7 +72,7 @@ namespace PRITENO.UI
 		{
 			try
 			{
-				var uri = new Uri("pack://application:,,,/PRITENO.UI;component/Assets/Reports/" + fileName + ".svg");
+				var uri = new Uri("pack://application:,,,/Priteno.Core;component/Assets/Reports/" + fileName + ".svg");
 				var resourceInfo = Application.GetResourceStream(uri);
 				using(var stream = resourceInfo.Stream)
 				{

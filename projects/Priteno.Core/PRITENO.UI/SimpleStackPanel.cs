@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace PRITENO.UI
+{
+	public class SimpleStackPanel : StackPanel
+	{
+	}
+}
