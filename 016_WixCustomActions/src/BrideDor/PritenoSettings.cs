@@ -170,6 +170,7 @@ namespace BrideDor
         
         public string SessionName { get; set; }
 
+        [DefaultValue(true)]
         public bool BlockSendingAngryEmails { get; set; } = true;
 
         public bool IsSessionOrLicenseSet()
