@@ -20,6 +20,8 @@ namespace Priteno.Tests
             _end = end;
         }
 
+        /// <summary>The paragraph's text, for the blocks that are checked.</summary>
+        public string Text { get; set; }
         public bool ThrowOnEndpoints { get; set; }
         public bool IsEmpty { get; set; }
         public bool IsDisposed { get; private set; }
@@ -49,15 +51,15 @@ namespace Priteno.Tests
         }
 
         public Task<bool> ChangedSinceLastCheckAsync(CancellationToken ct) => throw new NotSupportedException();
-        public ApiTextFormatting[] GetFormatting(int length) => throw new NotSupportedException();
-        public Task<DocumentBlockInfo> GetInfoAsync(CancellationToken ct) => throw new NotSupportedException();
-        public ApiLanguageEnum GetLanguage() => throw new NotSupportedException();
+        public ApiTextFormatting[] GetFormatting(int length) => new ApiTextFormatting[0];
+        public Task<DocumentBlockInfo> GetInfoAsync(CancellationToken ct) => Task.FromResult(new DocumentBlockInfo(Text, new ApiTextFormatting[0]));
+        public ApiLanguageEnum GetLanguage() => ApiLanguageEnum.EnUS;
         public void SetCheckFailed() => throw new NotSupportedException();
-        public Task SetCheckingAsync(CancellationToken ct) => throw new NotSupportedException();
+        public Task SetCheckingAsync(CancellationToken ct) => Task.FromResult(0);
         public bool NeedsCheck(bool revisionsChanged) => throw new NotSupportedException();
         public IOfficeRange GetRange(int tagStartPosInDoc, int tagEndPosInDoc, Color tagColor = default, string tagText = null) => throw new NotSupportedException();
         public Task<ITextOffsetMap> GetTextOffsetMapAsync(CancellationToken ct) => throw new NotSupportedException();
-        public Task<string> GetTextAsync(CancellationToken ct) => throw new NotSupportedException();
+        public Task<string> GetTextAsync(CancellationToken ct) => Task.FromResult(Text);
         public Task<string> GetCurrentTextAsync() => throw new NotSupportedException();
     }
 }

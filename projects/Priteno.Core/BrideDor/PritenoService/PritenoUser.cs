@@ -13,7 +13,7 @@ namespace BrideDor.PritenoService
     /// The signed-in user. <see cref="Details"/> are fetched through AuthApi the first time they are read (callers read them
     /// on a worker thread to have them early); a 401 marks the session invalid and sends a <see cref="LoginRequestedMessage"/>.
     /// </summary>
-    public class PritenoUser
+    public class PritenoUser : MelmeFen.IUser
     {
         private readonly AuthenticationService _authService;
         private readonly PritenoSettings _settings;
@@ -47,6 +47,9 @@ namespace BrideDor.PritenoService
         public bool? IsPremium => Details?.IsPremium;
 
         /// <summary>Whether the server switched the given feature on for the user.</summary>
+        /// <summary>Whether the user may change the simple style guide: a paying user.</summary>
+        public bool? CanEditSimpleStyleGuide => IsPremium;
+
         public bool HasFeature(string feature) =>
             Details?.Features?.Any(f => string.Equals(f, feature, StringComparison.OrdinalIgnoreCase)) == true;
 
@@ -64,6 +67,9 @@ namespace BrideDor.PritenoService
 
         /// <summary>Raised when the details were fetched again, set at sign-in or cleared at sign-out.</summary>
         public event EventHandler DetailsChanged;
+
+        /// <summary>Raised when new details change <see cref="IsPremium"/>.</summary>
+        public event EventHandler<MelmeFen.IsPremiumChangedEventArgs> IsPremiumChanged;
 
         /// <summary>Fetches the details again (see <see cref="UserDataHelper.BeginRefresh"/>).</summary>
         internal void Refresh()
@@ -84,8 +90,11 @@ namespace BrideDor.PritenoService
                 return;
             }
 
+            var wasPremium = _details?.IsPremium;
             _details = details;
             DetailsChanged?.Invoke(this, EventArgs.Empty);
+            if (wasPremium != details?.IsPremium)
+                IsPremiumChanged?.Invoke(this, new MelmeFen.IsPremiumChangedEventArgs(wasPremium, details?.IsPremium));
         }
 
         private AppUserDetails FetchDetails()

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using BrideDor;
+using BrideDor.PritenoService;
+using BrideDor.ViewModels;
+using MelmeFen.Highlights;
+using MelmeFen.HighlightsOverlay;
+using MelmeFen.Office;
+using MelmeFen.Realtime;
+using MelmeFen.Realtime.ApiClasses;
+using MelmeFen.TextPositionMaps;
+using MelmeFen.UserInteractions;
+using MelmeFen.ViewModels.Interfaces;
+using PRITENOTextObjectModel;
+using TelroRia.SDK.Model;
+using Xunit;
+
+namespace Priteno.Tests
+{
+    [Collection(TestDataFolder.SettingsFile)]
+    public class AnalysisViewModelTests : IDisposable
+    {
+        private const string Answer = "{\"TaskId\": \"t\", \"Status\": \"Completed\", \"Result\": {" +
+            "\"Tags\": [{\"Text\": \"teh\", \"StartPos\": 4, \"EndPos\": 6, \"Report\": \"grammar\", \"Category\": \"Spelling\", \"Suggestions\": [\"the\"], \"HelpId\": \"12\"}]," +
+            "\"Stats\": {\"ForDocument\": [{\"StatType\": \"WordCount\", \"Values\": [3]}, {\"StatType\": \"Spelling\", \"Values\": [1]}]}}}";
+
+        private readonly string _apiOverride = PritenoSettings.Instance.ApiBasePathOverride;
+
+        public AnalysisViewModelTests()
+        {
+            AuthenticationService.Current.SignIn(42, "abc", new AppUserDetails(Id: 7));
+        }
+
+        public void Dispose()
+        {
+            AuthenticationService.Current.SignOut();
+            PritenoSettings.Instance.ApiBasePathOverride = _apiOverride;
+        }
+
+        [Fact]
+        public async Task RealtimeCheckingStartsTheCheckerOnTheEditorsBlocksAndStops()
+        {
+            using (var server = new LocalApiServer(Enumerable.Repeat((200, Answer), 8).ToArray()))
+            {
+                PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
+                var vm = new TestAnalysisViewModel(new FakeWindow());
+                var wrapper = new FakeWrapper(new FakeBlock(0, 12) { Text = "Fix teh typo" }, new FakeBlock(13, 25) { Text = "Second line." });
+
+                Assert.True(await vm.StartRealtimeChecking(wrapper));
+
+                Assert.True(vm.RealtimeEnabled);
+                Assert.True(wrapper.Started);
+                Assert.Same(vm, vm.TagCache.AnalysisContext);
+                Assert.IsType<RealtimeApi>(vm.RealtimeApi);
+                Assert.False(vm.RealtimeVM.IsDocumentEmpty);
+                Assert.Equal(100, vm.RealtimeVM.OverallScore);
+
+                // The blocks are queued; the queue processors would take them on the editor's text runner (ITaskRunner).
+                // On Mono the path stops there: no ITaskRunner can be loaded, as ITaskRunner.Yield() returns
+                // DispatcherPriorityAwaitable, which Mono's WindowsBase lacks; so no check reaches the API here.
+
+                vm.PauseRealtimeChecking();
+                Assert.True(vm.RealtimePaused);
+                Assert.False(vm.RealtimeEnabled);
+                vm.ResumeRealtimeChecking();
+                Assert.True(vm.RealtimeEnabled);
+
+                vm.StopRealtimeChecking();
+                Assert.False(vm.RealtimeEnabled);
+                Assert.True(wrapper.Disposed);
+            }
+        }
+
+        [Fact]
+        public async Task RealtimeCheckingNeedsASignedInUser()
+        {
+            AuthenticationService.Current.SignOut();
+            var vm = new TestAnalysisViewModel(new FakeWindow());
+
+            Assert.False(await vm.StartRealtimeChecking(new FakeWrapper()));
+            Assert.False(vm.RealtimeEnabled);
+        }
+
+        [Fact]
+        public async Task AnalyzeRunsTheReportsOnTheSelection()
+        {
+            using (var server = new LocalApiServer((200, Answer)))
+            {
+                PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
+                var vm = new TestAnalysisViewModel(new FakeWindow()) { WritingStyle = ApiStyleEnum.Business };
+
+                var result = await vm.Analyze(null, new FakeSelection("Fix teh typo"), CancellationToken.None, new List<string> { "grammar", "style" }, false, false);
+
+                Assert.Equal(AnalysisResult.Success, result);
+                var tag = Assert.Single(vm.SdkTags);
+                Assert.Equal(("teh", 4), (tag.Text, tag.StartPos));
+                Assert.Equal("grammar, style", vm.SidebarVM.ReportTitle);
+                Assert.Contains("\"Reports\":\"grammar,style\"", server.Requests[0].Body);
+                Assert.Contains("\"Style\":\"Business\"", server.Requests[0].Body);
+                Assert.Equal(AnalysisResult.TextIsEmpty, await vm.Analyze(null, new FakeSelection(" "), CancellationToken.None, new List<string> { "grammar" }, false, false));
+            }
+        }
+
+        [Fact]
+        public async Task AnalyzeOfASignedOutUserAsksForTheSignIn()
+        {
+            AuthenticationService.Current.SignOut();
+            var vm = new TestAnalysisViewModel(new FakeWindow());
+
+            Assert.Equal(AnalysisResult.NoAccessToken, await vm.Analyze(null, new FakeSelection("text"), CancellationToken.None, new List<string> { "grammar" }, false, false));
+        }
+
+        private class TestAnalysisViewModel : AnalysisViewModelBase
+        {
+            public TestAnalysisViewModel(IOverlaidWindow window)
+                : base(new PritenoSettings(), new PritenoService(), null, window, false, "doc", "Test", true, vm => null)
+            {
+            }
+
+            public override ApiLanguageEnum DefaultAnalysisLanguage => ApiLanguageEnum.EnUS;
+            protected override bool IsEmail => false;
+            public override void LoadDocumentTypeData(IDocument doc) { }
+            public override void SaveDocumentTypeData(IDocument doc) { }
+            protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
+        }
+
+        private sealed class FakeWrapper : IEditorWrapper
+        {
+            private readonly FakeBlock[] _blocks;
+
+            public FakeWrapper(params FakeBlock[] blocks) => _blocks = blocks;
+
+            public bool Started { get; private set; }
+            public bool Disposed { get; private set; }
+            public bool IsDocumentEmpty => _blocks.Length == 0;
+            public ITaskRunner TextTaskRunner => null;
+            public event PropertyChangedEventHandler PropertyChanged;
+            public event EventHandler<BlockChangedEventArgs> OnBlockChanged;
+            public event EventHandler<bool> OnAllBlocksChecked;
+            public event EventHandler<VisibleBlocksChangedEventArgs> VisibleBlocksChanged;
+            public event EventHandler Reset;
+
+            public void Start(int initialDelayMilliseconds)
+            {
+                Started = true;
+                foreach (var block in _blocks)
+                    OnBlockChanged?.Invoke(this, new BlockChangedEventArgs(block, BlockPriority.Normal, false));
+            }
+
+            public void Stop() => Started = false;
+            public void Dispose() => Disposed = true;
+            public int TotalBlocks() => _blocks.Length;
+            public int KnownBlocks() => _blocks.Length;
+            public bool TooLongForRealtime() => false;
+            public void AddQueuedChange(IRange para, BlockPriority priority) => throw new NotSupportedException();
+            public Task ProcessQueuedChangesAsync() => Task.FromResult(0);
+            public void MarkBlockAsChanged(IDocumentBlock block) { }
+            public void Update() { }
+        }
+
+        private sealed class FakeWindow : IOverlaidWindow
+        {
+            public ITaskRunner TextTaskRunner => null;
+            public bool SupportsVisibleWindow => false;
+            public bool SupportsHighlights => false;
+            public bool SupportsInlineAssistant => false;
+            public bool CanGetRangeEndpoints => true;
+            public HighlightPlacement HighlightPlacement => default;
+            public nint GetHwnd() => 0;
+            public IDocument GetDocument() => null;
+            public IWindow Window => null;
+            public ITextEditor TextEditor => null;
+            public Rectangle Bounds => Rectangle.Empty;
+            public PointF GetScale() => new PointF(1, 1);
+            public Windows.Win32.UI.HiDpi.DPI_AWARENESS_CONTEXT GetDpiAwarenessContext() => default;
+            public Rectangle GetCaretPosition() => Rectangle.Empty;
+            public bool TryGetCaretPosition(out Rectangle rect) { rect = Rectangle.Empty; return false; }
+            public bool HavePointersChanged() => false;
+            public ValueTuple<int, int> GetVisibleScreenLimitsAsDocPosition() => (0, int.MaxValue);
+            public void SetOverlayPosition(nint overlayHwnd) { }
+            public bool IsDisposed => false;
+            public event EventHandler Deactivated;
+            public event EventHandler Disposed;
+            public void Dispose() { }
+        }
+
+        private sealed class FakeSelection : ISelectionWrapper, ITextPositionMap
+        {
+            public FakeSelection(string text) => Text = text;
+            public ITextPositionMap GetText(IProgress progress, CancellationToken ct = default, bool isCheckOnly = false) => this;
+            public string Text { get; }
+            public string CurrentText => Text;
+            public int Start => 0;
+            public int End => Text.Length;
+            public ApiLanguageEnum? PredominantLanguage => null;
+            public bool HasOtherLanguageText => false;
+            public IOfficeRange GetRange(ISelectionWrapper doc, int startPos, int endPos, Color color, string originalText, bool hideProofing, RangeUnderlineStyle underlineStyle) => throw new NotSupportedException();
+            public void AddFormatting(ApiTextFormatting textFormatting, TextFormattingExtraData extraData = null) { }
+            public ApiTextFormatting[] GetFormatting() => new ApiTextFormatting[0];
+            public int MapDocPositionToStringPosition(int position, IDocument doc) => position;
+            public void Dispose() { }
+        }
+    }
+}
