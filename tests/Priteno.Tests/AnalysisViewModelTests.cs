@@ -92,7 +92,7 @@ namespace Priteno.Tests
             using (var server = new LocalApiServer((200, Answer)))
             {
                 PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
-                var vm = new TestAnalysisViewModel(new FakeWindow()) { WritingStyle = ApiStyleEnum.Business };
+                var vm = new TestAnalysisViewModel(new FakeWindow()) { WritingStyle = SyvaVo.WritingStyleShared.Business };
 
                 var result = await vm.Analyze(null, new FakeSelection("Fix teh typo"), CancellationToken.None, new List<string> { "grammar", "style" }, false, false);
 

@@ -17,6 +17,7 @@ using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.UserInteractions;
 using MelmeFen.ViewModels.Interfaces;
 using PRITENOTextObjectModel;
+using SyvaVo;
 using TelroRia.SDK.Client;
 using TelroRia.SDK.Model;
 
@@ -50,7 +51,7 @@ namespace BrideDor.ViewModels
         private RealtimeApi _realtimeApi;
         private RealtimeGrammarChecker _checker;
         private IEditorDirtyChecker _dirtyChecker;
-        private ApiStyleEnum _writingStyle;
+        private WritingStyleShared _writingStyle;
         private DocumentTypeModel _documentType;
         private bool _selectionChangeTracking;
         private bool _isFeedbackHistoryOpen;
@@ -65,7 +66,7 @@ namespace BrideDor.ViewModels
             _documentName = documentName;
             AppName = appName;
             Window = window;
-            _writingStyle = (ApiStyleEnum)Enum.Parse(typeof(ApiStyleEnum), settings.WritingStyle.ToString());
+            _writingStyle = settings.WritingStyle;
             User = AuthenticationService.Current.User;
             Interactions = userInteractionsFactory?.Invoke(this);
             TagCache = CreateTagCache(canScrollIntoView, adjustTagPositions, User);
@@ -121,7 +122,7 @@ namespace BrideDor.ViewModels
 
         public event EventHandler RunCritiqueRequested;
 
-        public ApiStyleEnum WritingStyle
+        public WritingStyleShared WritingStyle
         {
             get => _writingStyle;
             set
@@ -143,6 +144,8 @@ namespace BrideDor.ViewModels
                 }
             }
         }
+
+        ApiStyleEnum IDocumentSettings.WritingStyle => (ApiStyleEnum)WritingStyle;
 
         long? IDocumentSettings.DocumentType => DocumentType?.Id;
 
