@@ -39,6 +39,16 @@ namespace IA2Text
 
         #region Properties
 
+        private int? _startOffset;
+
+        private int? _endOffset;
+
+        public IA2Document Document { get; }
+
+        public AccessibleText StartObject { get; internal set; }
+
+        public AccessibleText EndObject { get; internal set; }
+
         public virtual int StartOffset
         {
             get => _startOffset ?? throw new NotSupportedException();

@@ -23,6 +23,14 @@ namespace IA2Text
             ThreadId = PInvoke.GetWindowThreadProcessId(Hwnd, out _);
         }
 
+        internal Accessible2 Accessible { get; }
+
+        public override IA2Application Application { get; }
+
+        protected HWND Hwnd { get; }
+
+        protected uint ThreadId { get; }
+
         #region Properties
 
         [IA2Operation]

@@ -1,5 +1,4 @@
 using AutomationCommon;
-using IA2Text.Win32;
 using Windows.Win32.Foundation;
 using ManagedIAccessible2;
 using System.Collections.Generic;
@@ -13,6 +12,8 @@ namespace IA2Text
 {
     internal partial class LibreOfficeDocument : IA2Document
     {
+        private CaretRange? _caretRange;
+
         internal LibreOfficeDocument(Accessible2 editor, IA2Application application)
             : base(editor, application)
         {

@@ -16,13 +16,19 @@ namespace IA2Text
     {
         private const uint WINEVENT_SKIPOWNPROCESS = 0x0002;
 
+        private readonly List<UnhookWinEventSafeHandle> _winEventHandles;
+
+        private readonly WINEVENTPROC _winEventProc;
+
+        private bool _focused;
+
         internal LibreOfficeWindow(Accessible2 editor, IA2Application application)
             : base(editor, application)
         {
             _winEventHandles = new List<UnhookWinEventSafeHandle>();
             this._focused = true;
             _winEventProc = WinEventProc;
-            _winEventHandles.Add(PInvoke.SetWinEventHook((uint)SystemEvent.EVENT_OBJECT_FOCUS, (uint)SystemEvent.EVENT_OBJECT_FOCUS, null, _winEventProc, 0, 0, WINEVENT_SKIPOWNPROCESS));
+            _winEventHandles.Add(PInvoke.SetWinEventHook(PInvoke.EVENT_OBJECT_FOCUS, PInvoke.EVENT_OBJECT_FOCUS, null, _winEventProc, 0, 0, WINEVENT_SKIPOWNPROCESS));
         }
 
         protected override bool GetActive() => IsHwndFocused && _focused;
@@ -39,7 +45,7 @@ namespace IA2Text
         {
             try
             {
-                if (@event == (uint)SystemEvent.EVENT_OBJECT_FOCUS)
+                if (@event == PInvoke.EVENT_OBJECT_FOCUS)
                     this._focused = hwnd == Hwnd && this.Application.Document.IsSelfOrDescendant(hwnd, idObject, idChild);
             }
             catch (Exception)

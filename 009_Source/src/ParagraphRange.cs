@@ -7,6 +7,8 @@ namespace IA2Text
 {
     internal partial class ParagraphRange : IA2Range
     {
+        private readonly IA2Paragraph _para;
+
         public ParagraphRange(IA2Paragraph paragraph)
             : base(paragraph.Accessible, paragraph.Document)
         {

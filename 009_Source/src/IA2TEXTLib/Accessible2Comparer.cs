@@ -6,6 +6,12 @@ namespace IA2Text;
 
 internal partial class Accessible2Comparer : Comparer<ManagedIAccessible2.Accessible2>
 {
+    private readonly Dictionary<int, int[]> _pathCache;
+
+    public int RootUniqueID { get; }
+
+    public bool EnableCaching { get; }
+
     public Accessible2Comparer(int rootUniqueID, bool enableCaching)
     {
         RootUniqueID = rootUniqueID;

@@ -7,6 +7,7 @@ using System.Threading;
 using AutomationCommon;
 using DiffMatchPatch;
 using IAccessible2Lib;
+using static MelmeFen.Realtime.DiffMatchPatchExtensions;
 using ManagedIAccessible2;
 using PRITENOTextObjectModel;
 
@@ -14,8 +15,15 @@ namespace IA2Text
 {
     internal class HighlightRange : IA2Range
     {
+        private static readonly diff_match_patch Dmp = new diff_match_patch();
+        private readonly IA2Paragraph _para;
+        private int _tagStart;
+        private int _tagEnd;
+        private readonly string _tagText;
+        private readonly bool _disposePara;
+
         internal HighlightRange(IA2Paragraph para, int tagStart, int tagEnd, string tagText, bool disposePara)
-            : base(para.Accessible, para.Document, docRangeObservable: false)
+            : base(para.Accessible, para.Document)
         {
             _para = para;
             _para.TextChanged += OnParagraphTextChanged;
@@ -60,8 +68,8 @@ namespace IA2Text
                 string sentenceText = _para.Accessible.GetTextAtOffset(
                     StartOffset,
                     IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE,
-                    ref sentenceStart,
-                    ref sentenceEnd);
+                    out sentenceStart,
+                    out sentenceEnd);
 
                 if (!string.IsNullOrEmpty(sentenceText))
                 {
@@ -149,7 +157,7 @@ namespace IA2Text
 
             // We run a X index lookup to find the offset at the start offset, before length changes.
             // The resulting difference is the offset that we need to apply.
-            return diff_match_patch.Default.diff_xIndex(diffs, start, false) - start;
+            return Dmp.diff_xIndex(diffs, start, false) - start;
         }
 
         private IEnumerable<TextChunk> GetTextChunks() => _para.GetTextChunks(StartOffset, EndOffset);

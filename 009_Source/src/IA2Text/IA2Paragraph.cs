@@ -11,6 +11,8 @@ namespace IA2Text
 {
 	public class IA2Paragraph : IA2Object
 	{
+		private static readonly diff_match_patch Dmp = new diff_match_patch ();
+
 		internal IA2Paragraph (AccessibleText accText, bool isListItem, IA2Document document)
 			: base (false)
 		{
@@ -22,6 +24,12 @@ namespace IA2Text
 			Document.TextChangedInternal += OnDocumentTextChanged;
 			UpdateSelectionOffsetAdjustment ();
 		}
+
+		public AccessibleText Accessible { get; }
+
+		public IA2Document Document { get; }
+
+		internal int SelectionOffsetAdjustment { get; private set; }
 
 		[IA2Operation]
 		public IA2Range Range => new ParagraphRange (this);
@@ -52,7 +60,7 @@ namespace IA2Text
 				if (paraText.IsNullOrWhiteSpaceEx ()) {
 					return true;
 				}
-				if (Application.EditorInfo.App == EditorApp.VsCode) {
+				if (Application.EditorInfo.App == EditorApp.VSCode) {
 					if (AccessibleInfo.GetAttribute ("tag") == "h1") {
 						return paraText == "Untitled";
 					}
@@ -155,7 +163,7 @@ namespace IA2Text
 		private void Refresh ()
 		{
 			var textOffsetMap = new TextOffsetMap (this);
-			var diffs = diff_match_patch.Default.diff_main (_textOffsetMap.Text, textOffsetMap.Text);
+			var diffs = Dmp.diff_main (_textOffsetMap.Text, textOffsetMap.Text);
 			_textOffsetMap.Dispose ();
 			_textOffsetMap = textOffsetMap;
 			_lastCharacterCount = Accessible.NCharacters;

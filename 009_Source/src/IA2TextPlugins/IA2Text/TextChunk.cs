@@ -24,6 +24,8 @@ namespace IA2Text
 			Paragraph = paragraph;
 		}
 
+		public AccessibleText Accessible { get; }
+		public IA2Paragraph Paragraph { get; }
 		public int StartOffset { get; }
 		public int EndOffset { get; }
 

@@ -19,6 +19,7 @@ namespace IA2Text
 		const int RoleSystemLink = 0x1E;
 
 		readonly TextChunk[] _textChunks;
+		readonly IA2Paragraph _para;
 
 		StringInfo _textInfo;
 

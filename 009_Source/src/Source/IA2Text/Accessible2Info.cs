@@ -10,6 +10,7 @@ namespace IA2Text;
 
 public partial class Accessible2Info
 {
+    private readonly Accessible2 _acc;
     private int? _uniqueID;
     private string _name;
     private int? _role;

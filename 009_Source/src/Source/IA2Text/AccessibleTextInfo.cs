@@ -7,6 +7,7 @@ namespace IA2Text;
 
 public partial class AccessibleTextInfo : Accessible2Info
 {
+    private readonly AccessibleText _acc;
     private int? _nCharacters;
     private string _text;
 

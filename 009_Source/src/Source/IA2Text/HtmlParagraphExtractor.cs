@@ -8,6 +8,8 @@ namespace IA2Text;
 
 internal partial class HtmlParagraphExtractor : IParagraphExtractor
 {
+    private readonly HtmlDocument _document;
+
     private const int RoleSystemListItem = 34;
 
     private readonly Accessible2Info _documentAccessibleInfo;

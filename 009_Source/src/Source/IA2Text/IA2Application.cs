@@ -20,6 +20,14 @@ public abstract partial class IA2Application : IA2Object, IApplication
 
     public override IA2Application Application => this;
 
+    public Accessible2 Editor { get; }
+
+    public IA2Window Window { get; }
+
+    public IA2Document Document { get; }
+
+    protected abstract IA2Document CreateDocument();
+
     public static IA2Application Create(Accessible2Info editor, EditorInfo editorInfo)
     {
         ((WorkerThread)AutomationThread.Current).VerifyAccess();

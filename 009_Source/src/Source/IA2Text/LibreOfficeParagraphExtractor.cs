@@ -5,6 +5,8 @@ namespace IA2Text;
 
 internal partial class LibreOfficeParagraphExtractor : IParagraphExtractor
 {
+    private readonly LibreOfficeDocument _document;
+
     private const int ParagraphRole = 1054;
 
     public LibreOfficeParagraphExtractor(LibreOfficeDocument document)

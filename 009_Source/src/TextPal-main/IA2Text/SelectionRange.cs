@@ -3,12 +3,16 @@ using System.Linq;
 using System.Text;
 using DiffMatchPatch;
 using ManagedIAccessible2;
+using static MelmeFen.Realtime.DiffMatchPatchExtensions;
 using AutomationCommon;
 
 namespace IA2Text
 {
     internal partial class SelectionRange : IA2Range
     {
+        private static readonly diff_match_patch Dmp = new diff_match_patch();
+        private IA2Paragraph _para;
+        private bool _clampedToParagraph;
 
 
         internal SelectionRange(AccessibleText startObj, int startOffset, AccessibleText endObj, int endOffset, IA2Document document) : base(startObj, startOffset, endObj, endOffset, document, false)
@@ -186,7 +190,7 @@ namespace IA2Text
             int localStartOffset = r.StartOffset;
             int localEndOffset = r.EndOffset;
 
-            var diff = diff_match_patch.Default;
+            var diff = Dmp;
             int newInsertIndex = diff.diff_xIndex(diffs, localStartOffset, false);
             int newDeleteIndex = diff.diff_xIndex(diffs, localEndOffset, false);
 

@@ -8,6 +8,10 @@ namespace IA2Text;
 
 internal class CaretRange : IA2Range
 {
+    private readonly AccessibleText _acc;
+
+    private readonly int _caretOffset;
+
     public CaretRange(AccessibleText acc, IA2Document document, int? caretOffset = null)
         : base(acc, document, true)
     {

@@ -6,6 +6,7 @@ namespace IA2Text.Chrome
 {
     internal partial class ObsidianWindow : IA2Window
     {
+        private readonly Accessible2 _scroller;
 
         internal ObsidianWindow(Accessible2 editor, IA2Application application)
             : base(editor, application)

@@ -6,6 +6,8 @@ namespace IA2Text.Gecko
 {
     internal class GeckoWindow : IA2Window
     {
+        private readonly bool IsThunderbirdComposeWindow;
+
         internal GeckoWindow(Accessible2 editor, IA2Application application)
             : base(editor, application)
         {

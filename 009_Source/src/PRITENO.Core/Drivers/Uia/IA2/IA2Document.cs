@@ -61,9 +61,9 @@ public abstract class IA2Document : IA2Object, IDocument
 
 	internal Accessible2 Accessible { get; }
 
-	internal IA2Application Application { get; }
+	public override IA2Application Application { get; }
 
-	private IComparer<Accessible2> AccessibleComparer { get; }
+	internal IComparer<Accessible2> AccessibleComparer { get; }
 
 	public bool ShowInsertionsAndDeletionsInline => false;
 
@@ -87,7 +87,7 @@ public abstract class IA2Document : IA2Object, IDocument
 				if (acc.NSelections > 0)
 				{
 					var selStart = 0;
-					var selEnd = acc.GetSelection(0, ref selStart);
+					var selEnd = acc.GetSelection(0, out selStart);
 					if (TryFindSelectionStart(acc, selStart, out var startObj, out var startOffset) &&
 						TryFindSelectionEnd(acc, selEnd - 1, out var endObj, out var endOffset))
 					{
@@ -109,7 +109,7 @@ public abstract class IA2Document : IA2Object, IDocument
 							try
 							{
 								var selStart = 0;
-								var selEnd = obj.GetSelection(0, ref selStart);
+								var selEnd = obj.GetSelection(0, out selStart);
 								dispose = false;
 								if (selStart > selEnd)
 								{
@@ -483,7 +483,7 @@ public abstract class IA2Document : IA2Object, IDocument
 			var embeddedIndex = hypertext.GetHyperlinkIndex(offset);
 			var embeddedObj = hypertext.GetHyperlink(embeddedIndex).AsAccessibleText();
 			var embeddedOffset = 0;
-			embeddedObj.GetSelection(0, ref embeddedOffset);
+			embeddedObj.GetSelection(0, out embeddedOffset);
 			return TryFindSelectionStart(embeddedObj, embeddedOffset, out startObj, out startOffset);
 		}
 		else
@@ -508,7 +508,7 @@ public abstract class IA2Document : IA2Object, IDocument
 			var embeddedIndex = hypertext.GetHyperlinkIndex(offset);
 			var embeddedObj = hypertext.GetHyperlink(embeddedIndex).AsAccessibleText();
 			var selStart = 0;
-			var embeddedOffset = embeddedObj.GetSelection(0, ref selStart);
+			var embeddedOffset = embeddedObj.GetSelection(0, out selStart);
 			return TryFindSelectionEnd(embeddedObj, embeddedOffset - 1, out endObj, out endOffset);
 		}
 		else
@@ -545,6 +545,10 @@ public abstract class IA2Document : IA2Object, IDocument
 		}
 		return null;
 	}
+
+	protected abstract IEnumerable<IA2Paragraph> GetParagraphs();
+
+	protected abstract IA2Range GetCaretRangeCore();
 
 	/// <summary>
 	/// Every document should define a set of IA2 objects for template structure.
