@@ -66,7 +66,7 @@ namespace MelmeFen.Utils
                     var keyboard = Marshal.PtrToStructure<RAWKEYBOARD>(data);
                     if ((keyboard.Flags & RI_KEY_BREAK) == 0)
                     {
-                        KeyDown?.Invoke(this, new RawInputKeyboardEventArgs());
+                        KeyDown?.Invoke(this, new RawInputKeyboardEventArgs(keyboard.VKey));
                     }
                 }
                 else if (header.dwType == RIM_TYPEMOUSE)
@@ -201,6 +201,13 @@ namespace MelmeFen.Utils
     /// </summary>
     public class RawInputKeyboardEventArgs : HandledEventArgs
     {
+        public RawInputKeyboardEventArgs(int virtualKey)
+        {
+            VirtualKey = virtualKey;
+        }
+
+        /// <summary>The key's virtual-key code (VK_*).</summary>
+        public int VirtualKey { get; }
     }
 
     /// <summary>
