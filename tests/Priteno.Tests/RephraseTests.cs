@@ -1,0 +1,108 @@
+using System;
+using System.Drawing;
+using BrideDor;
+using BrideDor.PritenoService;
+using BrideDor.Rephrase;
+using BrideDor.ViewModels;
+using MelmeFen.Highlights;
+using MelmeFen.HighlightsOverlay;
+using MelmeFen.Realtime.ApiClasses;
+using MelmeFen.Realtime;
+using PRITENOTextObjectModel;
+using Xunit;
+
+namespace Priteno.Tests
+{
+    /// <summary>
+    /// The rephrase switch. Opening the popup needs a range's ITaskRunner, whose <c>Yield</c> returns
+    /// System.Windows.Threading.DispatcherPriorityAwaitable, which Mono lacks, so only the refusal is checked here.
+    /// </summary>
+    [Collection(TestDataFolder.SettingsFile)]
+    public class RephraseTests
+    {
+        [Fact]
+        public void RephraseOffInTheSettingsOpensNoPopupAndReleasesTheSelection()
+        {
+            var settings = PritenoSettings.Instance;
+            var before = settings.RephraseOn;
+            try
+            {
+                settings.RephraseOn = false;
+                var window = new FakeWindow();
+                var vm = new TestAnalysisViewModel(window);
+                var manager = new RephraseManager(window, vm, null);
+                var selection = new FakeRange();
+
+                Assert.False(manager.IsEnabled);
+                manager.ShowRephrasePopupAsync(selection).GetAwaiter().GetResult();
+
+                Assert.True(selection.Disposed);
+                manager.CloseRephraseToolbar();
+                manager.Dispose();
+            }
+            finally
+            {
+                settings.RephraseOn = before;
+            }
+        }
+
+        private class TestAnalysisViewModel : AnalysisViewModelBase
+        {
+            public TestAnalysisViewModel(IOverlaidWindow window)
+                : base(new PritenoSettings(), new PritenoService(), null, window, false, "doc", "Test", true, vm => null)
+            {
+            }
+
+            public override ApiLanguageEnum DefaultAnalysisLanguage => ApiLanguageEnum.EnUS;
+            protected override bool IsEmail => false;
+            public override void LoadDocumentTypeData(IDocument doc) { }
+            public override void SaveDocumentTypeData(IDocument doc) { }
+            protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
+        }
+
+        private sealed class FakeRange : IRange
+        {
+            public bool Disposed { get; private set; }
+            public IApplication Application => null;
+            public IDocument Document => null;
+            public int Start => 0;
+            public int End => 4;
+            public string Text => "Text";
+            public bool IsReadOnly => false;
+            public bool IsLive => false;
+            public bool CanGetDistanceBetweenEndpoints => true;
+            public ITaskRunner TaskRunner => null;
+            public bool IsEqual(IRange other) => ReferenceEquals(this, other);
+            public bool InRange(IRange other) => false;
+            public int CompareEndpoints(RangeEndpoint srcEndPoint, IRange targetRange, RangeEndpoint targetEndPoint) => 0;
+            public int MoveEnd(int count) => 0;
+            public void Dispose() => Disposed = true;
+        }
+
+        private sealed class FakeWindow : IOverlaidWindow
+        {
+            public ITaskRunner TextTaskRunner => null;
+            public bool SupportsVisibleWindow => false;
+            public bool SupportsHighlights => false;
+            public bool SupportsInlineAssistant => false;
+            public bool CanGetRangeEndpoints => true;
+            public HighlightPlacement HighlightPlacement => default;
+            public nint GetHwnd() => 0;
+            public IDocument GetDocument() => null;
+            public IWindow Window => null;
+            public ITextEditor TextEditor => null;
+            public Rectangle Bounds => Rectangle.Empty;
+            public PointF GetScale() => new PointF(1, 1);
+            public Windows.Win32.UI.HiDpi.DPI_AWARENESS_CONTEXT GetDpiAwarenessContext() => default;
+            public Rectangle GetCaretPosition() => Rectangle.Empty;
+            public bool TryGetCaretPosition(out Rectangle rect) { rect = Rectangle.Empty; return false; }
+            public bool HavePointersChanged() => false;
+            public ValueTuple<int, int> GetVisibleScreenLimitsAsDocPosition() => (0, int.MaxValue);
+            public void SetOverlayPosition(nint overlayHwnd) { }
+            public bool IsDisposed => false;
+            public event EventHandler Deactivated { add { } remove { } }
+            public event EventHandler Disposed { add { } remove { } }
+            public void Dispose() { }
+        }
+    }
+}
