@@ -20,6 +20,9 @@ namespace Priteno.Tests
     [Collection(TestDataFolder.SettingsFile)]
     public class RephraseTests
     {
+        // Sets the settings folder to the test run\'s before the settings are first read.
+        private readonly string Folder = TestDataFolder.Path;
+
         [Fact]
         public void RephraseOffInTheSettingsOpensNoPopupAndReleasesTheSelection()
         {
