@@ -81,31 +81,5 @@ namespace Priteno.Tests
             public int MoveEnd(int count) => 0;
             public void Dispose() => Disposed = true;
         }
-
-        private sealed class FakeWindow : IOverlaidWindow
-        {
-            public ITaskRunner TextTaskRunner => null;
-            public bool SupportsVisibleWindow => false;
-            public bool SupportsHighlights => false;
-            public bool SupportsInlineAssistant => false;
-            public bool CanGetRangeEndpoints => true;
-            public HighlightPlacement HighlightPlacement => default;
-            public nint GetHwnd() => 0;
-            public IDocument GetDocument() => null;
-            public IWindow Window => null;
-            public ITextEditor TextEditor => null;
-            public Rectangle Bounds => Rectangle.Empty;
-            public PointF GetScale() => new PointF(1, 1);
-            public Windows.Win32.UI.HiDpi.DPI_AWARENESS_CONTEXT GetDpiAwarenessContext() => default;
-            public Rectangle GetCaretPosition() => Rectangle.Empty;
-            public bool TryGetCaretPosition(out Rectangle rect) { rect = Rectangle.Empty; return false; }
-            public bool HavePointersChanged() => false;
-            public ValueTuple<int, int> GetVisibleScreenLimitsAsDocPosition() => (0, int.MaxValue);
-            public void SetOverlayPosition(nint overlayHwnd) { }
-            public bool IsDisposed => false;
-            public event EventHandler Deactivated { add { } remove { } }
-            public event EventHandler Disposed { add { } remove { } }
-            public void Dispose() { }
-        }
     }
 }
