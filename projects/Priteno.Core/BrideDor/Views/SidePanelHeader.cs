@@ -19,8 +19,8 @@ namespace BrideDor.Views
             Background = System.Windows.Media.Brushes.Transparent;
         }
 
-        public event RoutedEventHandler BackButtonClick;
+        public event System.EventHandler BackButtonClick;
 
-        public event RoutedEventHandler CloseButtonClick;
+        public event System.EventHandler CloseButtonClick;
     }
 }
