@@ -12,11 +12,23 @@ namespace BrideDor.Views.PwaReports.Summary
     public partial class WinSummaryReport
     {
         public WinSummaryReport(SummaryReportKind kind, IntPtr hwnd)
+            : this(new SummaryReportViewModel(kind))
         {
-            InitializeComponent();
             Hwnd = hwnd;
             OwnerHandle = hwnd;
-            VM = new SummaryReportViewModel(kind);
+        }
+
+        /// <summary>The desktop's report window: <paramref name="viewModel"/> (its SummaryReportViewModelBase) runs the report.</summary>
+        public WinSummaryReport(SummaryReportViewModel viewModel, Window owner)
+            : this(viewModel)
+        {
+            Owner = owner;
+        }
+
+        private WinSummaryReport(SummaryReportViewModel viewModel)
+        {
+            InitializeComponent();
+            VM = viewModel;
             VM.PropertyChanged += VM_PropertyChanged;
             DataContext = VM;
         }
