@@ -206,6 +206,7 @@ namespace Windows.Win32.UI.WindowsAndMessaging
 		SWP_NOMOVE = 0x00000002,
 		SWP_NOZORDER = 0x00000004,
 		SWP_NOACTIVATE = 0x00000010,
+		SWP_FRAMECHANGED = 0x00000020,
 	}
 
 	/// <summary>SYSTEM_METRICS_INDEX (GetSystemMetrics).</summary>
@@ -238,6 +239,7 @@ namespace Windows.Win32.UI.WindowsAndMessaging
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
 	public enum WINDOW_EX_STYLE : uint
 	{
+		WS_EX_DLGMODALFRAME = 0x00000001,
 		WS_EX_TRANSPARENT = 0x00000020,
 	}
 
