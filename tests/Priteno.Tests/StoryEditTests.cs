@@ -1,6 +1,8 @@
 using System.Linq;
+using System.Threading.Tasks;
 using BrideDor.StoryEdit;
 using Xunit;
+using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
 
 namespace Priteno.Tests
 {
@@ -27,6 +29,38 @@ namespace Priteno.Tests
             vm.RunManuscriptAnalysisCommand.Execute(null);
 
             Assert.Equal(CritiqueLauncherResult.RunManuscriptAnalysis, dismissedWith);
+        }
+
+        [Fact]
+        public async Task TheLoaderDocksAStoredReportAndFillsItFromTheReportHistory()
+        {
+            using (var server = new LocalApiServer((200, "{\"Html\": \"<p>Your chapter</p>\", \"TOC\": \"<ul/>\"}"), (200, "{}")))
+            {
+                var loader = ReportHistoryItemLoader.Create(() => new PritenoApiFactory(server.BaseUrl).ReportHistoryApi());
+                var docked = 0;
+                var back = 0;
+                loader.ReportDocked += (s, e) => docked++;
+                loader.BackRequested += (s, e) => back++;
+
+                var load = loader.LoadReportAsync(new ReportHistoryItemInfo("b1", "Critique"));
+                Assert.Equal(1, docked);
+                Assert.True(loader.Report.IsBusy);
+                await load;
+
+                Assert.False(loader.Report.IsBusy);
+                Assert.False(loader.Report.HasError);
+                Assert.Equal("<p>Your chapter</p>", loader.Report.Html);
+                Assert.Equal("<ul/>", loader.Report.Toc);
+                Assert.Equal("POST /api/ReportHistory/Report", server.Requests[0].Method + " " + server.Requests[0].Path);
+                Assert.Equal("{\"BlobName\":\"b1\"}", server.Requests[0].Body);
+
+                await loader.LoadReportAsync(new ReportHistoryItemInfo("b2", "Critique"));
+                Assert.True(loader.Report.HasError);
+                Assert.Null(loader.Report.Html);
+
+                loader.Report.BackCommand.Execute(null);
+                Assert.Equal(1, back);
+            }
         }
     }
 }

@@ -36,5 +36,15 @@ namespace TelroRia.SDK.Api
         {
             return CallAsync<object>("MarkAsNotified", "/api/ReportHistory/Notified", Method.POST, request);
         }
+
+        /// <summary>
+        /// Gets a stored report (its HTML and table of contents)
+        /// </summary>
+        /// <param name="request">The report</param>
+        /// <returns>Task of ReportHistoryItemResponse</returns>
+        public Task<ReportHistoryItemResponse> GetReportAsync(ReportHistoryItemRequest request)
+        {
+            return CallAsync<ReportHistoryItemResponse>("GetReport", "/api/ReportHistory/Report", Method.POST, request);
+        }
     }
 }
