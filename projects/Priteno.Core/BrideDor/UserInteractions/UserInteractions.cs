@@ -1,0 +1,138 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Interop;
+using BrideDor.Views.Controls;
+using BrideDor.Views.PopupWindow;
+using MelmeFen;
+using MelmeFen.HighlightsOverlay;
+using MelmeFen.Office;
+using MelmeFen.Rephrase;
+using MelmeFen.UserInteractions;
+using MelmeFen.ViewModels;
+using MelmeFen.ViewModels.Tags;
+using PRITENOTextObjectModel;
+
+namespace BrideDor.UserInteractions
+{
+    /// <summary>
+    /// What an editor's realtime check asks of the user (<see cref="IUserInteractions"/>): confirmations and messages as
+    /// <see cref="ContentDialog"/>s owned by <see cref="GetDialogOwner"/>, the suggestions popup through
+    /// <see cref="PopupWindow"/> (the subclass places it), the rephrase target, hiding popups. The desktop and Office
+    /// editors derive from it.
+    /// </summary>
+    public abstract class UserInteractions : IUserInteractions
+    {
+        private readonly IOverlaidWindow _window;
+        private bool _popupIsVisible;
+        private IOfficeRange _rephraseTarget;
+
+        /// <param name="window">The editor's window.</param>
+        /// <param name="getSelectionChangeTracking">Whether the editor's selection is tracked (kept for the subclasses' callers).</param>
+        /// <param name="analysisContext">The editor's analysis.</param>
+        protected UserInteractions(IOverlaidWindow window, Func<bool> getSelectionChangeTracking, IAnalysisContext analysisContext)
+        {
+            _window = window ?? throw new ArgumentNullException(nameof(window));
+        }
+
+        /// <summary>The suggestions popup's window; no <see cref="IPopupWindow"/> is written yet, and without one no popup shows.</summary>
+        public IPopupWindow PopupWindow { get; set; }
+
+        public IOfficeRange RephraseTarget
+        {
+            get => _rephraseTarget;
+            private set
+            {
+                _rephraseTarget = value;
+                RephraseTargetChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public virtual bool ShowPopupWindow => false;
+
+        public virtual bool AllowReportIncorrect => false;
+
+        public virtual bool AllowViewReportForGoal => false;
+
+        public bool IsMouseOverSuggestionsPopup => false;
+
+        public event EventHandler RephraseTargetChanged;
+
+        public event EventHandler<HidePopupEventArgs> HidingPopup;
+
+        public void ConfirmWithUser(object message, string caption, Action<bool> onResponse, string primaryButtonText = null, string secondaryButtonText = null)
+        {
+            var dialog = new ContentDialog { Title = caption, Content = message, PrimaryButtonText = primaryButtonText ?? "OK", SecondaryButtonText = secondaryButtonText ?? "Cancel" };
+            onResponse?.Invoke(ShowDialog(dialog));
+        }
+
+        public void ShowExclamation(string message, string caption)
+        {
+            ShowDialog(new ContentDialog { Title = caption, Content = message, PrimaryButtonText = "OK" });
+        }
+
+        public void ShowSuggestionsPopup(DocTagViewModel docTagViewModel, Point point = default)
+        {
+            if (PopupWindow == null)
+            {
+                return;
+            }
+
+            _popupIsVisible = true;
+            ShowSuggestionsPopupCore(docTagViewModel, point, _window, PopupWindow);
+        }
+
+        /// <summary>Marks <paramref name="targetRange"/> as the text being rephrased (the overlay highlights it) until the popup hides.</summary>
+        public Task ShowRephrasePopupAsync(IRange targetRange, RephraseOptionsBase options, CancellationToken cancellationToken)
+        {
+            RephraseTarget = targetRange == null ? null : CreateRephraseTargetRange(targetRange);
+            return Task.CompletedTask;
+        }
+
+        public bool PopupIsVisible() => _popupIsVisible;
+
+        public virtual void HelpPopup(HelpPageViewModel help, System.Windows.Rect helpLocation)
+        {
+            HelpPopupWindow.Popup(help, helpLocation, null);
+        }
+
+        public virtual void HidePopup(HidePopupReason reason = HidePopupReason.Unknown)
+        {
+            HidingPopup?.Invoke(this, new HidePopupEventArgs(reason));
+            _popupIsVisible = false;
+            if (RephraseTarget != null)
+            {
+                RephraseTarget = null;
+            }
+        }
+
+        /// <summary>The client has no API to report a suggestion as wrong: the suggestion is ignored.</summary>
+        public void ReportIncorrectSuggestion(DocTagViewModel tag, bool moveNext)
+        {
+            tag.Ignore(moveNext);
+        }
+
+        public virtual void NotifyEditorLostFocus()
+        {
+        }
+
+        protected abstract void ShowSuggestionsPopupCore(DocTagViewModel docTagViewModel, Point point, IOverlaidWindow window, IPopupWindow popup);
+
+        protected abstract IOfficeRange CreateRephraseTargetRange(IRange range);
+
+        /// <summary>The window that owns the dialogs; none by default.</summary>
+        protected virtual nint GetDialogOwner() => IntPtr.Zero;
+
+        /// <summary>The window the dialogs show over when they have no owner: the editor's.</summary>
+        protected virtual nint GetDialogPlacementTarget() => _window.GetHwnd();
+
+        private bool ShowDialog(ContentDialog dialog)
+        {
+            var owner = GetDialogOwner();
+            new WindowInteropHelper(dialog).Owner = owner != IntPtr.Zero ? owner : GetDialogPlacementTarget();
+            dialog.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+            return dialog.ShowDialog() == true;
+        }
+    }
+}
