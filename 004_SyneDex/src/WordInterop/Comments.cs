@@ -9,7 +9,7 @@ namespace Microsoft.Office.Interop.Word
     [Guid("00020940-0000-0000-C000-000000000046")]
     [TypeIdentifier]
     [DefaultMember("Item")]
-    public interface Comments : System.Collections.IEnumerable
+    public partial interface Comments : System.Collections.IEnumerable
     {
         [DispId(2)]
         int Count { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(2)] get; }

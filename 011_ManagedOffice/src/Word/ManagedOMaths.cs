@@ -14,7 +14,7 @@ namespace ManagedOffice
 
         public IEnumerator<ManagedOMath> GetEnumerator()
         {
-            return GetEnumerator(ManagedObject, x => new ManagedOMath(x));
+            return GetEnumerator<OMath, ManagedOMath>(ManagedObject, x => new ManagedOMath(x));
         }
 
 

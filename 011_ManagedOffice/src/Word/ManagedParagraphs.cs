@@ -16,7 +16,7 @@ namespace ManagedOffice
 
         public IEnumerator<ManagedParagraph> GetEnumerator()
         {
-            return GetEnumerator(ManagedObject, x => new ManagedParagraph(x));
+            return GetEnumerator<Paragraph, ManagedParagraph>(ManagedObject, x => new ManagedParagraph(x));
         }
 
 

@@ -150,12 +150,12 @@ namespace ManagedOffice
             }
         }
 
-        public ManagedRange Next(WdUnits unit, int count)
+        public ManagedRange Next(WdUnits unit, int count = 1)
         {
             return Wrap(ManagedObject.Next(unit, count), x => new ManagedRange(x));
         }
 
-        public ManagedRange Previous(WdUnits unit, int count)
+        public ManagedRange Previous(WdUnits unit, int count = 1)
         {
             return Wrap(ManagedObject.Previous(unit, count), x => new ManagedRange(x));
         }
@@ -223,7 +223,7 @@ namespace ManagedOffice
                             {
                                 using (var view = window.View)
                                 {
-                                    if (view.RevisionsMode != WdRevisionsView.wdRevisionsViewFinal)
+                                    if (view.RevisionsView != WdRevisionsView.wdRevisionsViewFinal)
                                     {
                                         using (var filter = view.RevisionsFilter)
                                         {

@@ -14,7 +14,7 @@ namespace ManagedOffice
 
         public IEnumerator<ManagedRevision> GetEnumerator()
         {
-            return GetEnumerator(ManagedObject, x => new ManagedRevision(x));
+            return GetEnumerator<Revision, ManagedRevision>(ManagedObject, x => new ManagedRevision(x));
         }
 
 

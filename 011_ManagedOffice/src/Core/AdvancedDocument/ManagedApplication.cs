@@ -46,6 +46,11 @@ namespace ManagedOffice
         public Application ManagedObject => InnerObject as Application;
 
         /// <summary>
+        /// Whether the wrapper still holds its COM object (it has not been disposed).
+        /// </summary>
+        public bool IsManagedObjectValid(ManagedObject obj) => obj != null && !obj.IsDisposed && obj.InnerObject != null;
+
+        /// <summary>
         /// The collection of the <see cref="ManagedDocument"/> objects that correspond
         /// to all of the currently open documents.
         /// </summary>

@@ -3,6 +3,7 @@ namespace MelmeFen.Highlights
     public enum HighlightPlacement
     {
         OutsideBoundingBox = 0,
-        InsideBoundingBox = 1
+        InsideBoundingBox = 1,
+        InOverLay = 2
     }
 }

@@ -1,4 +1,3 @@
-using PriorityQueue;
 using MelmeFen.Dpi;
 using MelmeFen.Utils;
 using System;
@@ -81,7 +80,7 @@ namespace MelmeFen.HighlightsOverlay
                 using var selection = window.Selection;
                 using var selectionRange = selection.Range;
                 int x = 0, y = 0, width = 0, height = 0;
-                window.GetPoint(ref x, ref y, ref width, ref height, selectionRange);
+                window.GetPoint(out x, out y, out width, out height, selectionRange);
                 rect = new Rectangle(x, y, width, height);
                 return true;
             }
@@ -148,7 +147,7 @@ namespace MelmeFen.HighlightsOverlay
 
         #region Word Specific
 
-        public (int startDocPosition, int endDocPosition) GetVisibleScreenLimitsAsDocPosition()
+        public ValueTuple<int, int> GetVisibleScreenLimitsAsDocPosition()
         {
             _cachedVisibleScreenLimits = GetVisibleScreenLimitsAsDocPositionCore();
             return _cachedVisibleScreenLimits;

@@ -12,13 +12,13 @@ namespace MelmeFen.Utils
                 switch (language.Value)
                 {
                     case WdLanguageID.wdEnglishUS:
-                        return ApiLanguageEnum.en_US;
+                        return ApiLanguageEnum.EnUS;
                     case WdLanguageID.wdEnglishUK:
-                        return ApiLanguageEnum.en_GB;
+                        return ApiLanguageEnum.EnUK;
                     case WdLanguageID.wdEnglishAUS:
-                        return ApiLanguageEnum.en_AU;
+                        return ApiLanguageEnum.EnAU;
                     case WdLanguageID.wdEnglishCanadian:
-                        return ApiLanguageEnum.en_CA;
+                        return ApiLanguageEnum.EnCA;
                     case WdLanguageID.wdEnglishNewZealand:
                     case WdLanguageID.wdEnglishIreland:
                     case WdLanguageID.wdEnglishSouthAfrica:
@@ -29,7 +29,7 @@ namespace MelmeFen.Utils
                     case WdLanguageID.wdEnglishZimbabwe:
                     case WdLanguageID.wdEnglishPhilippines:
                     case WdLanguageID.wdEnglishIndonesia:
-                        return ApiLanguageEnum.en_Global;
+                        return ApiLanguageEnum.En;
                 }
             return null;
         }

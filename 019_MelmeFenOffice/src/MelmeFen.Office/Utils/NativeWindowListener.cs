@@ -116,7 +116,7 @@ namespace MelmeFen.Utils
         private bool HasPositionChanged()
         {
             var rect = new RECT();
-            if (PInvoke.GetWindowRect(_windowHwnd, ref rect))
+            if (PInvoke.GetWindowRect(_windowHwnd, out rect))
             {
                 bool hasChanged = _previousRect.top != rect.top || _previousRect.bottom != rect.bottom || _previousRect.right != rect.right || _previousRect.left != rect.left;
                 _previousRect = rect;

@@ -89,7 +89,7 @@ namespace MelmeFen.Realtime
             int left = 0, top = 0, width = 0, height = 0;
             if (_window.SupportsVisibleWindow && _window.Window != null)
             {
-                ((ManagedWindow)_window.Window).GetPoint(ref left, ref top, ref width, ref height, paraRange);
+                ((ManagedWindow)_window.Window).GetPoint(out left, out top, out width, out height, paraRange);
                 return height;
             }
 

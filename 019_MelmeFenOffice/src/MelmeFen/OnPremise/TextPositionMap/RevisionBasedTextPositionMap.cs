@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using MelmeFen.Intellisense;
 using MelmeFen.Office;
 using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;

@@ -10,8 +10,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows;
 using PRITENOTextObjectModel;
-using Document = PRITENOTextObjectModel.Document;
-using Field = PRITENOTextObjectModel.Field;
 using Range = Microsoft.Office.Interop.Word.Range;
 
 namespace MelmeFen.TextPositionMaps

@@ -63,7 +63,7 @@ namespace MelmeFen.TextPositionMaps
             if (OfficeVersion.Is2013OrNewer && !useLegacyImplementation)
             {
                 string adjustedText = null;
-                range.TryGetReducedText(ref adjustedText);
+                range.TryGetReducedText(out adjustedText);
 
                 return new TextOffsetMap(origText, adjustedText);
             }
