@@ -36,7 +36,7 @@ namespace BrideDor.UserInteractions
             _window = window ?? throw new ArgumentNullException(nameof(window));
         }
 
-        /// <summary>The suggestions popup's window; no <see cref="IPopupWindow"/> is written yet, and without one no popup shows.</summary>
+        /// <summary>The suggestions popup's window (a <see cref="SuggestionsPopupWindow"/>, set by the editor); without one no popup shows.</summary>
         public IPopupWindow PopupWindow { get; set; }
 
         public IOfficeRange RephraseTarget

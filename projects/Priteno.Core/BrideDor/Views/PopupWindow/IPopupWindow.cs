@@ -6,6 +6,6 @@ namespace BrideDor.Views.PopupWindow
     /// <summary>The window that shows a suggestion's popup at a point of the screen.</summary>
     public interface IPopupWindow
     {
-        void ShowPopup(DocTagViewModel docTagViewModel, Point point);
+        void ShowPopup(DocTagViewModel docTagViewModel, System.Drawing.Point point);
     }
 }
