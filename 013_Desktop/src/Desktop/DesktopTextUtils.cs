@@ -32,7 +32,7 @@ namespace MelmeFen
 
             var range = (IAutomationRange)tag.Range.GetRange();
             IRange result = null;
-            if (range.TryGetContainingSentence(ref result))
+            if (range.TryGetContainingSentence(out result))
             {
                 return result;
             }
@@ -178,7 +178,7 @@ namespace MelmeFen
             await ThreadSwitcher.ResumeBackground();
             try
             {
-                var sentences = Segmenter.Segment(blockText, Language.ENGLISH);
+                var sentences = Segmenter.Segment(blockText, Language.English);
                 var text = blockText;
                 for (int i = 0; i < sentences.Count; i++)
                 {
@@ -223,9 +223,9 @@ namespace MelmeFen
                         bool supportsNavigation = SupportsNavigation(selection.Application.EditorInfo);
 
                         return new GetSentenceResult(
-                            result: firstRange,
-                            currentIndex: 0,
-                            sentencesCount: supportsNavigation ? sentences.Length : 0);
+                            sentence: firstRange,
+                            sentenceIndex: 0,
+                            sentenceCount: supportsNavigation ? sentences.Length : 0);
                     }
                     catch (Exception ex)
                     {
@@ -262,9 +262,9 @@ namespace MelmeFen
                             bool supportsNavigation = SupportsNavigation(selection.Application.EditorInfo);
 
                             return new GetSentenceResult(
-                                result: firstRange,
-                                currentIndex: 0,
-                                sentencesCount: supportsNavigation ? sentences.Length : 0);
+                                sentence: firstRange,
+                                sentenceIndex: 0,
+                                sentenceCount: supportsNavigation ? sentences.Length : 0);
                         }
                     }
                     catch (Exception ex)
@@ -286,7 +286,7 @@ namespace MelmeFen
             var paragraph = selection.GetParagraph();
             string paraText = paragraph.Text;
             int selectionStart = 0, selectionEnd = 0;
-            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, ref selectionStart, ref selectionEnd))
+            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, out selectionStart, out selectionEnd))
             {
                 return null;
             }
@@ -298,9 +298,9 @@ namespace MelmeFen
                 if (highlightRange != null)
                 {
                     return new GetSentenceResult(
-                        result: highlightRange,
-                        currentIndex: 0,
-                        sentencesCount: sentences.Length);
+                        sentence: highlightRange,
+                        sentenceIndex: 0,
+                        sentenceCount: sentences.Length);
                 }
             }
             catch (Exception ex)
@@ -323,9 +323,9 @@ namespace MelmeFen
             {
                 var sentences = GetSentencesAfterOffset(selection, firstSentence.Start).ToArray();
                 return new GetSentenceResult(
-                    result: selection.GetParagraph().GetHighlightRange(firstSentence.Start, firstSentence.End - 1, firstSentence.Text),
-                    currentIndex: 0,
-                    sentencesCount: 1 + sentences.Length);
+                    sentence: selection.GetParagraph().GetHighlightRange(firstSentence.Start, firstSentence.End - 1, firstSentence.Text),
+                    sentenceIndex: 0,
+                    sentenceCount: 1 + sentences.Length);
             }
 
             return null;
@@ -358,9 +358,9 @@ namespace MelmeFen
                         int nextIndex = SentenceUtils.FindIndexOfSentence(sentences, currentStart, currentEnd) + 1;
                         var sentence = sentences[nextIndex];
                         return new GetSentenceResult(
-                            result: GetSubrange(expandedSelection, sentence.Start, sentence.End),
-                            currentIndex: nextIndex,
-                            sentencesCount: sentences.Length);
+                            sentence: GetSubrange(expandedSelection, sentence.Start, sentence.End),
+                            sentenceIndex: nextIndex,
+                            sentenceCount: sentences.Length);
                     }
                     catch (Exception ex)
                     {
@@ -420,8 +420,8 @@ namespace MelmeFen
             var paragraph = selection.GetParagraph();
             string paraText = paragraph.Text;
             int selectionStart = 0, selectionEnd = 0, currentStart = 0, currentEnd = 0;
-            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, ref selectionStart, ref selectionEnd) ||
-                !paragraph.TryGetCharacterOffsets(current.StartOffset, current.EndOffset, ref currentStart, ref currentEnd))
+            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, out selectionStart, out selectionEnd) ||
+                !paragraph.TryGetCharacterOffsets(current.StartOffset, current.EndOffset, out currentStart, out currentEnd))
             {
                 return null;
             }
@@ -434,9 +434,9 @@ namespace MelmeFen
                 if (highlightRange != null)
                 {
                     return new GetSentenceResult(
-                        result: highlightRange,
-                        currentIndex: nextIndex,
-                        sentencesCount: sentences.Length);
+                        sentence: highlightRange,
+                        sentenceIndex: nextIndex,
+                        sentenceCount: sentences.Length);
                 }
             }
             catch (Exception ex)
@@ -456,7 +456,7 @@ namespace MelmeFen
             selection.ClampToParagraph();
 
             int sentenceStart = 0, sentenceEnd = 0;
-            string text = selection.StartObject.GetTextAfterOffset(current.StartOffset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, ref sentenceStart, ref sentenceEnd);
+            string text = selection.StartObject.GetTextAfterOffset(current.StartOffset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, out sentenceStart, out sentenceEnd);
             if (!string.IsNullOrEmpty(text))
             {
                 var sentencesBefore = GetSentencesBeforeOffset(selection, sentenceStart).ToArray();
@@ -465,10 +465,10 @@ namespace MelmeFen
                 string nextText = text.TrimEnd();
                 sentenceEnd -= (text.Length - nextText.Length);
                 return new GetSentenceResult(
-                    result: selection.GetParagraph().GetHighlightRange(sentenceStart, sentenceEnd - 1, nextText),
-                    currentIndex: sentencesBefore.Length,
+                    sentence: selection.GetParagraph().GetHighlightRange(sentenceStart, sentenceEnd - 1, nextText),
+                    sentenceIndex: sentencesBefore.Length,
                     //+1 for the current sentence
-                    sentencesCount: sentencesBefore.Length + 1 + sentencesAfter.Length);
+                    sentenceCount: sentencesBefore.Length + 1 + sentencesAfter.Length);
             }
 
             return null;
@@ -501,9 +501,9 @@ namespace MelmeFen
                         int prevIndex = SentenceUtils.FindIndexOfSentence(sentences, currentStart, currentEnd) - 1;
                         var sentence = sentences[prevIndex];
                         return new GetSentenceResult(
-                            result: GetSubrange(expandedSelection, sentence.Start, sentence.End),
-                            currentIndex: prevIndex,
-                            sentencesCount: sentences.Length);
+                            sentence: GetSubrange(expandedSelection, sentence.Start, sentence.End),
+                            sentenceIndex: prevIndex,
+                            sentenceCount: sentences.Length);
                     }
                     catch (Exception ex)
                     {
@@ -564,8 +564,8 @@ namespace MelmeFen
             var paragraph = selection.GetParagraph();
             string paraText = paragraph.Text;
             int selectionStart = 0, selectionEnd = 0, currentStart = 0, currentEnd = 0;
-            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, ref selectionStart, ref selectionEnd) ||
-                !paragraph.TryGetCharacterOffsets(current.StartOffset, current.EndOffset, ref currentStart, ref currentEnd))
+            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, out selectionStart, out selectionEnd) ||
+                !paragraph.TryGetCharacterOffsets(current.StartOffset, current.EndOffset, out currentStart, out currentEnd))
             {
                 return null;
             }
@@ -578,9 +578,9 @@ namespace MelmeFen
                 if (highlightRange != null)
                 {
                     return new GetSentenceResult(
-                        result: highlightRange,
-                        currentIndex: prevIndex,
-                        sentencesCount: sentences.Length);
+                        sentence: highlightRange,
+                        sentenceIndex: prevIndex,
+                        sentenceCount: sentences.Length);
                 }
             }
             catch (Exception ex)
@@ -596,7 +596,7 @@ namespace MelmeFen
             selection.ClampToParagraph();
 
             int sentenceStart = 0, sentenceEnd = 0;
-            string text = selection.StartObject.GetTextBeforeOffset(current.StartOffset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, ref sentenceStart, ref sentenceEnd);
+            string text = selection.StartObject.GetTextBeforeOffset(current.StartOffset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, out sentenceStart, out sentenceEnd);
             if (!string.IsNullOrEmpty(text))
             {
                 var sentencesBefore = GetSentencesBeforeOffset(selection, sentenceStart).ToArray();
@@ -605,10 +605,10 @@ namespace MelmeFen
                 var trimmedText = text.TrimEnd();
                 sentenceEnd -= (text.Length - trimmedText.Length);
                 return new GetSentenceResult(
-                    result: selection.GetParagraph().GetHighlightRange(sentenceStart, sentenceEnd - 1, trimmedText),
-                    currentIndex: sentencesBefore.Length,
+                    sentence: selection.GetParagraph().GetHighlightRange(sentenceStart, sentenceEnd - 1, trimmedText),
+                    sentenceIndex: sentencesBefore.Length,
                     //+1 for the current sentence
-                    sentencesCount: sentencesBefore.Length + 1 + sentencesAfter.Length);
+                    sentenceCount: sentencesBefore.Length + 1 + sentencesAfter.Length);
             }
 
             return null;
@@ -664,7 +664,7 @@ namespace MelmeFen
                     try
                     {
                         var sentences = await Task.Run(() => GetSentencesInSelection(paraText, selectionStart, selectionEnd, skippedLength).ToArray()).WithUIContext();
-                        return expandedSelection.GetHighlightRange(sentences.First().Start, sentences.Last().End - 1);
+                        return expandedSelection.GetHighlightRange(sentences.First().Start, sentences.Last().End - 1, null);
                     }
 
                     catch (Exception ex)
@@ -686,7 +686,7 @@ namespace MelmeFen
             var paragraph = selection.GetParagraph();
             string paraText = paragraph.Text;
             int selectionStart = 0, selectionEnd = 0;
-            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, ref selectionStart, ref selectionEnd))
+            if (!paragraph.TryGetCharacterOffsets(selection.StartOffset, selection.EndOffset, out selectionStart, out selectionEnd))
             {
                 return null;
             }
@@ -717,7 +717,7 @@ namespace MelmeFen
                 var paragraph = selection.GetParagraph();
                 try
                 {
-                    return paragraph.GetHighlightRange(firstSentence.Start, lastSentence.End - 1);
+                    return paragraph.GetHighlightRange(firstSentence.Start, lastSentence.End - 1, null);
                 }
                 catch (Exception ex)
                 {
@@ -805,7 +805,7 @@ namespace MelmeFen
             for (int i = 0; i < 1000; i++)
             {
                 int nextEnd = 0;
-                text = range.StartObject.GetTextBeforeOffset(offset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, ref nextStart, ref nextEnd);
+                text = range.StartObject.GetTextBeforeOffset(offset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, out nextStart, out nextEnd);
                 if (string.IsNullOrEmpty(text) || nextStart == -1 || nextEnd == -1 || nextEnd <= rangeStart || nextStart >= rangeEnd)
                 {
                     break;
@@ -824,7 +824,7 @@ namespace MelmeFen
             for (int i = 0; i < 1000; i++)
             {
                 int nextEnd = 0;
-                text = range.StartObject.GetTextAfterOffset(offset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, ref nextStart, ref nextEnd);
+                text = range.StartObject.GetTextAfterOffset(offset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, out nextStart, out nextEnd);
                 if (string.IsNullOrEmpty(text) || nextStart == -1 || nextEnd == -1 || nextEnd <= rangeStart || nextStart >= rangeEnd)
                 {
                     break;
@@ -841,7 +841,7 @@ namespace MelmeFen
         private SentenceInfo FindFirstSentence(IA2Range selection)
         {
             int sentenceStart = 0, sentenceEnd = 0;
-            string text = selection.StartObject.GetTextAtOffset(selection.StartOffset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, ref sentenceStart, ref sentenceEnd);
+            string text = selection.StartObject.GetTextAtOffset(selection.StartOffset, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, out sentenceStart, out sentenceEnd);
             if (!string.IsNullOrEmpty(text))
             {
                 string trimmed = text.TrimEx();
@@ -863,11 +863,11 @@ namespace MelmeFen
         private SentenceInfo FindLastSentence(IA2Range selection)
         {
             int sentenceStart = 0, sentenceEnd = 0;
-            string text = selection.EndObject.GetTextAtOffset(selection.EndOffset - 1, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, ref sentenceStart, ref sentenceEnd);
+            string text = selection.EndObject.GetTextAtOffset(selection.EndOffset - 1, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, out sentenceStart, out sentenceEnd);
             if (string.IsNullOrEmpty(text))
             {
                 //Could happen at the paragraph mark
-                text = selection.EndObject.GetTextBeforeOffset(selection.EndOffset - 1, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, ref sentenceStart, ref sentenceEnd);
+                text = selection.EndObject.GetTextBeforeOffset(selection.EndOffset - 1, IA2TextBoundaryType.IA2_TEXT_BOUNDARY_SENTENCE, out sentenceStart, out sentenceEnd);
             }
             if (!string.IsNullOrEmpty(text))
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using MelmeFen.Text;
+using MelmeFen.TextPositionMaps;
 using MelmeFen.ViewModels.Interfaces;
 using PRITENOTextObjectModel;
 using IA2IRange = IA2Text.IA2Range;

@@ -1,6 +1,5 @@
 using AutomationCommon;
 using System;
-using MelmeFen.Highlighter;
 using MelmeFen.HighlightsOverlay;
 using UIAutomationClient;
 using UIAText;

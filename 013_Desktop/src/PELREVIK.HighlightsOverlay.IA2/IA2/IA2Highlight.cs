@@ -7,7 +7,7 @@ namespace MelmeFen.WordHighlights
 
     public class IA2Highlight : IA2RangeWrapper
     {
-        public IA2Highlight(IA2Range range, Color color, string originalText, RangeBackgroundStyle backgroundStyle)
+        public IA2Highlight(IA2Range range, Color color, string originalText, RangeBackgroundStyle backgroundStyle = RangeBackgroundStyle.None)
             : base(range, originalText)
         {
             this.UnderlineColor = color;

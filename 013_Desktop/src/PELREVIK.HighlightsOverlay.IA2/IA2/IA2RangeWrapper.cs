@@ -1,7 +1,6 @@
 namespace MelmeFen.WordHighlights
 {
     using AutomationCommon;
-    using Diagnostics;
     using Highlights;
     using Office;
     using PRITENOTextObjectModel;
@@ -83,7 +82,7 @@ namespace MelmeFen.WordHighlights
 
             void ChangeText(string newText)
             {
-                if (_range.Application.EditorInfo.App == AutomationCommon.EditorApp.MSWord &&
+                if (_range.Application.EditorInfo.App == AutomationCommon.EditorApp.Word &&
                     _range.Text == newText + " ")
                 {
                     if (_range.SelectEnd())

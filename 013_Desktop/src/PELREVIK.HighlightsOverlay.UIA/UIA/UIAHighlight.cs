@@ -6,7 +6,7 @@ namespace MelmeFen.WordHighlights
 
     public class UIAHighlight : UIARangeWrapper
     {
-        public UIAHighlight(UIARange range, Color color, string originalText, RangeBackgroundStyle backgroundStyle)
+        public UIAHighlight(UIARange range, Color color, string originalText, RangeBackgroundStyle backgroundStyle = RangeBackgroundStyle.None)
             : base(range, originalText)
         {
             this.UnderlineColor = color;

@@ -5,7 +5,6 @@ namespace MelmeFen.WordHighlights
     using UIAText;
     using PRITENOTextObjectModel;
     using System;
-    using Diagnostics;
 
     public class UIARangeWrapper : RangeWrapper
     {

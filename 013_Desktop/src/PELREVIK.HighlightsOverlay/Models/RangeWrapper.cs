@@ -2,9 +2,7 @@ namespace MelmeFen.WordHighlights
 {
     using System;
     using System.Drawing;
-    using Autocorrections;
     using AutomationCommon;
-    using GrammarCheckers;
     using HighlightsOverlay;
     using IA2Text;
     using Office;
@@ -12,7 +10,6 @@ namespace MelmeFen.WordHighlights
     using PRITENOTextObjectModel;
     using Realtime;
     using UIAText;
-    using Diagnostics;
     using Highlights;
 
     public abstract class RangeWrapper : IOfficeRange

@@ -43,7 +43,7 @@ namespace MelmeFen.HighlightsOverlay
             _textEditorListener.MouseLeftButtonDown += HandleMouseLeftButtonDown;
             _textEditorListener.MouseLeftButtonUp += HandleMouseLeftButtonUp;
 
-            if (EditorInfo.App == EditorApp.OUTLOOK)
+            if (EditorInfo.App == EditorApp.Outlook)
             {
                 _textEditorListener.MouseRightButtonDown += HandleMouseRightButtonDown;
             }
@@ -132,13 +132,13 @@ namespace MelmeFen.HighlightsOverlay
                 case EditorApp.ONENOTE_2013_DESKTOP:
                     return 200;
                 case EditorApp.WORD_FOR_MAC:
-                case EditorApp.OUTLOOK:
-                case EditorApp.ONENOTE:
+                case EditorApp.Outlook:
+                case EditorApp.OneNote:
                     return 150;
                 default:
                     switch (EditorInfo.Type)
                     {
-                        case EditorType.DOCUMENT:
+                        case EditorType.Document:
                         case EditorType.URL:
                             return 50;
                         default:

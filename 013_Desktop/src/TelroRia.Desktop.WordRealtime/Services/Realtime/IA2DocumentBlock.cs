@@ -129,7 +129,7 @@ namespace MelmeFen.Realtime {
             // HAVE NO IDEA HOW TO DISCOVER THIS!
             var formats = new List<ApiTextFormatting>();
             if (_para.IsListItem) {
-                formats.Add(new ApiTextFormatting { Start = 0, End = length, FormattingType=ApiTextFormatting.FormattingTypeEnum.ListStyle });
+                formats.Add(new ApiTextFormatting { Start = 0, End = length, FormattingType=ApiTextFormatting.FormattingTypeEnum.ListItem });
             }
             
             return formats.ToArray();
@@ -152,7 +152,7 @@ namespace MelmeFen.Realtime {
         {
             VerifyAccess();
             try {
-                var highlightRange = _para.GetHighlightRange(tagStartPosInDoc, tagEndPosInDoc, tagText, excludeAttributes: false);
+                var highlightRange = _para.GetHighlightRange(tagStartPosInDoc, tagEndPosInDoc, tagText);
                 if (highlightRange != null) {
                     return new IA2Highlight(highlightRange, tagColor, tagText);
                 }

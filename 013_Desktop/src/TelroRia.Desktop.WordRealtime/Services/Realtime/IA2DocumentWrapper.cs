@@ -92,7 +92,7 @@ namespace MelmeFen.Realtime {
                 }
                 else
                 {
-                    if (e.Action == TextChangeAction.Insert && _document.Application.EditorInfo.App == EditorApp.Web) { 
+                    if (e.Action == TextChangeAction.Inserted && _document.Application.EditorInfo.App == EditorApp.Web) { 
                         // Firefox responds to pressing Enter with a text change but no
                         // paragraph changed event. Chrome does not have this problem.
                         QueueCheckAllBlocks(100); // Quicker! Chrome needs it for cursor position.

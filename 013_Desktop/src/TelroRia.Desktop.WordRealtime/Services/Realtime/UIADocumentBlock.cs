@@ -24,6 +24,17 @@ namespace MelmeFen.Realtime
 
 		#endregion
 
+		#region Constructors
+
+		public UIADocumentBlock(UIAText.UIARange paraRange, IUserSettings userSettings)
+		{
+			_paraRange = paraRange;
+			_userSettings = userSettings;
+			_paraRange.Disposed += OnParaRangeDisposed;
+		}
+
+		#endregion
+
 		#region IDocumentRange Members
 
 		public bool IsDisposed { get; private set; }
@@ -128,7 +139,7 @@ namespace MelmeFen.Realtime
 				formats.Add(new ApiTextFormatting { Start = 0, End = length, FormattingType=ApiTextFormatting.FormattingTypeEnum.Heading });
 			} else if (style == UIAText.AutomationStyleId.BulletedList
 					|| style == UIAText.AutomationStyleId.NumberedList) {
-				formats.Add(new ApiTextFormatting { Start = 0, End = length, FormattingType=ApiTextFormatting.FormattingTypeEnum.ListStyle });
+				formats.Add(new ApiTextFormatting { Start = 0, End = length, FormattingType=ApiTextFormatting.FormattingTypeEnum.ListItem });
 			}
 			return formats.ToArray();
 		}
@@ -151,7 +162,7 @@ namespace MelmeFen.Realtime
 		{
 			VerifyAccess();
 			try {
-				var highlightRange = _paraRange.GetHighlightRange(tagStartPosInDoc, tagEndPosInDoc, tagText, excludeAttributes: false);
+				var highlightRange = _paraRange.GetHighlightRange(tagStartPosInDoc, tagEndPosInDoc, tagText);
 				if (highlightRange != null) {
 					return new UIAHighlight(highlightRange, tagColor, tagText);
 				} else {
