@@ -1,5 +1,6 @@
 using AutomationCommon;
 using IA2Text;
+using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;
