@@ -6,6 +6,8 @@ namespace ManagedOffice
 
         public int Count => this.ManagedObject.Count;
 
+        public ManagedStyle this[object index] => Wrap(this.ManagedObject[index], x => new ManagedStyle(x));
+
         public ManagedStyles(Microsoft.Office.Interop.Word.Styles comObject)
             : base(comObject)
         {

@@ -545,9 +545,9 @@ namespace MelmeFen.Realtime
                 var window = _window.Window;
                 try
                 {
-                    active = window?.Active ?? false;
+                    active = (window as ManagedWindow)?.Active ?? false;
                 }
-                catch (COMException e) when (ComHelper.GetHResult(e) == 0x800A16C1)
+                catch (COMException e) when (e.GetHResult() == 0x800A16C1)
                 {
                     _doubleChecker?.Dispose();
                     _doubleChecker = null;
@@ -673,7 +673,7 @@ namespace MelmeFen.Realtime
             }
             catch (Exception e)
             {
-                e.LogError();
+                GlobalExceptionHandler.LogError(e);
             }
             finally
             {

@@ -20,6 +20,11 @@ namespace ManagedOffice
         public int Count { get { return ManagedObject.Count; } }
 
         /// <summary>
+        /// Gets the bookmark with the given name or index.
+        /// </summary>
+        public ManagedBookmark this[object index] => Wrap(ManagedObject[index], x => new ManagedBookmark(x));
+
+        /// <summary>
         /// Gets or sets a value that indicates whether hidden bookmarks and bookmarks in 
         /// deleted tracked revisions are part of the Bookmarks collection.
         /// </summary>

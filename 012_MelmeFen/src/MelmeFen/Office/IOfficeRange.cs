@@ -166,7 +166,8 @@ namespace MelmeFen.Office
     public enum RangeBackgroundStyle
     {
         None,
-        Solid
+        Solid,
+        Pattern
     }
 
     public enum RangeUnderlineStyle

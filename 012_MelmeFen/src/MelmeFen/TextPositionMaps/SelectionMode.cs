@@ -4,6 +4,8 @@ namespace MelmeFen.TextPositionMaps
     {
         Selection,
         Paragraph,
-        All
+        All,
+        SelectionExact,
+        SelectionFull
     }
 }

@@ -4,6 +4,7 @@ namespace MelmeFen.ViewModels
     {
         None = 0,
         English = 1,
-        German = 2
+        German = 2,
+        All = 3 // no filter: every language
     }
 }

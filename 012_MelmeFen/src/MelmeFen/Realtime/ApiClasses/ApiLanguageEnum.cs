@@ -8,6 +8,7 @@ namespace MelmeFen.Realtime.ApiClasses
         EnAU,
         EnCA,
         En,
-        Es
+        Es,
+        Unknown
     }
 }

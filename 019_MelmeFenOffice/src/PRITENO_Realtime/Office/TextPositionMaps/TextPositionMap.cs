@@ -192,10 +192,10 @@ namespace MelmeFen.TextPositionMaps
       var range = doc.Range(0, 0);
       object units = WdUnits.wdCharacter;
       object position = start;
-      range.MoveStart(ref units, ref position);
+      range.MoveStart(units, position);
       object units1 = WdUnits.wdCharacter;
       object position1 = end - start;
-      range.MoveEnd(ref units1, ref position1);
+      range.MoveEnd(units1, position1);
 
       return range;
     }

@@ -505,7 +505,7 @@ namespace MelmeFen.TextPositionMaps
 
         private static void AddParagraph(ParagraphContext ctx, Range paragraphRange, ManagedParagraph paragraph, ManagedDocument doc, string basePath)
         {
-            if (ctx.Language != LanguageFilter.Full)
+            if (ctx.Language != LanguageFilter.All)
             {
                 var language = paragraphRange.LanguageID;
                 if (language == (WdLanguageID)WdConstants.wdUndefined) // undefined
@@ -534,9 +534,9 @@ namespace MelmeFen.TextPositionMaps
                 }
             }
 
-            var paratype = ParagraphType.Paragraph;
+            var paratype = ParagraphType.Normal;
             if (ctx.IsToc)
-                paratype = ParagraphType.Toc;
+                paratype = ParagraphType.TOC;
             if (ctx.IsTable)
                 paratype = ParagraphType.Table;
 
@@ -575,7 +575,7 @@ namespace MelmeFen.TextPositionMaps
                         {
                             Start = ctx.Map.MapDocPositionToStringPosition(start, doc),
                             End = ctx.Map.MapDocPositionToStringPosition(end, doc) - 1,
-                            FormattingType = ApiTextFormatting.FormattingTypeEnum.ListFormat
+                            FormattingType = ApiTextFormatting.FormattingTypeEnum.ListItem
                         }, null);
                     }
                 }
