@@ -1,5 +1,6 @@
 // Stand-in for Office core interop, office.dll (Microsoft.Office.Core; not served by any registry here): the ribbon
-// callbacks' interfaces, command bars, document properties and COM add-ins, with the members the code calls only.
+// interfaces (IRibbonExtensibility, IRibbonUI, IRibbonControl), command bars, document properties and COM add-ins, with the
+// members the code calls only.
 // Office implements them inside its process; nothing here runs Office.
 using System.Collections;
 
@@ -49,5 +50,25 @@ namespace Microsoft.Office.Core
     public enum MsoControlType
     {
         msoControlButton = 1,
+    }
+
+    // The Ribbon XML ribbon: Office asks the add-in's ribbon object for its XML, hands it the ribbon to invalidate in the
+    // onLoad callback, and passes the control to each callback.
+    public interface IRibbonExtensibility
+    {
+        string GetCustomUI(string RibbonID);
+    }
+
+    public interface IRibbonUI
+    {
+        void Invalidate();
+        void InvalidateControl(string ControlID);
+    }
+
+    public interface IRibbonControl
+    {
+        string Id { get; }
+        object Context { get; }
+        string Tag { get; }
     }
 }
