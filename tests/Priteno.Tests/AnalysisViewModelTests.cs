@@ -115,20 +115,6 @@ namespace Priteno.Tests
             Assert.Equal(AnalysisResult.NoAccessToken, await vm.Analyze(null, new FakeSelection("text"), CancellationToken.None, new List<string> { "grammar" }, false, false));
         }
 
-        private class TestAnalysisViewModel : AnalysisViewModelBase
-        {
-            public TestAnalysisViewModel(IOverlaidWindow window)
-                : base(new PritenoSettings(), new PritenoService(), null, window, false, "doc", "Test", true, vm => null)
-            {
-            }
-
-            public override ApiLanguageEnum DefaultAnalysisLanguage => ApiLanguageEnum.EnUS;
-            protected override bool IsEmail => false;
-            public override void LoadDocumentTypeData(IDocument doc) { }
-            public override void SaveDocumentTypeData(IDocument doc) { }
-            protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
-        }
-
         private sealed class FakeWrapper : IEditorWrapper
         {
             private readonly FakeBlock[] _blocks;

@@ -49,20 +49,6 @@ namespace Priteno.Tests
             }
         }
 
-        private class TestAnalysisViewModel : AnalysisViewModelBase
-        {
-            public TestAnalysisViewModel(IOverlaidWindow window)
-                : base(new PritenoSettings(), new PritenoService(), null, window, false, "doc", "Test", true, vm => null)
-            {
-            }
-
-            public override ApiLanguageEnum DefaultAnalysisLanguage => ApiLanguageEnum.EnUS;
-            protected override bool IsEmail => false;
-            public override void LoadDocumentTypeData(IDocument doc) { }
-            public override void SaveDocumentTypeData(IDocument doc) { }
-            protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
-        }
-
         private sealed class FakeRange : IRange
         {
             public bool Disposed { get; private set; }

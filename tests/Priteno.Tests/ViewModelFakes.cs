@@ -1,4 +1,9 @@
 using System;
+using BrideDor;
+using BrideDor.PritenoService;
+using BrideDor.ViewModels;
+using MelmeFen.Realtime;
+using MelmeFen.Realtime.ApiClasses;
 using System.Drawing;
 using MelmeFen.Highlights;
 using MelmeFen.HighlightsOverlay;
@@ -32,4 +37,19 @@ namespace Priteno.Tests
         public event EventHandler Disposed { add { } remove { } }
         public void Dispose() { }
     }
+
+    /// <summary>The analysis view model with the parts a subclass adds left empty.</summary>
+        internal class TestAnalysisViewModel : AnalysisViewModelBase
+        {
+            public TestAnalysisViewModel(IOverlaidWindow window)
+                : base(new PritenoSettings(), new PritenoService(), null, window, false, "doc", "Test", true, vm => null)
+            {
+            }
+
+            public override ApiLanguageEnum DefaultAnalysisLanguage => ApiLanguageEnum.EnUS;
+            protected override bool IsEmail => false;
+            public override void LoadDocumentTypeData(IDocument doc) { }
+            public override void SaveDocumentTypeData(IDocument doc) { }
+            protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
+        }
 }
