@@ -39,17 +39,17 @@ namespace Priteno.Tests
     }
 
     /// <summary>The analysis view model with the parts a subclass adds left empty.</summary>
-        internal class TestAnalysisViewModel : AnalysisViewModelBase
+    internal class TestAnalysisViewModel : AnalysisViewModelBase
+    {
+        public TestAnalysisViewModel(IOverlaidWindow window)
+            : base(new PritenoSettings(), new PritenoService(), null, window, false, "doc", "Test", true, vm => null)
         {
-            public TestAnalysisViewModel(IOverlaidWindow window)
-                : base(new PritenoSettings(), new PritenoService(), null, window, false, "doc", "Test", true, vm => null)
-            {
-            }
-
-            public override ApiLanguageEnum DefaultAnalysisLanguage => ApiLanguageEnum.EnUS;
-            protected override bool IsEmail => false;
-            public override void LoadDocumentTypeData(IDocument doc) { }
-            public override void SaveDocumentTypeData(IDocument doc) { }
-            protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
         }
+
+        public override ApiLanguageEnum DefaultAnalysisLanguage => ApiLanguageEnum.EnUS;
+        protected override bool IsEmail => false;
+        public override void LoadDocumentTypeData(IDocument doc) { }
+        public override void SaveDocumentTypeData(IDocument doc) { }
+        protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
+    }
 }
