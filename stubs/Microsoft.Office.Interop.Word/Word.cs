@@ -93,6 +93,7 @@ namespace Microsoft.Office.Interop.Word
         bool IsInAutosave { get; }
         Window ActiveWindow { get; }
         Windows Windows { get; }
+        Variables Variables { get; }
         Range Range([Optional] ref object Start, [Optional] ref object End);
     }
 
@@ -383,6 +384,17 @@ namespace Microsoft.Office.Interop.Word
         WdRevisionsMode RevisionsMode { get; set; }
         Zoom Zoom { get; }
         bool ShowInsertionsAndDeletions { get; set; }
+    }
+
+    public interface Variable
+    {
+        string Name { get; }
+        string Value { get; set; }
+    }
+
+    public interface Variables : IEnumerable
+    {
+        Variable Add(string Name, [Optional] ref object Value);
     }
 
     public interface Window

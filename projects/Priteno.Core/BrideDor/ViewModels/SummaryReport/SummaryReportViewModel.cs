@@ -1,3 +1,5 @@
+using System.Threading;
+using BrideDor.ViewModels.WordCloud.SettingsWordCloud;
 using GalaSoft.MvvmLight;
 
 namespace BrideDor.ViewModels.SummaryReport
@@ -19,6 +21,9 @@ namespace BrideDor.ViewModels.SummaryReport
 
         /// <summary>The report's name for the telemetry.</summary>
         public string ReportId => ReportKind == SummaryReportKind.Critique || ReportKind == SummaryReportKind.BetaReader ? "critique" : "summary2n";
+
+        /// <summary>The report's run; cancelling it tells the add-in to close the window.</summary>
+        public RegenState CurrentRegenState { get; } = new RegenState { Cts = new CancellationTokenSource() };
 
         public bool IsBusy
         {
