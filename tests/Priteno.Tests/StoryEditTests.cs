@@ -38,14 +38,16 @@ namespace Priteno.Tests
             {
                 var loader = ReportHistoryItemLoader.Create(() => new PritenoApiFactory(server.BaseUrl).ReportHistoryApi());
                 var docked = 0;
+                var busyWhenDocked = false;
                 var back = 0;
-                loader.ReportDocked += (s, e) => docked++;
+                loader.ReportDocked += (s, e) => { docked++; busyWhenDocked = loader.Report.IsBusy; };
                 loader.BackRequested += (s, e) => back++;
 
                 var load = loader.LoadReportAsync(new ReportHistoryItemInfo("b1", "Critique"));
-                Assert.Equal(1, docked);
-                Assert.True(loader.Report.IsBusy);
                 await load;
+
+                Assert.Equal(1, docked);
+                Assert.True(busyWhenDocked);
 
                 Assert.False(loader.Report.IsBusy);
                 Assert.False(loader.Report.HasError);
