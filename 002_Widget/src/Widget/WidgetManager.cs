@@ -9,7 +9,6 @@ using log4net.Core;
 using ZallaFen.Settings;
 using BrideDor.InApp;
 using CalnoVex;
-using MelmeFen.Base;
 using MelmeFen.Utils;
 
 namespace ZallaFen.Widget;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using AutomationCommon;
 using ZallaFen.Settings;
 using CalnoVex;
-using MelmeFen.Base;
 using Newtonsoft.Json;
 
 namespace ZallaFen.Widget;

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Data;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using ZallaFen.Extensions;
 using ZallaFen.Reports;
 using ZallaFen.Settings;
 using BrideDor;
@@ -16,7 +15,6 @@ using BrideDor.Messages;
 using BrideDor.ViewModels;
 using BrideDor.ViewModels.SummaryReport;
 using CalnoVex;
-using CalnoVex.Extensions;
 using EvleLio.Common.MainRibbonMnu;
 
 namespace ZallaFen.ViewModels

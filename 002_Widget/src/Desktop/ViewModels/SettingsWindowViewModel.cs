@@ -2,14 +2,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using GalaSoft.MvvmLight.Command;
-using ZallaFen.Extensions;
-using ZallaFen.Properties;
 using ZallaFen.Settings;
 using BrideDor;
 using BrideDor.PritenoService;
 using BrideDor.ViewModels.SettingsPriteno;
 using CalnoVex;
-using CalnoVex.Extensions;
 
 namespace ZallaFen.ViewModels
 {

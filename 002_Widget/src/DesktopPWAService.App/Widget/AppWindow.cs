@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Drawing;
 using UIAutomationClient;
 using UIAText;
-using MelmeFen.Document;
 using MelmeFen;
 using BrideDor;
 
