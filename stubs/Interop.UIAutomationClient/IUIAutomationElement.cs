@@ -15,7 +15,7 @@ namespace UIAutomationClient
         void _FindAll();
         IUIAutomationElement FindFirstBuildCache(TreeScope scope, IUIAutomationCondition condition, IUIAutomationCacheRequest cacheRequest);
         void _FindAllBuildCache();
-        void _BuildUpdatedCache();
+        IUIAutomationElement BuildUpdatedCache(IUIAutomationCacheRequest cacheRequest);
         [return: MarshalAs(UnmanagedType.Struct)]
         object GetCurrentPropertyValue(int propertyId);
         void _GetCurrentPropertyValueEx();

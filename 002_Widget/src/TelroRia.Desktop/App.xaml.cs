@@ -91,7 +91,7 @@ namespace ZallaFen
 			Authenticator.Current.AuthenticateUser(shouldShowOnboarding);
 			Messenger.Default.Register<LoginRequestedMessage>(this, OnLoginRequested);
 
-			await Task.Run(() => _updater.UpdateAppAsync(isAppStarting: true));
+			await Task.Run(() => _updater.UpdateAppAsync(alwaysRestart: true));
 			StartSessionTracker.Start();
 			_dailyPoster = DailyMetricsPoster.Start();
 			

@@ -259,10 +259,10 @@ public partial class WidgetPlacementManager
     private void TrackDragAndDropped(Point relativePosition)
     {
         AppInsights.TrackEvent(
-            metricsType: ProductMetricsType.Action,
-            actionName: "Drag and Dropped",
+            eventType: ProductMetricsType.Action,
+            eventName: "Drag and Dropped",
             location: ProductMetricsLocation.WidgetDragAndDrop,
-            properties: new()
+            eventData: new()
             {
                 ["positionX"] = relativePosition.X.ToString(),
                 ["positionY"] = relativePosition.Y.ToString()

@@ -187,7 +187,7 @@ namespace ZallaFen.ViewModels
 
     private IEnumerable<ReportListItem> GetReportItems()
     {
-      return MainRibbonMenuUtil.GetDynMenuItems(PritenoSettings.Instance.IsEnterprise, false)
+      return MainRibbonMenuUtil.GetDynMenuItems(PritenoSettings.Instance.IsEnterprise, false, false)
         .Where(x => x.id != "summary2n")
         .GroupBy(x => x.group)
         .Select(CreateListItemForReportGroup);

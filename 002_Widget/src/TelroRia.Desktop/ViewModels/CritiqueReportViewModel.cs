@@ -26,12 +26,11 @@ public class CritiqueReportViewModel : SummaryReportViewModelBase
         DocumentMetadataRequest documentMetadata)
     {
         var request = new CritiqueAnalysisRequest(
-            text: text,
-            verbose: true,
-            style: (CritiqueAnalysisRequest.StyleEnum)style,
-            documentType: documentType,
-            language: (CritiqueAnalysisRequest.LanguageEnum)language,
-            documentMetadata: documentMetadata);
+            Text: text,
+            Style: (CritiqueAnalysisRequest.StyleEnum)style,
+            DocumentType: documentType,
+            Language: (CritiqueAnalysisRequest.LanguageEnum)language,
+            Document: documentMetadata);
         var critiqueResponse = await PwaApiFactory.CritiqueApi().PostAsync(request);
 
         return new SummaryReportData(critiqueResponse.Html);

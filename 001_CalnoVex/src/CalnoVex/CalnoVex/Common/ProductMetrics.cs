@@ -30,7 +30,7 @@ namespace CalnoVex
         SettingsWindow,
         OfficeHomeTab,
         EnableRealTimeDialog,
-        SystemTrayIcon,
+        TrayIcon,
         Widget,
         StoryEditingPopup,
         ReportsArchive,
@@ -39,17 +39,38 @@ namespace CalnoVex
         ManuscriptAnalysisLauncher,
         CritiqueLauncher,
         ReportReadyPopup,
-        PremiumFeatures
+        PremiumFeatures,
+        AddInStoryEditing,
+        CTAGetCritiqueRunAnyway,
+        CritiqueReportsTip,
+        DesktopReports,
+        MSOffice365,
+        RealtimeSuggestion,
+        RealtimeSummaryPanel,
+        SettingsWindowOptionsView,
+        Sidebar,
+        StoryEditFeedbackHistoryCritiqueButton,
+        TaskBarAvatar,
+        WidgetDragAndDrop
     }
 
     public enum ProductMetricsType
     {
-        UIAction,
+        UIActions,
         ReportAction,
         SettingChangedAction,
         EditAction,
         MenuAction,
-        Blob
+        Blob,
+        Action,
+        AppClick,
+        Command,
+        Default,
+        Event,
+        Page,
+        UI,
+        Usage,
+        UserAction
     }
 
     public static class EventNames

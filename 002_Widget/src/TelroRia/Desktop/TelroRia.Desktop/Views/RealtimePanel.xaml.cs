@@ -82,7 +82,7 @@ namespace ZallaFen.Views
 
         private void TrackUIAction(string eventName)
         {
-            AppInsights.TrackEvent(ProductMetricsType.UIActions, eventName, ProductMetricsLocation.SideBar);
+            AppInsights.TrackEvent(ProductMetricsType.UIActions, eventName, ProductMetricsLocation.Sidebar);
         }
     }
 }
