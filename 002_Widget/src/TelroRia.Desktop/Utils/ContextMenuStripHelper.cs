@@ -1,4 +1,4 @@
-using BrideDor.Utils;
+using PRITENO.UI;
 using System;
 using System.Reflection;
 using System.Windows.Forms;
