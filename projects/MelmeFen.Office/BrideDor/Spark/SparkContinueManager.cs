@@ -1,0 +1,71 @@
+using System;
+using System.Windows;
+using ManagedOffice;
+using MelmeFen;
+
+namespace BrideDor.Spark
+{
+    /// <summary>
+    /// Spark in a Word document (Word's windows and Outlook's Word editor): the button shows when, in the active window, the caret
+    /// rests with nothing selected at the end of a paragraph; Spark continues that paragraph's text before the caret.
+    /// </summary>
+    public class SparkContinueManager : SparkContinueManagerBase
+    {
+        private readonly ManagedDocument _doc;
+        private readonly Func<ManagedSelection> _getSelection;
+        private readonly Func<bool> _isWindowActive;
+
+        public SparkContinueManager(ManagedDocument doc, IAnalysisContext analysisContext, Window highlightWindow,
+            Func<ManagedSelection> getSelection, Func<bool> isWindowActive)
+            : base(analysisContext, highlightWindow)
+        {
+            _doc = doc ?? throw new ArgumentNullException(nameof(doc));
+            _getSelection = getSelection ?? throw new ArgumentNullException(nameof(getSelection));
+            _isWindowActive = isWindowActive ?? throw new ArgumentNullException(nameof(isWindowActive));
+        }
+
+        /// <summary>Word's selection moved: the button hides until the selection rests again.</summary>
+        public void HandleSelectionChange(ManagedSelection selection)
+        {
+            SetButtonVisibility(false);
+            QueueShowButtonCheck();
+        }
+
+        protected override bool ShouldShowButton()
+        {
+            return !ShouldNotShowButton() && _isWindowActive() && ShouldShowButtonForText(GetTextBeforeCaret(atParagraphEndOnly: true));
+        }
+
+        protected override string GetUserTextCore()
+        {
+            return GetTextBeforeCaret(atParagraphEndOnly: false);
+        }
+
+        // No Spark button is drawn over Word: the add-ins have none.
+        protected override void UpdateButtonVisibility()
+        {
+        }
+
+        // The caret's paragraph's text before the caret; null when text is selected or (atParagraphEndOnly) the caret is not
+        // before the paragraph mark.
+        private string GetTextBeforeCaret(bool atParagraphEndOnly)
+        {
+            using (var selection = _getSelection())
+            {
+                if (selection == null || selection.Start != selection.End)
+                    return null;
+
+                using (var paragraphs = selection.Paragraphs)
+                using (var paragraph = paragraphs.First)
+                using (var paragraphRange = paragraph.Range)
+                {
+                    if (atParagraphEndOnly && selection.Start != paragraphRange.End - 1)
+                        return null;
+
+                    using (var textRange = _doc.Range(paragraphRange.Start, selection.Start))
+                        return textRange.Text;
+                }
+            }
+        }
+    }
+}
