@@ -4,7 +4,6 @@
 // needs; the code uses no IUIAutomation2 to 5 by name, so they are not declared.
 using System;
 using System.Runtime.InteropServices;
-using Accessibility;
 
 namespace UIAutomationClient
 {

@@ -1,7 +1,6 @@
 using AutomationCommon;
 using PRITENO.UI;
 using PRITENO.UI.Automation;
-using ZallaFen.Office;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Office;
@@ -16,7 +15,6 @@ using System.Windows;
 using BrideDor;
 using BrideDor.UserInteractions;
 using BrideDor.ExtensionMethods;
-using BrideDor.Views.AACommon;
 using BrideDor.Views.PopupWindow;
 using Point = System.Drawing.Point;
 

@@ -3,7 +3,6 @@ using PRITENO.UI;
 using PRITENO.UI.Automation;
 using PRITENO.UI.ExtensionMethods;
 using ZallaFen.Settings;
-using MelmeFen.ViewModels.InApp;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -79,7 +79,7 @@ namespace ZallaFen.SmartTemplate
                     {
                         using (var range = sel.Clone())
                         {
-                            range.MoveEndpointByRange(RangeEndpoint.RangeEndpoint_Start, paraRange, RangeEndpoint.RangeEndpoint_Start);
+                            range.MoveEndpointByRange(RangeEndpoint.Start, paraRange, RangeEndpoint.Start);
                             return range.Text;
                         }
                     }
@@ -96,9 +96,9 @@ namespace ZallaFen.SmartTemplate
                     using (var selToCaretRange = sel.Clone())
                     {
                         selToCaretRange.MoveEndpointByRange(
-                            RangeEndpoint.RangeEndpoint_Start,
+                            RangeEndpoint.Start,
                             startParaRange,
-                            RangeEndpoint.RangeEndpoint_Start);
+                            RangeEndpoint.Start);
 
                         const int MaxCharacters = 4000;
                         const char ParagraphSeparator = '\n';
@@ -211,7 +211,7 @@ namespace ZallaFen.SmartTemplate
                     // Check if the text after anchor or focus up to the end is empty space. If so we most likely are at end of para.
                     using (var range = sel.Selection.Clone())
                     {
-                        range.MoveEndpointByRange(RangeEndpoint.RangeEndpoint_End, paraRange, RangeEndpoint.RangeEndpoint_End);
+                        range.MoveEndpointByRange(RangeEndpoint.End, paraRange, RangeEndpoint.End);
                         if (string.IsNullOrEmpty(range.Text?.Trim(new char[] { '\r', '\n' })))
                         {
                             return true;

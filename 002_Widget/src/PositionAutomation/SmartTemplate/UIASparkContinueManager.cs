@@ -4,7 +4,6 @@ using System.Windows;
 using MelmeFen;
 using UIAText;
 using PRITENOTextObjectModel;
-using PositionAutomation;
 using AutomationCommon;
 using BrideDor.Spark;
 
@@ -32,9 +31,9 @@ namespace ZallaFen.SmartTemplate
                     selToParaRange.ExpandToToParagraph();
 
                     sel.MoveEndpointByRange(
-                        RangeEndpoint.RangeEndpoint_Start,
+                        RangeEndpoint.Start,
                         selToParaRange,
-                        RangeEndpoint.RangeEndpoint_Start);
+                        RangeEndpoint.Start);
 
                     return sel.Text;
                 }
@@ -99,7 +98,7 @@ namespace ZallaFen.SmartTemplate
                     // Check if the text after anchor or focus up to the end is empty space. If so we most likely are at end of para.
                     using (var range = sel.Selection.Clone())
                     {
-                        range.MoveEndpointByRange(RangeEndpoint.RangeEndpoint_End, para, RangeEndpoint.RangeEndpoint_End);
+                        range.MoveEndpointByRange(RangeEndpoint.End, para, RangeEndpoint.End);
                         if (string.IsNullOrEmpty(range.Text?.Trim(new char[] { '\r', '\n' })))
                         {
                             return true;
