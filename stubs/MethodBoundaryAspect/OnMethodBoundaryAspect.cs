@@ -11,6 +11,13 @@ namespace MethodBoundaryAspect.Fody.Attributes
         Return
     }
 
+    // Which members of a marked class the aspect applies to.
+    [Flags]
+    public enum MulticastAttributes
+    {
+        Public = 1
+    }
+
     public class MethodExecutionArgs
     {
         public object Instance { get; set; }
@@ -25,6 +32,8 @@ namespace MethodBoundaryAspect.Fody.Attributes
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Constructor)]
     public abstract class OnMethodBoundaryAspect : Attribute
     {
+        public MulticastAttributes AttributeTargetMemberAttributes { get; set; }
+
         public virtual void OnEntry(MethodExecutionArgs arg)
         {
         }

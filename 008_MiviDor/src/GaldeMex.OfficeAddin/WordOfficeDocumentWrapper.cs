@@ -5,19 +5,15 @@ using System.Windows;
 using System.Windows.Threading;
 using AutomationCommon;
 using ManagedOffice;
-using Microsoft.Office.Tools.Common;
 using Microsoft.Office.Tools.Word;
 using BrideDor;
-using BrideDor.Office;
 using BrideDor.Utils;
 using CalnoVex;
 using MelmeFen.ViewModels.Interfaces;
 using PRITENOTextObjectModel;
 using EvleLio;
-using Utils.Memory;
 using Application = Microsoft.Office.Interop.Word.Application;
 using DocumentEvents2_SaveEventHandler = Microsoft.Office.Interop.Word.DocumentEvents2_SaveEventHandler;
-using MelmeFen.TextPositionMaps.Microsoft;
 using MelmeFen.Office;
 using Microsoft.Office.Interop.Word;
 using Windows.Win32;
@@ -25,9 +21,8 @@ using Windows.Win32.Media;
 using Windows.Win32.Media.Audio;
 using Windows.Win32.System.Com;
 using log4net.Core;
-using MelmeFen.AAWrapper;
 using MelmeFen.TextPositionMaps;
-using SelectionMode = MelmeFen.ViewModels.Interfaces.SelectionMode;
+using SelectionMode = MelmeFen.TextPositionMaps.SelectionMode;
 
 
 namespace MiviDor

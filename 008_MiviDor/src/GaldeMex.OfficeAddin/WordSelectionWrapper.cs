@@ -1,5 +1,4 @@
 using ManagedOffice;
-using BrideDor.ViewModels.AACommon;
 using MelmeFen.TextPositionMaps;
 using MelmeFen.ViewModels;
 using MelmeFen.ViewModels.Interfaces;

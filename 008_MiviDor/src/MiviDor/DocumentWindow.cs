@@ -1,7 +1,6 @@
 using ManagedOffice;
 using BrideDor.PritenoService;
 using CalnoVex;
-using MelmeFen.ArchitectureInterfaces;
 using MelmeFen.Realtime;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -12,7 +12,7 @@ using MelmeFen.Realtime;
 
 public static class ModuleInitializer
 {
-    [ModuleInitializer]
+    [System.Runtime.CompilerServices.ModuleInitializer]
     public static void Initialize()
     {
         if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA)

@@ -6,7 +6,7 @@ using BrideDor.ApplicationShared;
 using BrideDor.InlineAssistant;
 using BrideDor.Messages;
 using BrideDor.PritenoService;
-using BrideDor.ViewModels.SettingsPwa;
+using BrideDor.ViewModels.SettingsPriteno;
 using BrideDor.Views.Controls;
 using BrideDor.Views.Dialogs.SettingsControl;
 using CalnoVex;
