@@ -76,7 +76,7 @@ namespace ZallaFen.Widget
             AppInsights.TrackEvent(
                 ProductMetricsType.Event, $"{Name} Closed",
                 ProductMetricsLocation.Widget,
-                properties: new() { ["status"] = status });
+                eventData: new() { ["status"] = status });
         }
 
         private void GoToPrevious()
