@@ -1,4 +1,5 @@
 using PRITENO.UI.Automation;
+using NotifyIcon = PRITENO.UI.Automation.NotifyIcon;
 using BrideDor;
 using BrideDor.PritenoService;
 using CalnoVex;
