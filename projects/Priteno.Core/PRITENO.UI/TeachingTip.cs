@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -77,7 +78,8 @@ namespace PRITENO.UI
 
 		public event DependencyPropertyChangedEventHandler IsOpenChanged;
 		public event EventHandler Opened;
-		public event EventHandler Closing;
+		/// <summary>Raised before the tip closes; setting <see cref="CancelEventArgs.Cancel"/> keeps it open.</summary>
+		public event EventHandler<CancelEventArgs> Closing;
 		public event EventHandler<TeachingTipClosedEventArgs> Closed;
 
 		public string Title
@@ -166,7 +168,14 @@ namespace PRITENO.UI
 			}
 			else if(_popup != null && _popup.IsOpen)
 			{
-				Closing?.Invoke(this, EventArgs.Empty);
+				var closing = new CancelEventArgs();
+				Closing?.Invoke(this, closing);
+				if(closing.Cancel)
+				{
+					SetCurrentValue(IsOpenProperty, true);
+					return;
+				}
+
 				_popup.IsOpen = false;
 			}
 
