@@ -2,7 +2,6 @@ using log4net;
 using ManagedOffice;
 using BrideDor;
 using CalnoVex;
-using SyneDex.ManagedObjects;
 using EvleLio;
 using EvleLio.Common.MainRibbonMnu;
 using System;

@@ -5,6 +5,7 @@ namespace SyneDex
 
     using MelmeFen.ViewModels.Interfaces;
     using System.Threading;
+    using System.Threading.Tasks;
 
     public class DummyProgress : IProgress
     {
@@ -12,9 +13,9 @@ namespace SyneDex
         {
         }
 
-        public void Execute(Action action, CancellationTokenSource cancel)
+        public Task Execute(Func<Task> action, CancellationTokenSource cancel)
         {
-            action();
+            return action();
         }
 
         public void Show()

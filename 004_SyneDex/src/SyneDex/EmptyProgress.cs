@@ -2,6 +2,7 @@ namespace SyneDex
 {
     using System;
     using System.Threading;
+    using System.Threading.Tasks;
     using System.Windows.Forms;
 
     using MelmeFen.ViewModels.Interfaces;
@@ -12,9 +13,9 @@ namespace SyneDex
         {
         }
 
-        public void Execute(Action action, CancellationTokenSource cts)
+        public Task Execute(Func<Task> action, CancellationTokenSource cts)
         {
-            action();
+            return action();
         }
 
         public void Show()

@@ -4,10 +4,9 @@ using GalaSoft.MvvmLight.Messaging;
 using BrideDor;
 using BrideDor.Messages;
 using BrideDor.PritenoService;
-using BrideDor.UISupport;
 using BrideDor.Views.Controls;
 using BrideDor.Views.Dialogs.SettingsControl;
-using BrideDor.ViewModels.SettingsPwa;
+using BrideDor.ViewModels.SettingsPriteno;
 using Microsoft.Office.Tools;
 using BrideDor.ApplicationShared;
 

@@ -9,7 +9,7 @@ namespace SyneDex
 
         public bool Check()
         {
-            var user = PwaService.AuthenticationService.Current.User;
+            var user = BrideDor.PritenoService.AuthenticationService.Current.User;
 
             if (!user.BlockSendingAngryEmails)
             {
