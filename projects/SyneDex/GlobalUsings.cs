@@ -2,3 +2,4 @@
 global using PwaApiFactory = BrideDor.PritenoService.PritenoApiFactory;
 global using PwaService = BrideDor.PritenoService.PritenoService;
 global using PwaSettings = BrideDor.PritenoSettings;
+global using PWATextObjectModel = PRITENOTextObjectModel;

@@ -20,7 +20,7 @@ namespace SyneDex
             {
                 if (activeWindow?.InnerObject is IOleWindow oleWindow)
                 {
-                    oleWindow.GetWindow(out HWND hwnd);
+                    HWND hwnd; unsafe { oleWindow.GetWindow(&hwnd); }
                     return (IntPtr)hwnd;
                 }
 
