@@ -1,0 +1,73 @@
+using System;
+using ManagedOffice;
+
+namespace SyneDex
+{
+    // The base of ExplorerWindow and InspectorWindow (Source/SyneDex/ManagedObjects): keyed by Id (the COM window), it creates the
+    // OutlookAnalysisManager when the window has a Word document to edit (GetDocument) and destroys it when the message closes,
+    // as Word's DocumentWindow does for WordAnalysisManager.
+    internal abstract class OutlookWindowBase : IOutlookWindow, IDisposable
+    {
+        private bool _disposed;
+
+        public abstract object Id { get; }
+
+        public abstract ManagedObject ManagedComWindow { get; }
+
+        public bool Active { get; private set; }
+
+        public OutlookAnalysisManager AnalysisManager { get; private set; }
+
+        public bool IsRealtimeOn => AnalysisManager?.IsRealtimeOn == true;
+
+        protected abstract ManagedDocument GetDocument();
+
+        protected virtual void OnActivateCore()
+        {
+            Active = true;
+        }
+
+        protected virtual void DisposeCore()
+        {
+        }
+
+        protected void TryCreateAnalysisManager()
+        {
+            if (AnalysisManager != null)
+                return;
+
+            var document = GetDocument();
+            if (document == null)
+                return;
+
+            AnalysisManager = new OutlookAnalysisManager(this, document, OutlookAddIn.Current.TaskPaneManager);
+            AnalysisManager.RealtimeStarted += OnRealtimeChanged;
+            AnalysisManager.RealtimeStopped += OnRealtimeChanged;
+            OutlookWindowManager.Current.OnWindowHasDocumentChanged(this);
+        }
+
+        protected void DestroyAnalysisManager()
+        {
+            if (AnalysisManager == null)
+                return;
+
+            AnalysisManager.RealtimeStarted -= OnRealtimeChanged;
+            AnalysisManager.RealtimeStopped -= OnRealtimeChanged;
+            AnalysisManager.Dispose();
+            AnalysisManager = null;
+            OutlookWindowManager.Current.OnWindowHasDocumentChanged(this);
+        }
+
+        private void OnRealtimeChanged(object sender, EventArgs e) => OutlookWindowManager.Current.OnWindowIsRealtimeOnChanged(this);
+
+        public void Dispose()
+        {
+            if (_disposed)
+                return;
+
+            _disposed = true;
+            DisposeCore();
+            DestroyAnalysisManager();
+        }
+    }
+}
