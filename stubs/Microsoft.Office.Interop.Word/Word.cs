@@ -97,6 +97,10 @@ namespace Microsoft.Office.Interop.Word
         Range Range([Optional] ref object Start, [Optional] ref object End);
     }
 
+    // DocumentEvents2's event delegates take no arguments (as DocumentEvents2_NewEventHandler, _OpenEventHandler,
+    // _CloseEventHandler); 008 names this one in a using alias.
+    public delegate void DocumentEvents2_SaveEventHandler();
+
     public interface Documents : IEnumerable
     {
         int Count { get; }

@@ -1,0 +1,12 @@
+namespace MiviDor
+{
+    // The half of the partial WordSaveHandler (008 GaldeMex.OfficeAddin/WordOfficeDocumentWrapper.cs) that 008 lacks: the
+    // watched VSTO document and the AfterSave event's delegate, which is raised with the Word document
+    // (DocumentWindow.WordSaveHandler_AfterSave(Document)).
+    public partial class WordSaveHandler
+    {
+        public delegate void AfterSaveEventHandler(Microsoft.Office.Interop.Word.Document doc);
+
+        private readonly Microsoft.Office.Tools.Word.Document _doc;
+    }
+}
