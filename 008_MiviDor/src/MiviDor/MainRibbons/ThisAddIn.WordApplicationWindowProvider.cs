@@ -24,7 +24,7 @@ namespace GalmeVel
                             return new IntPtr(activeWindow.Hwnd);
                         }
 
-                        return WindowsApi.FindWindowW(OfficeWindowClassName, $"{activeWindow.Caption} - {app.Caption}");
+                        return Windows.Win32.PInvoke.FindWindow(OfficeWindowClassName, $"{activeWindow.Caption} - {app.Caption}");
                     }
                 }
             }
