@@ -8,9 +8,7 @@ using BrideDor.PritenoService;
 using BrideDor.Rephrase;
 using BrideDor.Resources;
 using BrideDor.Spark;
-using BrideDor.SmartTemplate;
 using BrideDor.ViewModels;
-using BrideDor.ViewModels.AACommon;
 using BrideDor.ViewModels.SummaryReport;
 using BrideDor.ViewModels.WordCloud;
 using BrideDor.Views.Controls;
@@ -32,6 +30,7 @@ using MelmeFen.WordHighlights;
 using SyvaVo;
 using PRITENOTextObjectModel;
 using EvleLio.Common;
+using EvleLio.Common.MainRibbonMnu;
 using TelroRia.SDK.Api;
 using TelroRia.SDK.Client;
 using TelroRia.SDK.Model;
@@ -87,6 +86,42 @@ namespace SyneDex
 
 		private int _selectionStart;    // Current selection start position
 		private int _messageLength;     // Current length of message
+
+		public OutlookAnalysisManager(IOutlookWindow window, ManagedDocument document, TaskPaneManager taskPaneManager)
+		{
+			_window = window ?? throw new ArgumentNullException(nameof(window));
+			_doc = document ?? throw new ArgumentNullException(nameof(document));
+			_taskPaneManager = taskPaneManager ?? throw new ArgumentNullException(nameof(taskPaneManager));
+			_wordApp = _doc.Application;
+
+			GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<FeatureStateChangedMessage>(this, OnFeatureStateChanged);
+			PwaSettings.Instance.PropertyChanged += OnSettingsChanged;
+		}
+
+		public void Dispose()
+		{
+			if (_disposed)
+				return;
+
+			_disposed = true;
+			PwaSettings.Instance.PropertyChanged -= OnSettingsChanged;
+			GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(this);
+			AddIn.CheckSelectionChange -= CheckSelectionChange;
+			_taskPaneManager.TaskPaneVisibilityChanged -= OnTaskPaneVisibilityChanged;
+			_rephraseManager?.Dispose();
+			_sparkContinueManager?.Dispose();
+
+			if (_taskPane != null)
+			{
+				StopRealtime();
+				_taskPaneManager.RemoveTaskPane(_taskPane);
+				_taskPane = null;
+			}
+
+			_summary2nWin?.Close();
+			_winWordCloud?.Close();
+			_wordApp?.Dispose();
+		}
 
 		public bool StartRealtime()
 		{
