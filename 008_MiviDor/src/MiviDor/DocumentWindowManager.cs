@@ -126,7 +126,7 @@ namespace MiviDor
 		[LogAndIgnoreException]
 		void OnDocumentOpened(Document document, bool isNew)
 		{
-			document.TryRelease();
+			ComHelper.TryRelease(document);
 
 			UserDataHelper.BeginRefresh(); // poke the user data thread to rerun, in case this document is owned by the current user
 		}
