@@ -43,6 +43,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
+using SettingsWordCloud = BrideDor.ViewModels.WordCloud.SettingsWordCloud;
 
 namespace SyneDex
 {
@@ -347,7 +348,7 @@ namespace SyneDex
 
 				using (var range = selection.Range)
 				{
-					VM.SetCurrentPosition(new WordRange(range), noScroll: false);
+					VM.SetCurrentPosition(new WordRange(range, true, ""), noScroll: false);
 				}
 			}
 		}
@@ -536,11 +537,11 @@ namespace SyneDex
 		{
 			try
 			{
-				progress?.UpdateStatus(AppStrings.AnalysisViewModel_Analyze_Loading_Text);
+				progress?.UpdateStatus(AppStrings.AnalysisViewModel_Analyze_Loading_Text, 0, 0);
 				using (var ptm = GetAllText(_doc, isCheckOnly: false, progress, ct))
 				{
 					var allText = ptm?.Text;
-					var language = ptm?.PredominantLanguage ?? ApiLanguageEnum.en;
+					var language = ptm?.PredominantLanguage ?? ApiLanguageEnum.En;
 					var currentVM = _taskPane.Model;
 					var api = PwaApiFactory.SummaryApi();
 					var request = new SummaryAnalysisRequest(allText, new List<TextFormatting>(),
@@ -654,7 +655,7 @@ namespace SyneDex
 					return;
 			}
 
-			vm.Language = language ?? ApiLanguageEnum.en;
+			vm.Language = language ?? ApiLanguageEnum.En;
 			vm.GetDocText = () =>
 			{
 				using (var document = _doc)

@@ -51,7 +51,8 @@ namespace CalnoVex
         Sidebar,
         StoryEditFeedbackHistoryCritiqueButton,
         TaskBarAvatar,
-        WidgetDragAndDrop
+        WidgetDragAndDrop,
+        TabHome
     }
 
     public enum ProductMetricsType
@@ -70,7 +71,8 @@ namespace CalnoVex
         Page,
         UI,
         Usage,
-        UserAction
+        UserAction,
+        View
     }
 
     public static class EventNames

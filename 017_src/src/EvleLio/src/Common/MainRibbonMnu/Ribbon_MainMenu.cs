@@ -36,7 +36,8 @@ namespace EvleLio.Common.MainRibbonMnu
         Transition,
         VagueWord,
         Financial,
-        WordCloud
+        WordCloud,
+        Check
     }
 
     public interface IMainRibbonActionsManager
