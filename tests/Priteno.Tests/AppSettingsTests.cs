@@ -14,13 +14,13 @@ namespace Priteno.Tests
         public void AppSettingsSaveAndLoadRoundTrip()
         {
             var expiration = new DateTimeOffset(2030, 1, 2, 3, 4, 5, TimeSpan.Zero);
-            var settings = AppSettings.Load();
+            var settings = new AppSettings();
             settings.HasShownOnboarding = true;
             settings.FocusModeExpiration = expiration;
             settings.UpdateUrl = "https://updates.example/desktop";
             settings.Save();
 
-            var loaded = AppSettings.Load();
+            var loaded = new AppSettings();
 
             Assert.True(File.Exists(Path.Combine(Folder, "AppSettings.json")));
             Assert.True(loaded.HasShownOnboarding);
@@ -31,15 +31,15 @@ namespace Priteno.Tests
         [Fact]
         public void InitializationFailureCountIsSavedAndReset()
         {
-            var settings = AppSettings.Load();
+            var settings = new AppSettings();
             settings.ResetInitializationFailureCount();
 
             settings.IncrementInitializationFailureCount();
             settings.IncrementInitializationFailureCount();
-            Assert.Equal(2, AppSettings.Load().InitializationFailureCount);
+            Assert.Equal(2, new AppSettings().InitializationFailureCount);
 
             settings.ResetInitializationFailureCount();
-            Assert.Equal(0, AppSettings.Load().InitializationFailureCount);
+            Assert.Equal(0, new AppSettings().InitializationFailureCount);
         }
     }
 }

@@ -44,6 +44,8 @@ namespace BrideDor
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        protected void RaisePropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
         public event EventHandler Reloading;
         public event EventHandler Reloaded;
 

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Runtime.CompilerServices;
+using BrideDor;
 using MelmeFen;
 using Newtonsoft.Json;
 using ZallaFen.Settings;
@@ -11,15 +11,18 @@ namespace ZallaFen
 {
     /// <summary>
     /// The desktop app's own settings, kept as JSON in <c>AppSettings.json</c> in the app-data folder
-    /// (<see cref="PritenoConfig.AppDataFolderPath"/>). Setters raise <see cref="PropertyChanged"/>; <see cref="Save"/> writes the file.
+    /// (<see cref="PritenoConfig.AppDataFolderPath"/>). Setters raise <see cref="SettingsBase.PropertyChanged"/>;
+    /// <see cref="SettingsBase.Save"/> writes the file.
     /// </summary>
-    public class AppSettings : INotifyPropertyChanged
+    public class AppSettings : SettingsBase
     {
-        private static readonly Lazy<AppSettings> _instance = new Lazy<AppSettings>(Load);
+        private static readonly Lazy<AppSettings> _instance = new Lazy<AppSettings>(() => new AppSettings());
 
         public static AppSettings Instance => _instance.Value;
 
-        public event PropertyChangedEventHandler PropertyChanged;
+        internal AppSettings() : base(reloadIfChanged: false)
+        {
+        }
 
         private bool _hasShownOnboarding;
         private int _initializationFailureCount;
@@ -87,39 +90,25 @@ namespace ZallaFen
             Save();
         }
 
-        public void Save()
-        {
-            var path = GetSettingsPath();
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, JsonConvert.SerializeObject(this, Formatting.Indented));
-        }
+        protected override string GetSettingsPath() => Path.Combine(PritenoConfig.AppDataFolderPath, "AppSettings.json");
 
-        internal static string GetSettingsPath() => Path.Combine(PritenoConfig.AppDataFolderPath, "AppSettings.json");
-
-        internal static AppSettings Load()
+        protected override void Load()
         {
-            var settings = new AppSettings();
-            var path = GetSettingsPath();
-            if (File.Exists(path))
+            try
             {
-                try
-                {
-                    JsonConvert.PopulateObject(File.ReadAllText(path), settings);
-                }
-                catch (JsonException)
-                {
-                    // A damaged file: start from the defaults, the next Save writes it anew.
-                }
+                base.Load();
             }
-
-            return settings;
+            catch (JsonException)
+            {
+                // A damaged file: start from the defaults, the next Save writes it anew.
+            }
         }
 
         private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
             if (EqualityComparer<T>.Default.Equals(field, value)) return;
             field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            RaisePropertyChanged(propertyName);
         }
     }
 }
