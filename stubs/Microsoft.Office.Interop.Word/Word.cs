@@ -101,6 +101,9 @@ namespace Microsoft.Office.Interop.Word
     // _CloseEventHandler); 008 names this one in a using alias.
     public delegate void DocumentEvents2_SaveEventHandler();
 
+    // Application's WindowSelectionChange event delegate; 004's legacy InspectorEvents holds one.
+    public delegate void ApplicationEvents4_WindowSelectionChangeEventHandler(Selection Sel);
+
     public interface Documents : IEnumerable
     {
         int Count { get; }
@@ -468,6 +471,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdGoToItem
     {
         wdGoToPage = 1,
+        wdGoToLine = 3,
     }
 
     public enum WdInformation

@@ -6,7 +6,7 @@ namespace SyneDex
 
     using Microsoft.Office.Interop.Outlook;
 
-    using ProgressWindow;
+    using CalnoVex;
     using WordInterop = Microsoft.Office.Interop.Word;
     using OfficeInterop = Microsoft.Office.Interop.Outlook;
     using MelmeFen.Utils;
@@ -64,7 +64,7 @@ namespace SyneDex
             }
             catch (Exception e)
             {
-                ExceptionUtils.LogException(e);
+                GlobalExceptionHandler.LogError(e);
             }
         }
 

@@ -1,4 +1,3 @@
-using Microsoft.Office.Tools.Ribbon;
 using BrideDor;
 using BrideDor.Ribbons;
 using System;

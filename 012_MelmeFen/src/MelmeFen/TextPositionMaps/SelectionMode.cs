@@ -6,6 +6,7 @@ namespace MelmeFen.TextPositionMaps
         Paragraph,
         All,
         SelectionExact,
-        SelectionFull
+        SelectionFull,
+        Response
     }
 }

@@ -13,11 +13,20 @@ namespace SyneDex.ManagedObjects
         public T ManagedObject => InnerObject as T;
     }
 
-    // The halves of the partial ManagedExplorer and ManagedInspector that 004 lacks: their constructors.
+    // The halves of the partial ManagedExplorer and ManagedInspector that 004 lacks: their constructors, which hand the window's
+    // Close event to the wrapper's OnClose (its Close event), and Dispose, which lets go of it.
     public partial class ManagedExplorer
     {
         public ManagedExplorer(Microsoft.Office.Interop.Outlook.Explorer comObject, bool canDispose) : base(comObject, canDispose)
         {
+            comObject.Close += OnClose;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (!IsDisposed)
+                ManagedObject.Close -= OnClose;
+            base.Dispose(disposing);
         }
     }
 
@@ -25,6 +34,14 @@ namespace SyneDex.ManagedObjects
     {
         public ManagedInspector(Microsoft.Office.Interop.Outlook.Inspector comObject, bool canDispose) : base(comObject, canDispose)
         {
+            comObject.Close += OnClose;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (!IsDisposed)
+                ManagedObject.Close -= OnClose;
+            base.Dispose(disposing);
         }
     }
 }

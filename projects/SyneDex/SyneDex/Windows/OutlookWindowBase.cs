@@ -5,7 +5,8 @@ namespace SyneDex
 {
     // The base of ExplorerWindow and InspectorWindow (Source/SyneDex/ManagedObjects): keyed by Id (the COM window), it creates the
     // OutlookAnalysisManager when the window has a Word document to edit (GetDocument) and destroys it when the message closes,
-    // as Word's DocumentWindow does for WordAnalysisManager.
+    // as Word's DocumentWindow does for WordAnalysisManager. ExplorerWindow's and InspectorWindow's SubscribeEvents hand it the
+    // window's Activate, Deactivate and Close events.
     internal abstract class OutlookWindowBase : IOutlookWindow, IDisposable
     {
         private bool _disposed;
@@ -26,6 +27,12 @@ namespace SyneDex
         {
             Active = true;
         }
+
+        internal void OnActivate() => OnActivateCore();
+
+        internal void OnDeactivate() => Active = false;
+
+        protected void OnClose(object sender, EventArgs e) => OutlookWindowManager.Current.OnWindowClosed(this);
 
         protected virtual void DisposeCore()
         {
@@ -68,6 +75,7 @@ namespace SyneDex
             _disposed = true;
             DisposeCore();
             DestroyAnalysisManager();
+            ManagedComWindow.Dispose();
         }
     }
 }

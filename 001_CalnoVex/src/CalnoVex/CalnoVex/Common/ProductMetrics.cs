@@ -52,7 +52,8 @@ namespace CalnoVex
         StoryEditFeedbackHistoryCritiqueButton,
         TaskBarAvatar,
         WidgetDragAndDrop,
-        TabHome
+        TabHome,
+        Ribbon
     }
 
     public enum ProductMetricsType

@@ -21,7 +21,7 @@ namespace SyneDex
         private readonly Word.WdRevisionsMarkup _stateRevisionsFilterMarkup = Word.WdRevisionsMarkup.wdRevisionsMarkupSimple;
         private readonly bool _docViewStateSaved;
 
-        private readonly LanguageFilter _languageFilter = LanguageFilter.ProcessWithOptions;
+        private readonly LanguageFilter _languageFilter = LanguageFilter.All;
 
         public OutlookSelectionWrapper(ManagedDocument doc, IProgress progress, SelectionMode mode = SelectionMode.All, bool plainText = false)
         {
@@ -83,7 +83,7 @@ namespace SyneDex
 
                         using (var range = _activeDoc.Content)
                         {
-                            return WordUtils.GetText(_activeDoc, range, progress.UpdateStatus, _languageFilter, false, false, ct, runTags: true);
+                            return WordUtils.GetText(_activeDoc, range, progress.UpdateStatus, _languageFilter, false, false, ct);
                         }
                 }
             }
@@ -99,7 +99,7 @@ namespace SyneDex
             using (var app = _activeDoc.Application)
             using (var selection = app.Selection)
             {
-                selection.GoTo(Word.WdGoToItem.wdGoToLine, Word.WdGoToDirection.wdGoToFirst);
+                selection.GoTo(Word.WdGoToItem.wdGoToLine, Word.WdGoToDirection.wdGoToFirst, System.Reflection.Missing.Value);
             }
         }
 

@@ -1,0 +1,31 @@
+using SyneDex.ManagedObjects;
+
+namespace SyneDex
+{
+    // The halves of the partial ExplorerWindow and InspectorWindow (Source/SyneDex/ManagedObjects) that 004 lacks: SubscribeEvents,
+    // which hands the window's Activate, Deactivate and Close to OutlookWindowBase, and an explorer's inline reply opening and
+    // closing to OnInlineResponse and OnInlineResponseClose.
+    internal partial class ExplorerWindow
+    {
+        private void SubscribeEvents()
+        {
+            var explorer = Explorer.ManagedObject;
+            explorer.Activate += OnActivate;
+            explorer.Deactivate += OnDeactivate;
+            explorer.InlineResponse += OnInlineResponse;
+            explorer.InlineResponseClose += OnInlineResponseClose;
+            Explorer.Close += OnClose;
+        }
+    }
+
+    internal partial class InspectorWindow
+    {
+        private void SubscribeEvents()
+        {
+            var inspector = Inspector.ManagedObject;
+            inspector.Activate += OnActivate;
+            inspector.Deactivate += OnDeactivate;
+            Inspector.Close += OnClose;
+        }
+    }
+}
