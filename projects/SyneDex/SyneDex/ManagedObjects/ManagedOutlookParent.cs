@@ -14,18 +14,19 @@ namespace SyneDex.ManagedObjects
     }
 
     // The halves of the partial ManagedExplorer and ManagedInspector that 004 lacks: their constructors, which hand the window's
-    // Close event to the wrapper's OnClose (its Close event), and Dispose, which lets go of it.
+    // Close event to the wrapper's OnClose (its Close event), and Dispose, which lets go of it. (Through the events interface:
+    // Close names a method too in Outlook's interop.)
     public partial class ManagedExplorer
     {
         public ManagedExplorer(Microsoft.Office.Interop.Outlook.Explorer comObject, bool canDispose) : base(comObject, canDispose)
         {
-            comObject.Close += OnClose;
+            ((Microsoft.Office.Interop.Outlook.ExplorerEvents_10_Event)comObject).Close += OnClose;
         }
 
         protected override void Dispose(bool disposing)
         {
             if (!IsDisposed)
-                ManagedObject.Close -= OnClose;
+                ((Microsoft.Office.Interop.Outlook.ExplorerEvents_10_Event)ManagedObject).Close -= OnClose;
             base.Dispose(disposing);
         }
     }
@@ -34,13 +35,13 @@ namespace SyneDex.ManagedObjects
     {
         public ManagedInspector(Microsoft.Office.Interop.Outlook.Inspector comObject, bool canDispose) : base(comObject, canDispose)
         {
-            comObject.Close += OnClose;
+            ((Microsoft.Office.Interop.Outlook.InspectorEvents_10_Event)comObject).Close += OnClose;
         }
 
         protected override void Dispose(bool disposing)
         {
             if (!IsDisposed)
-                ManagedObject.Close -= OnClose;
+                ((Microsoft.Office.Interop.Outlook.InspectorEvents_10_Event)ManagedObject).Close -= OnClose;
             base.Dispose(disposing);
         }
     }

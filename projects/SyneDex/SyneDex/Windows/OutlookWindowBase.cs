@@ -47,6 +47,13 @@ namespace SyneDex
             if (document == null)
                 return;
 
+            CreateAnalysisManager(document);
+        }
+
+        // Apart from TryCreateAnalysisManager and DestroyAnalysisManager, so that a window with no message to edit never loads the
+        // analysis's types (WPF's, which Mono, running the tests, lacks).
+        private void CreateAnalysisManager(ManagedDocument document)
+        {
             AnalysisManager = new OutlookAnalysisManager(this, document, OutlookAddIn.Current.TaskPaneManager);
             AnalysisManager.RealtimeStarted += OnRealtimeChanged;
             AnalysisManager.RealtimeStopped += OnRealtimeChanged;
@@ -58,6 +65,11 @@ namespace SyneDex
             if (AnalysisManager == null)
                 return;
 
+            DisposeAnalysisManager();
+        }
+
+        private void DisposeAnalysisManager()
+        {
             AnalysisManager.RealtimeStarted -= OnRealtimeChanged;
             AnalysisManager.RealtimeStopped -= OnRealtimeChanged;
             AnalysisManager.Dispose();

@@ -1,4 +1,4 @@
-using SyneDex.ManagedObjects;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace SyneDex
 {
@@ -9,7 +9,8 @@ namespace SyneDex
     {
         private void SubscribeEvents()
         {
-            var explorer = Explorer.ManagedObject;
+            // Through the events interface: Explorer's Activate and Close name methods too in Outlook's interop.
+            var explorer = (Outlook.ExplorerEvents_10_Event)Explorer.ManagedObject;
             explorer.Activate += OnActivate;
             explorer.Deactivate += OnDeactivate;
             explorer.InlineResponse += OnInlineResponse;
@@ -22,7 +23,7 @@ namespace SyneDex
     {
         private void SubscribeEvents()
         {
-            var inspector = Inspector.ManagedObject;
+            var inspector = (Outlook.InspectorEvents_10_Event)Inspector.ManagedObject;
             inspector.Activate += OnActivate;
             inspector.Deactivate += OnDeactivate;
             Inspector.Close += OnClose;
