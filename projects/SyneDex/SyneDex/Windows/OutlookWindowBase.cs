@@ -5,7 +5,8 @@ namespace SyneDex
 {
     // The base of ExplorerWindow and InspectorWindow (Source/SyneDex/ManagedObjects): keyed by Id (the COM window), it creates the
     // OutlookAnalysisManager when the window has a Word document to edit (GetDocument) and destroys it when the message closes,
-    // as Word's DocumentWindow does for WordAnalysisManager.
+    // as Word's DocumentWindow does for WordAnalysisManager. ExplorerWindow's and InspectorWindow's SubscribeEvents hand it the
+    // window's Activate, Deactivate and Close events.
     internal abstract class OutlookWindowBase : IOutlookWindow, IDisposable
     {
         private bool _disposed;
@@ -27,6 +28,12 @@ namespace SyneDex
             Active = true;
         }
 
+        internal void OnActivate() => OnActivateCore();
+
+        internal void OnDeactivate() => Active = false;
+
+        protected void OnClose(object sender, EventArgs e) => OutlookWindowManager.Current.OnWindowClosed(this);
+
         protected virtual void DisposeCore()
         {
         }
@@ -40,6 +47,13 @@ namespace SyneDex
             if (document == null)
                 return;
 
+            CreateAnalysisManager(document);
+        }
+
+        // Apart from TryCreateAnalysisManager and DestroyAnalysisManager, so that a window with no message to edit never loads the
+        // analysis's types (WPF's, which Mono, running the tests, lacks).
+        private void CreateAnalysisManager(ManagedDocument document)
+        {
             AnalysisManager = new OutlookAnalysisManager(this, document, OutlookAddIn.Current.TaskPaneManager);
             AnalysisManager.RealtimeStarted += OnRealtimeChanged;
             AnalysisManager.RealtimeStopped += OnRealtimeChanged;
@@ -51,6 +65,11 @@ namespace SyneDex
             if (AnalysisManager == null)
                 return;
 
+            DisposeAnalysisManager();
+        }
+
+        private void DisposeAnalysisManager()
+        {
             AnalysisManager.RealtimeStarted -= OnRealtimeChanged;
             AnalysisManager.RealtimeStopped -= OnRealtimeChanged;
             AnalysisManager.Dispose();
@@ -68,6 +87,7 @@ namespace SyneDex
             _disposed = true;
             DisposeCore();
             DestroyAnalysisManager();
+            ManagedComWindow.Dispose();
         }
     }
 }
