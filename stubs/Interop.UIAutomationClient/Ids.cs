@@ -17,6 +17,7 @@ namespace UIAutomationClient
         public const int UIA_HasKeyboardFocusPropertyId = 30008;
         public const int UIA_AutomationIdPropertyId = 30011;
         public const int UIA_ClassNamePropertyId = 30012;
+        public const int UIA_IsControlElementPropertyId = 30016;
         public const int UIA_IsPasswordPropertyId = 30019;
         public const int UIA_NativeWindowHandlePropertyId = 30020;
         public const int UIA_FrameworkIdPropertyId = 30024;
@@ -31,8 +32,11 @@ namespace UIAutomationClient
     public static class UIA_ControlTypeIds
     {
         public const int UIA_EditControlTypeId = 50004;
+        public const int UIA_ImageControlTypeId = 50006;
         public const int UIA_ScrollBarControlTypeId = 50014;
         public const int UIA_DataItemControlTypeId = 50029;
+        public const int UIA_DocumentControlTypeId = 50030;
+        public const int UIA_WindowControlTypeId = 50032;
         public const int UIA_HeaderItemControlTypeId = 50035;
         public const int UIA_PaneControlTypeId = 50033;
     }

@@ -32,7 +32,7 @@ namespace ZallaFen
 		
 		public App()
 		{
-			Configuration.Configure();
+			BrideDor.Configuration.Configure();
 			ConfigureTelemetry();
 			GlobalErrorHandler.SetupGlobalExceptionHandlers();
 			TaskRunner.Start(Dispatcher);

@@ -52,7 +52,7 @@ namespace ZallaFen
         private class UIAEditorCollection : KeyedCollection<int[], AttachedUIAEditor>
         {
             public UIAEditorCollection() :
-                base(Utils.RuntimeIdComparer.Default)
+                base(UIAText.Utils.RuntimeIdComparer.Default)
             {
             }
 
@@ -333,7 +333,7 @@ namespace ZallaFen
                     {
                         attached = await CheckAndTryAttachToLibreOfficeAsync(focusedElement, process);
                     }
-                    else if (focusedElement.Framework != IA2Framework.Other)
+                    else if (focusedElement.Framework != IA2Framework.Unknown)
                     {
                         attached = await CheckAndTryAttachToAsync(focusedElement, process);
                     }
@@ -569,13 +569,13 @@ namespace ZallaFen
         private static IUIAutomationElement GetParentWindow(Accessible2Info editor, ProcessInfo process, IUIAutomation uia)
         {
             var cr = uia.CreateCacheRequest();
-            cr.AddProperty(UIA_PropertyIds.IsControlElement);
-            cr.AddProperty(UIA_PropertyIds.NativeWindowHandle);
-            cr.AddProperty(UIA_PropertyIds.ClassName);
+            cr.AddProperty(UIA_PropertyIds.UIA_IsControlElementPropertyId);
+            cr.AddProperty(UIA_PropertyIds.UIA_NativeWindowHandlePropertyId);
+            cr.AddProperty(UIA_PropertyIds.UIA_ClassNamePropertyId);
 
             var element = uia.ElementFromHandleBuildCache(editor.WindowHandle, cr);
 
-            if (element.GetCachedPropertyValueOrDefault<bool>(UIA_PropertyIds.IsControlElement))
+            if (element.GetCachedPropertyValueOrDefault<bool>(UIA_PropertyIds.UIA_IsControlElementPropertyId))
             {
                 if (element.GetOrDefault(e => e.CachedNativeWindowHandle) != IntPtr.Zero)
                 {
@@ -585,8 +585,8 @@ namespace ZallaFen
 
             var visibleEmail = uia.CreateAndConditionFromArray(new[]
             {
-                uia.CreatePropertyCondition(UIA_PropertyIds.IsControlElement, true),
-                uia.CreateNotCondition(uia.CreatePropertyCondition(UIA_PropertyIds.NativeWindowHandle, 0))
+                uia.CreatePropertyCondition(UIA_PropertyIds.UIA_IsControlElementPropertyId, true),
+                uia.CreateNotCondition(uia.CreatePropertyCondition(UIA_PropertyIds.UIA_NativeWindowHandlePropertyId, 0))
             });
 
             var walker = uia.CreateTreeWalker(visibleEmail);
@@ -718,7 +718,7 @@ namespace ZallaFen
             {
                 var shouldTry =
                     editorInfo.Type == EditorType.Header &&
-                    editor.ControlType == UIA_ControlTypeIds.Edit &&
+                    editor.ControlType == UIA_ControlTypeIds.UIA_EditControlTypeId &&
                     (editor.Name == "Subject" || editor.Name == "Title");
 
                 return shouldTry;
@@ -790,16 +790,16 @@ namespace ZallaFen
         {
             var hardwareWindow = uia.CreateAndConditionFromArray(new[]
             {
-                uia.CreatePropertyCondition(UIA_PropertyIds.IsControlElement, true),
-                uia.CreatePropertyCondition(UIA_PropertyIds.ControlType, UIA_ControlTypeIds.Window),
-                uia.CreateNotCondition(uia.CreatePropertyCondition(UIA_PropertyIds.NativeWindowHandle, 0))
+                uia.CreatePropertyCondition(UIA_PropertyIds.UIA_IsControlElementPropertyId, true),
+                uia.CreatePropertyCondition(UIA_PropertyIds.UIA_ControlTypePropertyId, UIA_ControlTypeIds.UIA_WindowControlTypeId),
+                uia.CreateNotCondition(uia.CreatePropertyCondition(UIA_PropertyIds.UIA_NativeWindowHandlePropertyId, 0))
             });
 
             var walker = uia.CreateTreeWalker(hardwareWindow);
 
             var cr = uia.CreateCacheRequest();
-            cr.AddProperty(UIA_PropertyIds.NativeWindowHandle);
-            cr.AddProperty(UIA_PropertyIds.ClassName);
+            cr.AddProperty(UIA_PropertyIds.UIA_NativeWindowHandlePropertyId);
+            cr.AddProperty(UIA_PropertyIds.UIA_ClassNamePropertyId);
 
             return walker.TryNormalizeElementBuildCache(editor, cr);
         }
@@ -808,11 +808,11 @@ namespace ZallaFen
         {
             switch (element.ControlType)
             {
-                case UIA_ControlTypeIds.Edit:
-                case UIA_ControlTypeIds.Image:
-                case UIA_ControlTypeIds.DataItem:
-                case UIA_ControlTypeIds.Document:
-                case UIA_ControlTypeIds.HeaderItem:
+                case UIA_ControlTypeIds.UIA_EditControlTypeId:
+                case UIA_ControlTypeIds.UIA_ImageControlTypeId:
+                case UIA_ControlTypeIds.UIA_DataItemControlTypeId:
+                case UIA_ControlTypeIds.UIA_DocumentControlTypeId:
+                case UIA_ControlTypeIds.UIA_HeaderItemControlTypeId:
                 {
                     return element.TextPattern != null;
                 }

@@ -88,7 +88,7 @@ namespace ZallaFen.Widget
                 // Widget has not been pinned to the best place yet to the tray
                 // Just show it above the Widget as an approximation
                 System.Drawing.Point pos = default;
-                global::Windows.Win32.PInvoke.GetCursorPos(ref pos);
+                global::Windows.Win32.PInvoke.GetCursorPos(out pos);
                 TeachingTipHelper.ShowAt(tip, new Rect(pos.X, pos.Y, 0, 0), null);
             }
         }

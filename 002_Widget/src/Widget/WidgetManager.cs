@@ -143,7 +143,7 @@ public class WidgetManager : ObservableObject
         }
         catch (Exception ex)
         {
-            GlobalExceptionHandler.LogError(ex, message: null, level: Level.Warn);
+            GlobalExceptionHandler.LogError(ex, context: null, level: Level.Warn);
         }
     }
 

@@ -4,6 +4,8 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using BrideDor;
 using MelmeFen;
+using MelmeFen.Realtime;
+using MelmeFen.Realtime.ApiClasses;
 using Newtonsoft.Json;
 using ZallaFen.Settings;
 
@@ -12,9 +14,10 @@ namespace ZallaFen
     /// <summary>
     /// The desktop app's own settings, kept as JSON in <c>AppSettings.json</c> in the app-data folder
     /// (<see cref="PritenoConfig.AppDataFolderPath"/>). Setters raise <see cref="SettingsBase.PropertyChanged"/>;
-    /// <see cref="SettingsBase.Save"/> writes the file.
+    /// <see cref="SettingsBase.Save"/> writes the file. As the realtime checker's <see cref="IUserSettings"/> it gives the
+    /// writing language, and raises <see cref="Changed"/> when the user picks another.
     /// </summary>
-    public class AppSettings : SettingsBase
+    public class AppSettings : SettingsBase, IUserSettings
     {
         private static readonly Lazy<AppSettings> _instance = new Lazy<AppSettings>(() => new AppSettings());
 
@@ -52,8 +55,18 @@ namespace ZallaFen
         public WritingLanguage WritingLanguage
         {
             get => WritingLanguage.FromName(_writingLanguage);
-            set => Set(ref _writingLanguage, value?.ApiLanguage.ToString());
+            set
+            {
+                var name = value?.ApiLanguage.ToString();
+                if (name == _writingLanguage) return;
+                Set(ref _writingLanguage, name);
+                Changed?.Invoke(this, EventArgs.Empty);
+            }
         }
+
+        ApiLanguageEnum IUserSettings.Language => WritingLanguage.ApiLanguage;
+
+        public event EventHandler Changed;
 
         [JsonProperty(nameof(WritingLanguage))]
         private string WritingLanguageName { get => _writingLanguage; set => _writingLanguage = value; }

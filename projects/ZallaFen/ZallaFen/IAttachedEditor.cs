@@ -5,6 +5,7 @@ using BrideDor.StoryEdit;
 using BrideDor.ViewModels;
 using MelmeFen.HighlightsOverlay;
 using PRITENOTextObjectModel;
+using ZallaFen.Reports;
 
 namespace ZallaFen
 {
@@ -26,7 +27,7 @@ namespace ZallaFen
 
         AnalysisViewModel AnalysisVM { get; }
 
-        // ReportManager ReportManager { get; } joins when ZallaFen.Reports.ReportManager compiles (it waits for AttachedEditorBase).
+        ReportManager ReportManager { get; }
 
         bool SupportsReports { get; }
 

@@ -23,41 +23,30 @@ using System.Diagnostics;
 using GalaSoft.MvvmLight.Messaging;
 using BrideDor.Spark;
 using CalnoVex;
-using BrideDor.UserServices;
 using ZallaFen.Views;
 using BrideDor;
 using TelroRia.SDK.Model;
 using PRITENOTextObjectModel;
 using MelmeFen.Highlights;
 using MelmeFen.HighlightsOverlay;
-using UIAText.Actions;
 using MelmeFen;
 using MelmeFen.Dpi;
-using ZallaFen.Rephrase;
-using Vanara.PInvoke;
+using BrideDor.Rephrase;
 using Windows.Win32;
 using Windows.Win32.Foundation;
 using PRITENOTextObjectModel.TomValues;
-using AutomationCommon.Accessibility;
 using BrideDor.Utils;
 using System.Security;
 using System.Windows.Controls;
 using BrideDor.StoryEdit;
-using BrideDor.Telemetry;
 using BrideDor.Messages;
-using BrideDor.UserGoals;
 using System.Windows.Automation;
 using System.IO;
-using BrideDor.ViewModels.Goals;
 using ZallaFen.Reports;
-using BrideDor.StoryEdit.Portlet;
 using ZallaFen.SmartTemplate;
-using BrideDor.Windows;
 using System.Threading;
 using System.Windows.Interop;
 using static Windows.Win32.PInvoke;
-using MelmeFen.WindowsOverlay;
-using MelmeFen.RealtimeOverlay;
 using Windows.Win32.UI.HiDpi;
 using System.Windows.Forms;
 using static UIAText.NativeUIAExtensions;
@@ -409,7 +398,7 @@ namespace ZallaFen
 
         public abstract IRange GetRangeForAnalysis();
         public abstract Rectangle GetCaretPosition();
-        public abstract (int Start, int End) GetVisibleScreenLimitsAsDocPosition();
+        public abstract (int, int) GetVisibleScreenLimitsAsDocPosition();
 
         #endregion
 
@@ -461,7 +450,7 @@ namespace ZallaFen
             await ThreadSwitcher.SwitchTo(TextTaskRunner);
             var text = this.TextEditor.DocumentText;
             var metadata = GetDocumentMetadata();
-            return new DocumentInfo(text, AnalysisVM.WritingStyle, AnalysisVM.DocumentType?.Id, AppSettings.Instance.WritingLanguage.ApiLanguage, metadata, text.GetWordCount());
+            return new DocumentInfo(text, (MelmeFen.Realtime.ApiClasses.ApiStyleEnum)AnalysisVM.WritingStyle, AnalysisVM.DocumentType?.Id, AppSettings.Instance.WritingLanguage.ApiLanguage, metadata, text.GetWordCount());
         }
         #endregion
 

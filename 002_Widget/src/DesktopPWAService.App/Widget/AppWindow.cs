@@ -78,7 +78,7 @@ namespace ZallaFen.Widget
         {
             get
             {
-                if (WindowsApi.GetVisibleWindowRect(Hwnd, out var rect))
+                if (WindowsApi.GetVisibleWindowRect(new(Hwnd), out var rect))
                 {
                     return rect;
                 }

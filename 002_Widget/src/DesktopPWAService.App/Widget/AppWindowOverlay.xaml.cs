@@ -1,7 +1,6 @@
 using AutomationCommon;
 using PRITENO.UI;
 using PRITENO.UI.Automation;
-using PRITENO.UI.ExtensionMethods;
 using ZallaFen.Settings;
 using System;
 using System.ComponentModel;

@@ -16,6 +16,8 @@ using BrideDor.ViewModels;
 using BrideDor.ViewModels.SummaryReport;
 using CalnoVex;
 using ApplicationInsights = CalnoVex.AppInsights;
+using MelmeFen.Utils;
+using AutomationCommon;
 
 namespace ZallaFen.ViewModels
 {

@@ -104,7 +104,7 @@ namespace ZallaFen.Reports
 		/// <param name="initiatedFromRealtime">If this report was started from a realtime suggestion.</param>
 		/// <param name="cancellationToken">A token that can cancel a report before it completes.</param>
 		/// <returns>An awaitable Task.</returns>
-		public async Task RunReportAsync(string[] reports, string displayName, bool initiatedFromRealtime, CancellationToken cancellationToken)
+		public async Task RunReportAsync(string[] reports, string displayName, bool initiatedFromRealtime = false, CancellationToken cancellationToken = default)
 		{
 			ThrowIfDisposed();
 			await ThreadSwitcher.ResumeForeground(DispatcherPriority.Normal);
@@ -145,11 +145,11 @@ namespace ZallaFen.Reports
 					throw new InvalidOperationException("Cannot refresh report when no report is loaded.");
 				}
 
-				_ = AppInsights.TrackEvent(
+				AppInsights.TrackEvent(
 						ProductMetricsType.Page,
 						"Refresh ReportSideBar",
 						ProductMetricsLocation.ReportSideBar,
-						properties: new Dictionary<string, string>()
+						eventData: new Dictionary<string, string>()
 						{
 							{ "report", string.Join(",", reports) }
 						});
@@ -241,8 +241,8 @@ namespace ZallaFen.Reports
 
 			try
 			{
-				var document = await _editor.GetDocumentAsync();
-				_ = AppInsights.TrackRunReport(initiatedFromRealtime ? ProductMetricsLocation.RealtimeSuggestion : ProductMetricsLocation.ReportSideBar, string.Join(",", reports), document.WordCount);
+				var document = await ((BrideDor.IDocumentProvider)_editor).GetDocumentAsync();
+				AppInsights.TrackRunReport(initiatedFromRealtime ? ProductMetricsLocation.RealtimeSuggestion : ProductMetricsLocation.ReportSideBar, string.Join(",", reports), document.WordCount);
 
 				// Make sure we cancel display tags when running reports.
 				await _editor.StopRealtimeChecking(false, SidebarMode.Reports);

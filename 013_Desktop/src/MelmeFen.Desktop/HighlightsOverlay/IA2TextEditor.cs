@@ -21,7 +21,7 @@ using HWND = Windows.Win32.Foundation.HWND;
 
 namespace MelmeFen.HighlightsOverlay
 {
-    public class IA2TextEditor : AutomationTextEditor
+    public class IA2TextEditor : AutomationTextEditor, IAutomationTextEditor
     {
         private readonly IA2Application _application;
         private readonly IA2Document _document;

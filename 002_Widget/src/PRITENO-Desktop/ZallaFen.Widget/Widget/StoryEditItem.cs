@@ -123,7 +123,7 @@ namespace ZallaFen.Widget
             }
             else
             {
-                _ = _noTextTipManager.HandleClick();
+                _noTextTipManager.HandleClick();
             }
 
             e.Handled = true;

@@ -628,7 +628,7 @@ namespace ZallaFen.Widget
         {
             ShowThrobber = false;
             ExpandDirection = DetermineExpandDirection();
-            AppInsights.TrackEvent(ProductMetricsType.Usage, "Widget Expanded", productMetricsLocation: ProductMetricsLocation.MSOffice365);
+            AppInsights.TrackEvent(ProductMetricsType.Usage, "Widget Expanded", location: ProductMetricsLocation.MSOffice365);
         }
 
         /// <summary>
@@ -636,7 +636,7 @@ namespace ZallaFen.Widget
         /// </summary>
         private void OnCollapsed()
         {
-            AppInsights.TrackEvent(ProductMetricsType.Usage, "Widget Collapsed", productMetricsLocation: ProductMetricsLocation.MSOffice365);
+            AppInsights.TrackEvent(ProductMetricsType.Usage, "Widget Collapsed", location: ProductMetricsLocation.MSOffice365);
         }
 
         /// <summary>
@@ -846,7 +846,7 @@ namespace ZallaFen.Widget
                 IsExpanded = false;
                 StopBounce();
 
-                var popup = new ReportReadyPopup(readyReport)
+                var popup = new BrideDor.Views.Controls.ReportReadyPopup(readyReport)
                 {
                     Target = ContentRoot,
                     PreferredPlacement = GetTeachingTipPlacement()

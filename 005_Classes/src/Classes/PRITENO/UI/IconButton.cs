@@ -30,6 +30,15 @@ namespace PRITENO.UI
 		public static readonly DependencyProperty DisabledForegroundProperty =
 			DependencyProperty.Register("DisabledForeground", typeof(Brush), typeof(IconButton));
 
+		public static readonly DependencyProperty DataProperty =
+			DependencyProperty.Register("Data", typeof(Geometry), typeof(IconButton));
+
+		public static readonly DependencyProperty FillProperty =
+			DependencyProperty.Register("Fill", typeof(Brush), typeof(IconButton));
+
+		public static readonly DependencyProperty StrokeThicknessProperty =
+			DependencyProperty.Register("StrokeThickness", typeof(double), typeof(IconButton), new PropertyMetadata(1d));
+
 		static IconButton()
 		{
 			DefaultStyleKeyProperty.OverrideMetadata(typeof(IconButton), new FrameworkPropertyMetadata(typeof(IconButton)));
@@ -81,6 +90,24 @@ namespace PRITENO.UI
 		{
 			get { return (Brush)GetValue(DisabledForegroundProperty); }
 			set { SetValue(DisabledForegroundProperty, value); }
+		}
+
+		public Geometry Data
+		{
+			get { return (Geometry)GetValue(DataProperty); }
+			set { SetValue(DataProperty, value); }
+		}
+
+		public Brush Fill
+		{
+			get { return (Brush)GetValue(FillProperty); }
+			set { SetValue(FillProperty, value); }
+		}
+
+		public double StrokeThickness
+		{
+			get { return (double)GetValue(StrokeThicknessProperty); }
+			set { SetValue(StrokeThicknessProperty, value); }
 		}
 	}
 }

@@ -10,7 +10,7 @@ using UIAText;
 
 namespace BrideDor.ViewModels
 {
-    public class AnalysisViewModel : AnalysisViewModelBase
+    public partial class AnalysisViewModel : AnalysisViewModelBase
     {
         private readonly IUserSettings _userSettings;
 

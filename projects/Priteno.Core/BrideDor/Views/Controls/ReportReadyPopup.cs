@@ -19,6 +19,12 @@ namespace BrideDor.Views.Controls
             });
         }
 
+        /// <summary>For a report the notification service says is ready.</summary>
+        public ReportReadyPopup(TelroRia.SDK.Model.ReportHistoryNotificationItem report)
+            : this(new ReportHistoryItemInfo(report.BlobName, report.ReportName))
+        {
+        }
+
         public event EventHandler<ReportHistoryItemInfo> OpenReportRequested;
     }
 }
