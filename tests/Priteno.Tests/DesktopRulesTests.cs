@@ -183,6 +183,24 @@ namespace Priteno.Tests
             Assert.Equal((type, app), (info?.Type, info?.App));
         }
 
+        // AttachedEditorManager's rule for which focused IA2 editors it attaches to, from the editor's attributes and name.
+        [Theory]
+        [InlineData(EditorApp.Slack, HtmlEditorType.Quill, "id:date-date;", "", false)] // one of Slack's pickers
+        [InlineData(EditorApp.CHROME, HtmlEditorType.Textarea, "id:site-search;", "", false)] // ignored by its id
+        [InlineData(EditorApp.CHROME, HtmlEditorType.Textarea, "", "Email address", false)] // ignored by its name
+        [InlineData(EditorApp.Teams, HtmlEditorType.Native, "", "", false)] // Teams' native boxes but the conversation title
+        [InlineData(EditorApp.CHROME, HtmlEditorType.Textarea, "id:message;", "Message", true)]
+        public void AnIA2EditorIsAttachedToUnlessAnAppRuleOrTheIgnoreListSaysNo(EditorApp app, HtmlEditorType htmlType, string attributes, string name, bool attached)
+        {
+            var editor = new AccessibleTextInfo(new FakeAccessibleText("") { Attributes = attributes, Name = name }.Accessible);
+            var shouldAttachTo = typeof(AttachedEditorManager).GetMethod("ShouldAttachTo",
+                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(AccessibleTextInfo), typeof(EditorInfo) }, null);
+
+            var result = shouldAttachTo.Invoke(null, new object[] { editor, new EditorInfo(EditorType.Ordinary, app, null, App("chrome"), htmlType) });
+
+            Assert.Equal(attached, result);
+        }
+
         [Theory]
         [InlineData(900, 300, 1000, 300, Dock.Right)]
         [InlineData(40, 300, 0, 300, Dock.Left)]

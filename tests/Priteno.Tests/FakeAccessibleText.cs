@@ -13,7 +13,7 @@ namespace Priteno.Tests
     /// <summary>
     /// A made-up IAccessible2 text object, for the tests of the IA2 text model. IAccessible2Lib's interfaces are embedded
     /// interop types that the tests cannot name, so the object is a transparent proxy that answers their calls by name:
-    /// its text, role and attributes, and each '\uFFFC' in the text stands for the next of its links (IAccessibleHypertext). Other calls throw.
+    /// its text, role, name and attributes, and each '\uFFFC' in the text stands for the next of its links (IAccessibleHypertext). Other calls throw.
     /// </summary>
     internal class FakeAccessibleText : RealProxy, IRemotingTypeInfo
     {
@@ -36,6 +36,9 @@ namespace Priteno.Tests
         /// <summary>The object's IAccessible2 attributes ("tag:div;class:a b;").</summary>
         public string Attributes { get; set; }
 
+        /// <summary>The object's accessible name.</summary>
+        public string Name { get; set; }
+
         public bool CanCastTo(Type fromType, object o) => fromType.Namespace == "IAccessible2Lib" || fromType.Namespace == "Accessibility";
 
         public override IMessage Invoke(IMessage msg)
@@ -57,6 +60,9 @@ namespace Priteno.Tests
                     break;
                 case "get_attributes":
                     result = Attributes;
+                    break;
+                case "get_accName":
+                    result = Name;
                     break;
                 case "get_nHyperlinks":
                     result = _links.Length;
