@@ -7,7 +7,6 @@ using System.Threading;
 using Windows.Win32;
 using Windows.Win32.Media;
 using Windows.Win32.System.Com;
-using static BrideDor.Office.OfficeCommLogger;
 using IMessageFilter = Windows.Win32.Media.Audio.IMessageFilter;
 using SelectionMode = MelmeFen.TextPositionMaps.SelectionMode;
 
@@ -19,7 +18,7 @@ namespace MiviDor
         private readonly SelectionMode _mode;
         private readonly ITextPositionMap _prebuilt;
 
-        public WordSelectionWrapper(ManagedWindow window, LanguageFilter languageFilter, CancellationToken ct, IProgress progress, SelectionMode mode = SelectionMode.AllText)
+        public WordSelectionWrapper(ManagedWindow window, LanguageFilter languageFilter, CancellationToken ct, IProgress progress, SelectionMode mode = SelectionMode.All)
         {
             _window = window;
             _languageFilter = languageFilter;
@@ -27,7 +26,7 @@ namespace MiviDor
 
             try
             {
-                if (_mode != SelectionMode.AllText)
+                if (_mode != SelectionMode.All)
                 {
                     _prebuilt = GetText(progress, ct, false);
                 }
@@ -52,7 +51,7 @@ namespace MiviDor
             using var doc = selection.Document;
             switch (_mode)
             {
-                case SelectionMode.AllText:
+                case SelectionMode.All:
                     using (var content = doc.Content)
                     {
                         return isCheckOnly
@@ -61,13 +60,13 @@ namespace MiviDor
                             : WordUtils.GetText(doc, content, progress.UpdateStatus, _languageFilter, false, false, ct,
                                 true);
                     }
-                case SelectionMode.SelectionOnly:
+                case SelectionMode.Selection:
                     using (var selectionRange = selection.Range)
                     {
                         return WordUtils.GetText(doc, selectionRange,
                             progress.UpdateStatus, _languageFilter, false, false, ct);
                     }
-                case SelectionMode.SelectedParagraph:
+                case SelectionMode.Paragraph:
                     using (var selectionRange = selection.Range)
                     using (var paragraphs = selectionRange.Paragraphs)
                     using (var firstParagraph = paragraphs.First)
