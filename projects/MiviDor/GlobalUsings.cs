@@ -6,3 +6,5 @@ global using PwaSettings = BrideDor.PritenoSettings;
 // add-ins, compiled into MelmeFen.Office.
 global using DummyProgress = SyneDex.DummyProgress;
 global using MenuActionsManager = SyneDex.MenuActionsManager;
+// The Pwa* spelling of Priteno.Core's text object model namespace (see PLAN.md, "One thing under two names").
+global using PWATextObjectModel = PRITENOTextObjectModel;

@@ -299,7 +299,7 @@ namespace MiviDor
         {
             try
             {
-                progress?.UpdateStatus(AppStrings.AnalysisViewModel_Analyze_Loading_Text);
+                progress?.UpdateStatus(AppStrings.AnalysisViewModel_Analyze_Loading_Text, 0, 0);
                 using (var allText = GetAllText(isCheckOnly: false, progress: progress, ct: ct))
                 {
                     var fullText = allText?.Text;
@@ -307,7 +307,7 @@ namespace MiviDor
 
                     var analysisSettings = new AnalysisSettings(11,18,30,25,40,3,15.0,4.0,2.0,30.0,0.0,0.6,6.0);
 
-                    var language = allText?.PredominantLanguage ?? ApiLanguageEnum.English;
+                    var language = allText?.PredominantLanguage ?? ApiLanguageEnum.En;
 
                     var vm = _taskPane.Model;
 
@@ -367,7 +367,7 @@ namespace MiviDor
                         _summary2nWin = null;
 
                         if (ex.ErrorCode == 401)
-                            TaskRunner.Instance.BeginInvoke(() => AddIn.OnLoginRequested(), false);
+                            TaskRunner.Instance.BeginInvoke(() => AddIn.OnLoginRequested(null), false);
                     }
                     finally
                     {
@@ -392,7 +392,7 @@ namespace MiviDor
 
             if (FeatureToggleManager.Instance.IsFeatureEnabled("DevFeaturesWip"))
             {
-                if (StringEx.IsNullOrWhiteSpaceEx(fullText))
+                if (AutomationCommon.StringEx.IsNullOrWhiteSpaceEx(fullText))
                 {
                     new CritiqueLauncherDialog(CritiqueLauncherMode.NoContent).ShowDialog();
                     return;
@@ -429,7 +429,7 @@ namespace MiviDor
                 {
                     var fullText = allText?.Text;
 
-                    var language = allText?.PredominantLanguage ?? ApiLanguageEnum.English;
+                    var language = allText?.PredominantLanguage ?? ApiLanguageEnum.En;
                     var vm = _taskPane.Model;
                     var client = PwaApiFactory.CritiqueApi();
 
@@ -472,7 +472,7 @@ namespace MiviDor
                         _critiqueWin = null;
 
                         if (ex.ErrorCode == 401)
-                            TaskRunner.Instance.BeginInvoke(() => AddIn.OnLoginRequested(), false);
+                            TaskRunner.Instance.BeginInvoke(() => AddIn.OnLoginRequested(null), false);
                     }
                     finally
                     {
@@ -523,7 +523,7 @@ namespace MiviDor
                     var overlay = _taskPane.Overlay;
                     using (var sel = GetSelectionWrapper(_window, progress, selMode, vm.CurrentRegenState.Cts.Token))
                     {
-                        if (selMode == SelectionMode.WholeDocument)
+                        if (selMode == SelectionMode.All)
                         {
                             bool isLargeText = false;
                             bool isEmpty = false;
@@ -577,7 +577,7 @@ namespace MiviDor
                             }
                             else if (result == BrideDor.ViewModels.AnalysisResult.PleaseLogin)
                             {
-                                AddIn.OnLoginRequested();
+                                AddIn.OnLoginRequested(null);
                             }
 
                             pane = null;
@@ -763,7 +763,7 @@ namespace MiviDor
             using (var allText = GetAllText(isCheckOnly: true))
             {
                 fullText = allText?.Text;
-                language = allText?.PredominantLanguage ?? ApiLanguageEnum.English;
+                language = allText?.PredominantLanguage ?? ApiLanguageEnum.En;
             }
 
             var isLargeText = fullText.Length > PwaSettings.AnalysisTextLengthThreshold;
@@ -1078,13 +1078,13 @@ namespace MiviDor
             using (var allText = GetAllText(false))
             {
                 var text = allText?.Text;
-                var language = allText?.PredominantLanguage ?? ApiLanguageEnum.English;
+                var language = allText?.PredominantLanguage ?? ApiLanguageEnum.En;
 
                 var vm = _taskPane.Model;
 
                 return new DocumentInfo(
                     text,
-                    vm?.WritingStyle,
+                    (ApiStyleEnum?)vm?.WritingStyle,
                     vm?.DocumentType?.Id,
                     language,
                     this.GetDocumentMetadata(),

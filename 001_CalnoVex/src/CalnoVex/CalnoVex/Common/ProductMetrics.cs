@@ -52,7 +52,11 @@ namespace CalnoVex
         StoryEditFeedbackHistoryCritiqueButton,
         TaskBarAvatar,
         WidgetDragAndDrop,
-        TabHome
+        TabHome,
+        Realtime,
+        StoryEditIntro,
+        TelroRiaTab,
+        StoryEditMenu
     }
 
     public enum ProductMetricsType
@@ -72,7 +76,9 @@ namespace CalnoVex
         UI,
         Usage,
         UserAction,
-        View
+        View,
+        RealtimeOption,
+        Click
     }
 
     public static class EventNames

@@ -355,7 +355,7 @@ namespace MiviDor.MainRibbons
 
 		public void RunReportFromHomeTab(IRibbonControl control)
 		{
-			RunReport(control, ProductMetricsLocation.HomeTab);
+			RunReport(control, ProductMetricsLocation.OfficeHomeTab);
 		}
 
 		public void RunReportFromPwaTab(IRibbonControl control)
