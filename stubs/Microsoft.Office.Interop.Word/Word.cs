@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public interface Application
+    public interface Application : ApplicationEvents4_Event
     {
         Documents Documents { get; }
         Selection Selection { get; }

@@ -12,7 +12,7 @@ using System.Runtime.CompilerServices;
 namespace MiviDor
 {
 	// Keep track of all the document windows in Word.
-	internal class DocumentWindowManager : IDisposable
+	internal partial class DocumentWindowManager : IDisposable
 	{
 		public static DocumentWindowManager Current { get; } = new DocumentWindowManager();
 		public bool IsInitialized { get; private set; }

@@ -14,7 +14,7 @@ using MelmeFen.Utils;
 
 namespace MiviDor
 {
-    internal class WordAddIn : IDisposable, ITaskPaneSettings
+    internal partial class WordAddIn : IDisposable, ITaskPaneSettings
     {
         private TaskPaneManager _taskPaneManager;
         private Timer _selectionChangedTimer;

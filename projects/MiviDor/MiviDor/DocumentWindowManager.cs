@@ -1,0 +1,20 @@
+using Microsoft.Office.Interop.Word;
+
+namespace MiviDor
+{
+    // The half of DocumentWindowManager (008 MiviDor/DocumentWindowManager.cs) that 008 lacks: Initialize, which ThisAddIn's
+    // startup calls to subscribe Word's document and window events to the manager's handlers for them; the ribbon finds
+    // windows only once IsInitialized is set.
+    internal partial class DocumentWindowManager
+    {
+        public void Initialize(Application application)
+        {
+            application.NewDocument += Application_NewDocument;
+            application.DocumentOpen += Application_DocumentOpen;
+            application.DocumentChange += Application_DocumentChange;
+            application.WindowActivate += Application_WindowActivate;
+            application.WindowDeactivate += Application_WindowDeactivate;
+            IsInitialized = true;
+        }
+    }
+}

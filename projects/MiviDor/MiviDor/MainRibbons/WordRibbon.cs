@@ -1,0 +1,20 @@
+using BrideDor.StoryEdit;
+using BrideDor.Views.Controls;
+using Microsoft.Office.Core;
+
+namespace MiviDor.MainRibbons
+{
+    // The half of the partial WordRibbon (008 PWABackground/PWA_SDK/MiviDorCS/MainRibbons/WordRibbon.cs) that 008 lacks: the
+    // fields it uses. CritiqueItemLabel is the story-edit menu's label, which the report-ready popup also looks for by name
+    // in the ribbon; its text is not in the tree, so it is named after the feature (FeatureToggle "StoryEditingProduction").
+    public partial class WordRibbon
+    {
+        private const string CritiqueItemLabel = "Story Editing";
+
+        private IRibbonUI _ribbon;
+        private string _ribbonLabel;
+        private ReportNotificationService _reportNotificationService;
+        private ReportReadyPopup _openReportReadyPopup;
+        private bool _showReportReadyPopupInProgress;
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using ManagedOffice;
+using MelmeFen.Utils;
+using Microsoft.Office.Core;
+using Microsoft.Office.Tools;
+using MiviDor.MainRibbons;
+using Application = Microsoft.Office.Interop.Word.Application;
+
+namespace MiviDor
+{
+    // The add-in's entry class, which VSTO loads and 008 lacks (MethodInfos names its ThisAddIn_Startup and
+    // ThisAddIn_Shutdown; Globals.ThisAddIn's Application and HasShutdownStarted are called). Written from what the code
+    // expects at start and nothing else calls: the Office version, the current application, the theme watcher, the main
+    // thread's task runner and the Office services (MelmeFen.Configuration) set up; WordAddIn and DocumentWindowManager
+    // initialized over Word's events; the ribbon WordRibbon. ModuleInitializer has already run on loading the assembly.
+    public sealed partial class ThisAddIn : AddInBase
+    {
+        // What VSTO's generated ThisAddIn.Designer.cs holds, from the host: Word's Application and the add-in's task panes.
+        internal Application Application;
+        internal CustomTaskPaneCollection CustomTaskPanes;
+
+        public ThisAddIn(Microsoft.Office.Tools.Word.ApplicationFactory factory, Application application, CustomTaskPaneCollection customTaskPanes)
+        {
+            Globals.Factory = factory;
+            Application = application;
+            CustomTaskPanes = customTaskPanes;
+            Globals.ThisAddIn = this;
+
+            Startup += ThisAddIn_Startup;
+            Shutdown += ThisAddIn_Shutdown;
+        }
+
+        // Set once Word unloads the add-in: the ribbon stops invalidating its controls.
+        public bool HasShutdownStarted { get; private set; }
+
+        private void ThisAddIn_Startup(object sender, EventArgs e)
+        {
+            OfficeVersion.Initialize(Application.Version);
+            ManagedApplication.SetCurrent(Application);
+            OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
+            OfficeContext.Initialize();
+            MelmeFen.Configuration.Configure();
+
+            WordAddIn.Current.Initialize(CustomTaskPanes, Application);
+            DocumentWindowManager.Current.Initialize(Application);
+        }
+
+        private void ThisAddIn_Shutdown(object sender, EventArgs e)
+        {
+            HasShutdownStarted = true;
+            DocumentWindowManager.Current.Dispose();
+            WordAddIn.Current.Dispose();
+        }
+
+        // Office asks for the ribbon before Startup, and WordRibbon.GetCustomUI reads the Office version.
+        protected override IRibbonExtensibility CreateRibbonExtensibilityObject()
+        {
+            OfficeVersion.Initialize(Application.Version);
+            return new WordRibbon();
+        }
+    }
+}
