@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public interface Application
+    public interface Application : ApplicationEvents4_Event
     {
         Documents Documents { get; }
         Selection Selection { get; }
@@ -100,9 +100,6 @@ namespace Microsoft.Office.Interop.Word
     // DocumentEvents2's event delegates take no arguments (as DocumentEvents2_NewEventHandler, _OpenEventHandler,
     // _CloseEventHandler); 008 names this one in a using alias.
     public delegate void DocumentEvents2_SaveEventHandler();
-
-    // Application's WindowSelectionChange event delegate; 004's legacy InspectorEvents holds one.
-    public delegate void ApplicationEvents4_WindowSelectionChangeEventHandler(Selection Sel);
 
     public interface Documents : IEnumerable
     {

@@ -53,7 +53,11 @@ namespace CalnoVex
         TaskBarAvatar,
         WidgetDragAndDrop,
         TabHome,
-        Ribbon
+        Ribbon,
+        Realtime,
+        StoryEditIntro,
+        TelroRiaTab,
+        StoryEditMenu
     }
 
     public enum ProductMetricsType
@@ -73,7 +77,9 @@ namespace CalnoVex
         UI,
         Usage,
         UserAction,
-        View
+        View,
+        RealtimeOption,
+        Click
     }
 
     public static class EventNames
