@@ -36,7 +36,8 @@ namespace BrideDor.UserInteractions
             _window = window ?? throw new ArgumentNullException(nameof(window));
         }
 
-        /// <summary>The suggestions popup's window (a <see cref="SuggestionsPopupWindow"/>, set by the editor); without one no popup shows.</summary>
+        /// <summary>The suggestions popup's window (a <see cref="SuggestionsPopupWindow"/>, made the first time one shows); only hosts whose
+        /// <see cref="ShowPopupWindow"/> is true (the desktop app) show it.</summary>
         public IPopupWindow PopupWindow { get; set; }
 
         public IOfficeRange RephraseTarget
@@ -74,11 +75,12 @@ namespace BrideDor.UserInteractions
 
         public void ShowSuggestionsPopup(DocTagViewModel docTagViewModel, Point point = default)
         {
-            if (PopupWindow == null)
+            if (!ShowPopupWindow)
             {
                 return;
             }
 
+            PopupWindow ??= new SuggestionsPopupWindow();
             _popupIsVisible = true;
             ShowSuggestionsPopupCore(docTagViewModel, point, _window, PopupWindow);
         }
