@@ -29,7 +29,8 @@ namespace BrideDor.ViewModels
 
         public AnalysisViewModel(PritenoSettings settings, IPritenoService pritenoService, Action forceRedraw, IOverlaidWindow window,
             bool canScrollIntoView, bool isOutlook, string documentName, string appName)
-            : base(settings, pritenoService, forceRedraw, window, canScrollIntoView, documentName, appName, true, null)
+            : base(settings, pritenoService, forceRedraw, window, canScrollIntoView, documentName, appName, true,
+                vm => new UserInteractions.OfficeUserInteractions(window, vm))
         {
             IsEmail = isOutlook;
         }

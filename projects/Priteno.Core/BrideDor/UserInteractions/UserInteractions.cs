@@ -36,8 +36,7 @@ namespace BrideDor.UserInteractions
             _window = window ?? throw new ArgumentNullException(nameof(window));
         }
 
-        /// <summary>The suggestions popup's window (a <see cref="SuggestionsPopupWindow"/>, made the first time one shows); only hosts whose
-        /// <see cref="ShowPopupWindow"/> is true (the desktop app) show it.</summary>
+        /// <summary>The suggestions popup's window (a <see cref="SuggestionsPopupWindow"/>, made the first time one shows).</summary>
         public IPopupWindow PopupWindow { get; set; }
 
         public IOfficeRange RephraseTarget
@@ -75,11 +74,6 @@ namespace BrideDor.UserInteractions
 
         public void ShowSuggestionsPopup(DocTagViewModel docTagViewModel, Point point = default)
         {
-            if (!ShowPopupWindow)
-            {
-                return;
-            }
-
             PopupWindow ??= new SuggestionsPopupWindow();
             _popupIsVisible = true;
             ShowSuggestionsPopupCore(docTagViewModel, point, _window, PopupWindow);

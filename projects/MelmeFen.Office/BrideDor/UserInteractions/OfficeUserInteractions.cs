@@ -1,0 +1,30 @@
+using System.Drawing;
+using BrideDor.Views.PopupWindow;
+using MelmeFen;
+using MelmeFen.HighlightsOverlay;
+using MelmeFen.Office;
+using MelmeFen.ViewModels.Tags;
+using PRITENOTextObjectModel;
+
+namespace BrideDor.UserInteractions
+{
+    /// <summary>
+    /// The Word and Outlook add-ins' <see cref="UserInteractions"/>, which no Office file holds (019's highlight overlay and the
+    /// tags call them: the editor losing the focus, a click on a highlight): the add-ins list suggestions in their task pane, so
+    /// the popup shows only for the tags that always ask for it; the text to rephrase is a Word range.
+    /// </summary>
+    public class OfficeUserInteractions : UserInteractions
+    {
+        public OfficeUserInteractions(IOverlaidWindow window, IAnalysisContext analysisContext)
+            : base(window, null, analysisContext)
+        {
+        }
+
+        protected override void ShowSuggestionsPopupCore(DocTagViewModel docTagViewModel, Point point, IOverlaidWindow window, IPopupWindow popup)
+        {
+            popup.ShowPopup(docTagViewModel, point);
+        }
+
+        protected override IOfficeRange CreateRephraseTargetRange(IRange range) => range as IOfficeRange;
+    }
+}
