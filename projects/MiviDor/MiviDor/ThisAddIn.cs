@@ -25,6 +25,8 @@ namespace MiviDor
             Application = application;
             CustomTaskPanes = customTaskPanes;
             Globals.ThisAddIn = this;
+            // Here, since Office asks for the ribbon before Startup, and WordRibbon.GetCustomUI reads the Office version.
+            OfficeVersion.Initialize(Application.Version);
 
             Startup += ThisAddIn_Startup;
             Shutdown += ThisAddIn_Shutdown;
@@ -35,7 +37,6 @@ namespace MiviDor
 
         private void ThisAddIn_Startup(object sender, EventArgs e)
         {
-            OfficeVersion.Initialize(Application.Version);
             ManagedApplication.SetCurrent(Application);
             OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
             OfficeContext.Initialize();
@@ -52,10 +53,8 @@ namespace MiviDor
             WordAddIn.Current.Dispose();
         }
 
-        // Office asks for the ribbon before Startup, and WordRibbon.GetCustomUI reads the Office version.
         protected override IRibbonExtensibility CreateRibbonExtensibilityObject()
         {
-            OfficeVersion.Initialize(Application.Version);
             return new WordRibbon();
         }
     }

@@ -24,6 +24,8 @@ namespace SyneDex
             Application = application;
             CustomTaskPanes = customTaskPanes;
             Globals.ThisAddIn = this;
+            // Here, since Office asks for the ribbon before Startup, and CustomUIBuilder picks its XML by the Office version.
+            OfficeVersion.Initialize(Application.Version, isOutlook: true);
             Startup += ThisAddIn_Startup;
             Shutdown += ThisAddIn_Shutdown;
         }
@@ -37,7 +39,6 @@ namespace SyneDex
 
         private void ThisAddIn_Startup(object sender, EventArgs e)
         {
-            OfficeVersion.Initialize(Application.Version, isOutlook: true);
             OutlookApplication.SetCurrent(Application);
             OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
             OfficeContext.Initialize();
