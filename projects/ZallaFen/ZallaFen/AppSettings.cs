@@ -57,10 +57,8 @@ namespace ZallaFen
             get => WritingLanguage.FromName(_writingLanguage);
             set
             {
-                var name = value?.ApiLanguage.ToString();
-                if (name == _writingLanguage) return;
-                Set(ref _writingLanguage, name);
-                Changed?.Invoke(this, EventArgs.Empty);
+                if (Set(ref _writingLanguage, value?.ApiLanguage.ToString()))
+                    Changed?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -117,11 +115,12 @@ namespace ZallaFen
             }
         }
 
-        private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        private bool Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
-            if (EqualityComparer<T>.Default.Equals(field, value)) return;
+            if (EqualityComparer<T>.Default.Equals(field, value)) return false;
             field = value;
             RaisePropertyChanged(propertyName);
+            return true;
         }
     }
 }
