@@ -37,5 +37,10 @@ namespace WixCustomActions
         {
             return new ReportHistoryApi(Config());
         }
+
+        public SnippetFolderApi SnippetFolderApi()
+        {
+            return new SnippetFolderApi(Config());
+        }
     }
 }

@@ -42,7 +42,7 @@ namespace BrideDor.InlineAssistant
                     selection.MoveStart(-searchText.Length);
                     selection.Select();
                 }
-                else if (doc is IA2Document)
+                else // IA2 editors and Word: through the focused element's UI Automation text pattern
                 {
                     var automation = UIAHelper.CreateAutomation();
                     try
@@ -69,9 +69,14 @@ namespace BrideDor.InlineAssistant
 
                 await TaskRunner.Instance.SwitchTo(DispatcherPriority.Send);
 
-                InputHelper.TypeBackspace();
+                if (win.TextEditor is not IAutomationTextEditor editorInfo)
+                {
+                    // Word's editor types into its selection, which replaces the text selected above.
+                    win.TextEditor.TypeText(TryConvertToPlainText(content, out var wordText) ? wordText : HtmlToText.ConvertHtml(content).Trim(), false, false);
+                    return;
+                }
 
-                var editorInfo = (IAutomationTextEditor)win.TextEditor;
+                InputHelper.TypeBackspace();
 
                 if (TryConvertToPlainText(content, out var plainText))
                 {
@@ -116,6 +121,26 @@ namespace BrideDor.InlineAssistant
             finally
             {
                 doc?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Gets the text selected in the focused element through its UI Automation text pattern, on the automation thread.
+        /// </summary>
+        protected override async Task<string> GetSelectedTextAsync()
+        {
+            await AutomationThread.Current.SwitchTo(DispatcherPriority.Send);
+
+            var automation = UIAHelper.CreateAutomation();
+            try
+            {
+                var textPattern = NativeUIAExtensions.GetCurrentPatternOrDefault<IUIAutomationTextPattern>(automation.GetFocusedElement(), UIA_PatternIds.UIA_TextPatternId);
+                var selection = textPattern?.GetSelection();
+                return selection is not null && selection.Length > 0 ? selection.GetElement(0).GetText(-1) : null;
+            }
+            finally
+            {
+                automation.Dispose();
             }
         }
 
