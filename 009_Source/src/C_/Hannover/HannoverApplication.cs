@@ -9,22 +9,19 @@ namespace IA2Text
 {
     internal class HannoverApplication : IA2Application
     {
-        public HannoverApplication(Accessible2 editor, EditorInfo editorInfo) : base(editor, editorInfo)
+        public HannoverApplication(Accessible2Info editor, EditorInfo editorInfo) : base(editor, editorInfo)
         {
         }
 
         public override bool SupportsInlineAssistant => false;
 
-        public override bool IsAlive
+        protected override bool IsAliveCore()
         {
-            get
+            if (!base.IsAliveCore())
             {
-                if (!base.IsAlive)
-                {
-                    return false;
-                }
-                return ((AppAccessible)Editor).GetState(0).HasValue;
+                return false;
             }
+            return ((AppAccessible)Editor).GetState(0).HasValue;
         }
 
         protected override IA2Window CreateWindow()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ManagedIAccessible2;
 
 namespace IA2Text
 {
