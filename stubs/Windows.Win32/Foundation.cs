@@ -48,10 +48,6 @@ namespace Windows.Win32.Foundation
 
 		public static explicit operator HANDLE(nint value) => new HANDLE(value);
 
-		public static bool operator ==(HANDLE left, HANDLE right) => left.Value == right.Value;
-
-		public static bool operator !=(HANDLE left, HANDLE right) => !(left == right);
-
 		public bool Equals(HANDLE other) => this.Value == other.Value;
 
 		public override bool Equals(object obj) => obj is HANDLE other && this.Equals(other);
@@ -71,13 +67,7 @@ namespace Windows.Win32.Foundation
 
 		public bool IsNull => this.Value == 0;
 
-		public static implicit operator nint(HINSTANCE value) => value.Value;
-
 		public static explicit operator HINSTANCE(nint value) => new HINSTANCE(value);
-
-		public static bool operator ==(HINSTANCE left, HINSTANCE right) => left.Value == right.Value;
-
-		public static bool operator !=(HINSTANCE left, HINSTANCE right) => !(left == right);
 
 		public bool Equals(HINSTANCE other) => this.Value == other.Value;
 
@@ -188,13 +178,7 @@ namespace Windows.Win32.Foundation
 
 		public LRESULT(nint value) => this.Value = value;
 
-		public static implicit operator nint(LRESULT value) => value.Value;
-
 		public static explicit operator LRESULT(nint value) => new LRESULT(value);
-
-		public static bool operator ==(LRESULT left, LRESULT right) => left.Value == right.Value;
-
-		public static bool operator !=(LRESULT left, LRESULT right) => !(left == right);
 
 		public bool Equals(LRESULT other) => this.Value == other.Value;
 
@@ -209,15 +193,7 @@ namespace Windows.Win32.Foundation
 	{
 		public readonly int Value;
 
-		public NTSTATUS(int value) => this.Value = value;
-
 		public static implicit operator int(NTSTATUS value) => value.Value;
-
-		public static explicit operator NTSTATUS(int value) => new NTSTATUS(value);
-
-		public static bool operator ==(NTSTATUS left, NTSTATUS right) => left.Value == right.Value;
-
-		public static bool operator !=(NTSTATUS left, NTSTATUS right) => !(left == right);
 
 		public bool Equals(NTSTATUS other) => this.Value == other.Value;
 
@@ -235,15 +211,7 @@ namespace Windows.Win32.Foundation
 
 		public PCWSTR(char* value) => this.Value = value;
 
-		public static explicit operator char*(PCWSTR value) => value.Value;
-
 		public static implicit operator PCWSTR(char* value) => new PCWSTR(value);
-
-		public static implicit operator PCWSTR(PWSTR value) => new PCWSTR(value.Value);
-
-		public static bool operator ==(PCWSTR left, PCWSTR right) => left.Value == right.Value;
-
-		public static bool operator !=(PCWSTR left, PCWSTR right) => !(left == right);
 
 		public bool Equals(PCWSTR other) => this.Value == other.Value;
 
@@ -265,13 +233,7 @@ namespace Windows.Win32.Foundation
 
 		public PWSTR(char* value) => this.Value = value;
 
-		public static implicit operator char*(PWSTR value) => value.Value;
-
 		public static implicit operator PWSTR(char* value) => new PWSTR(value);
-
-		public static bool operator ==(PWSTR left, PWSTR right) => left.Value == right.Value;
-
-		public static bool operator !=(PWSTR left, PWSTR right) => !(left == right);
 
 		public bool Equals(PWSTR other) => this.Value == other.Value;
 
@@ -348,13 +310,7 @@ namespace Windows.Win32.Foundation
 
 		public WPARAM(nuint value) => this.Value = value;
 
-		public static implicit operator nuint(WPARAM value) => value.Value;
-
 		public static implicit operator WPARAM(nuint value) => new WPARAM(value);
-
-		public static bool operator ==(WPARAM left, WPARAM right) => left.Value == right.Value;
-
-		public static bool operator !=(WPARAM left, WPARAM right) => !(left == right);
 
 		public bool Equals(WPARAM other) => this.Value == other.Value;
 

@@ -11,15 +11,9 @@ namespace Windows.Win32.Graphics.Gdi
 	{
 		public readonly nint Value;
 
-		public HMONITOR(nint value) => this.Value = value;
-
 		public static HMONITOR Null => default;
 
 		public bool IsNull => this.Value == 0;
-
-		public static implicit operator nint(HMONITOR value) => value.Value;
-
-		public static explicit operator HMONITOR(nint value) => new HMONITOR(value);
 
 		public static bool operator ==(HMONITOR left, HMONITOR right) => left.Value == right.Value;
 

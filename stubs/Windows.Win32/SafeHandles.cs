@@ -9,11 +9,6 @@ namespace Windows.Win32
 	{
 		private static readonly global::System.IntPtr INVALID_HANDLE_VALUE = new global::System.IntPtr(-1L);
 
-		public UnhookWinEventSafeHandle()
-			: base(INVALID_HANDLE_VALUE, true)
-		{
-		}
-
 		public UnhookWinEventSafeHandle(nint preexistingHandle, bool ownsHandle = true)
 			: base(INVALID_HANDLE_VALUE, ownsHandle)
 		{
@@ -31,11 +26,6 @@ namespace Windows.Win32
 	{
 		private static readonly global::System.IntPtr INVALID_HANDLE_VALUE = new global::System.IntPtr(-1L);
 
-		public UnhookWindowsHookExSafeHandle()
-			: base(INVALID_HANDLE_VALUE, true)
-		{
-		}
-
 		public UnhookWindowsHookExSafeHandle(nint preexistingHandle, bool ownsHandle = true)
 			: base(INVALID_HANDLE_VALUE, ownsHandle)
 		{
@@ -52,11 +42,6 @@ namespace Windows.Win32
 	public class DeleteObjectSafeHandle : global::System.Runtime.InteropServices.SafeHandle
 	{
 		private static readonly global::System.IntPtr INVALID_HANDLE_VALUE = new global::System.IntPtr(-1L);
-
-		public DeleteObjectSafeHandle()
-			: base(INVALID_HANDLE_VALUE, true)
-		{
-		}
 
 		public DeleteObjectSafeHandle(nint preexistingHandle, bool ownsHandle = true)
 			: base(INVALID_HANDLE_VALUE, ownsHandle)

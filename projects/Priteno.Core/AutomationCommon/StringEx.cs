@@ -11,12 +11,6 @@ namespace AutomationCommon
     public static class StringEx
     {
         /// <summary>
-        /// Determines whether the string is null, empty or white space only (<see cref="string.IsNullOrWhiteSpace"/> as an extension).
-        /// </summary>
-        public static bool IsNullOrWhiteSpace(this string value) =>
-            string.IsNullOrWhiteSpace(value);
-
-        /// <summary>
         /// Determines whether the string is null, empty or made only of white space, control and invisible format characters.
         /// </summary>
         public static bool IsNullOrWhiteSpaceEx(this string value)

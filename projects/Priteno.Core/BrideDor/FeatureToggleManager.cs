@@ -10,8 +10,7 @@ namespace BrideDor
 {
     /// <summary>
     /// The feature toggles of the signed-in user: the features the server lists in the user's details
-    /// (<see cref="AppUserDetails.Features"/>) and the experiments it assigns (<see cref="AppUserDetails.Experiments"/>),
-    /// overridden by <see cref="PritenoSettings.FeatureOverrides"/> and <see cref="PritenoSettings.ExperimentOverrides"/>.
+    /// (<see cref="AppUserDetails.Features"/>), overridden by <see cref="PritenoSettings.FeatureOverrides"/>.
     /// After <see cref="Start"/> the toggles are loaded again whenever the details change, and a
     /// <see cref="FeatureStateChangedMessage"/> is sent for each toggle that was switched.
     /// </summary>
@@ -23,7 +22,6 @@ namespace BrideDor
         private readonly AuthenticationService _authService;
         private readonly PritenoSettings _settings;
         private volatile Dictionary<string, bool> _features = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
-        private volatile Dictionary<string, bool> _experiments = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
         private bool _started;
 
         public FeatureToggleManager(AuthenticationService authService, PritenoSettings settings)
@@ -49,8 +47,6 @@ namespace BrideDor
 
         public bool IsFeatureEnabled(string name) => IsEnabled(_settings.FeatureOverrides, _features, name);
 
-        internal bool IsExperimentEnabled(string name) => IsEnabled(_settings.ExperimentOverrides, _experiments, name);
-
         private static bool IsEnabled(Dictionary<string, bool?> overrides, Dictionary<string, bool> loaded, string name)
         {
             if (overrides != null && overrides.TryGetValue(name, out var value) && value.HasValue)
@@ -66,12 +62,9 @@ namespace BrideDor
             var details = _authService.User.Details;
             var features = (details?.Features ?? new List<string>()).Distinct(StringComparer.OrdinalIgnoreCase)
                 .ToDictionary(f => f, f => true, StringComparer.OrdinalIgnoreCase);
-            var experiments = (details?.Experiments ?? new Dictionary<string, bool?>())
-                .ToDictionary(e => e.Key, e => e.Value == true, StringComparer.OrdinalIgnoreCase);
 
             var old = _features;
             _features = features;
-            _experiments = experiments;
 
             foreach (var name in old.Keys.Union(features.Keys, StringComparer.OrdinalIgnoreCase).ToList())
             {
@@ -81,13 +74,5 @@ namespace BrideDor
                 }
             }
         }
-    }
-
-    /// <summary>
-    /// The experiments the program asks about by name (see <see cref="FeatureToggleManager"/>).
-    /// </summary>
-    public static class Experiments
-    {
-        public static bool InspirationAI => FeatureToggleManager.Instance.IsExperimentEnabled(nameof(InspirationAI));
     }
 }
