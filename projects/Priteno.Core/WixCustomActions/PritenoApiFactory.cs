@@ -37,5 +37,15 @@ namespace WixCustomActions
         {
             return new ReportHistoryApi(Config());
         }
+
+        public RephraseApi RephraseApi()
+        {
+            return new RephraseApi(Config());
+        }
+
+        public SmartTemplateApi SmartTemplateApi()
+        {
+            return new SmartTemplateApi(Config());
+        }
     }
 }

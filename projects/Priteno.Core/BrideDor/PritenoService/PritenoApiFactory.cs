@@ -31,5 +31,9 @@ namespace BrideDor.PritenoService
         public static InAppApi InAppApi() => Factory.InAppApi();
 
         public static ReportHistoryApi ReportHistoryApi() => Factory.ReportHistoryApi();
+
+        public static RephraseApi RephraseApi() => Factory.RephraseApi();
+
+        public static SmartTemplateApi SmartTemplateApi() => Factory.SmartTemplateApi();
     }
 }

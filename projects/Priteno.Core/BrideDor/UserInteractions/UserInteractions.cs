@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Interop;
+using BrideDor.Rephrase;
 using BrideDor.Views.Controls;
 using BrideDor.Views.PopupWindow;
 using MelmeFen;
@@ -27,6 +28,7 @@ namespace BrideDor.UserInteractions
         private readonly IOverlaidWindow _window;
         private bool _popupIsVisible;
         private IOfficeRange _rephraseTarget;
+        private CancellationTokenSource _rephrasePopupCts;
 
         /// <param name="window">The editor's window.</param>
         /// <param name="getSelectionChangeTracking">Whether the editor's selection is tracked (kept for the subclasses' callers).</param>
@@ -79,11 +81,36 @@ namespace BrideDor.UserInteractions
             ShowSuggestionsPopupCore(docTagViewModel, point, _window, PopupWindow);
         }
 
-        /// <summary>Marks <paramref name="targetRange"/> as the text being rephrased (the overlay highlights it) until the popup hides.</summary>
-        public Task ShowRephrasePopupAsync(IRange targetRange, RephraseOptionsBase options, CancellationToken cancellationToken)
+        /// <summary>
+        /// Opens the rephrase popup (a <see cref="RephrasePopupWindow"/>) below the caret, called on the UI thread: it lists the API's
+        /// answers for <paramref name="options"/> and puts the chosen one into <paramref name="targetRange"/> (marked as the text being
+        /// rephrased, which the overlay highlights) or, with none, at the caret. Completes when the popup closes: on a choice, when the
+        /// user closes it, on <paramref name="cancellationToken"/> or on <see cref="HidePopup"/>.
+        /// </summary>
+        public async Task ShowRephrasePopupAsync(IRange targetRange, RephraseOptionsBase options, CancellationToken cancellationToken)
         {
-            RephraseTarget = targetRange == null ? null : CreateRephraseTargetRange(targetRange);
-            return Task.CompletedTask;
+            _rephrasePopupCts?.Cancel();
+            var cts = _rephrasePopupCts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+            var (text, target, caret) = await _window.TextTaskRunner.InvokeAsync(() =>
+            {
+                RephraseTarget = targetRange == null ? null : CreateRephraseTargetRange(targetRange);
+                return (targetRange?.Text, RephraseTarget, _window.GetCaretPosition());
+            });
+
+            var viewModel = new RephrasePopupViewModel(options, text, target, _window.TextEditor, _window.TextTaskRunner);
+            var popup = new RephrasePopupWindow(viewModel, new Point(caret.Left, caret.Bottom));
+            var closed = new TaskCompletionSource<bool>();
+            popup.Closed += (s, e) => closed.TrySetResult(true);
+            using (cts.Token.Register(() => closed.TrySetResult(false)))
+            {
+                popup.Show();
+                _ = viewModel.LoadAsync();
+                if (!await closed.Task)
+                    popup.Close();
+            }
+
+            if (Interlocked.CompareExchange(ref _rephrasePopupCts, null, cts) == cts)
+                RephraseTarget = null;
         }
 
         public bool PopupIsVisible() => _popupIsVisible;
@@ -97,6 +124,7 @@ namespace BrideDor.UserInteractions
         {
             HidingPopup?.Invoke(this, new HidePopupEventArgs(reason));
             _popupIsVisible = false;
+            _rephrasePopupCts?.Cancel();
             if (RephraseTarget != null)
             {
                 RephraseTarget = null;
