@@ -53,6 +53,7 @@ namespace ZallaFen
                 attached._textEditor = new IA2TextEditor(attached._application, parentHwnd);
                 await TaskRunner.Instance.InvokeAsync(attached.InitializeUI);
                 attached._isInitialized = true;
+                attached._application.Document.CaretMoved += (s, e) => attached.OnSelectionChanged();
                 return attached;
             }
             catch (Exception ex)

@@ -53,6 +53,7 @@ namespace ZallaFen
                 attached._textEditor = CreateTextEditor(attached._application, editor);
                 await TaskRunner.Instance.InvokeAsync(attached.InitializeUI);
                 attached._isInitialized = true;
+                attached._application.Document.TextSelectionChanged += (s, e) => attached.OnSelectionChanged();
                 return attached;
             }
             catch (Exception ex)

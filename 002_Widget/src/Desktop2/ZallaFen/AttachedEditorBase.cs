@@ -373,6 +373,16 @@ namespace ZallaFen
             _rephraseManager?.CloseRephraseToolbarOnScroll();
         }
 
+        /// <summary>The editor's selection moved: a rephrasable selection gets the rephrase toolbar once it rests.</summary>
+        protected void OnSelectionChanged()
+        {
+            TextTaskRunner.BeginInvoke(() =>
+            {
+                if (!IgnoreEvents)
+                    _rephraseManager?.HandleSelectionChange(IsSelectionRephrasable ? GetSelection() : null);
+            });
+        }
+
         #endregion Public methods
 
         #region Implementation of IEditorInstance

@@ -7,10 +7,13 @@ namespace BrideDor.Rephrase
     /// </summary>
     public static class RephraseManagerExtensions
     {
-        /// <summary>Word's selection moved: the user left the rephrased text, so the rephrase popup closes.</summary>
+        /// <summary>
+        /// Word's selection moved: the user left the rephrased text, so the rephrase popup closes; a selection of text gets the
+        /// rephrase toolbar once it rests.
+        /// </summary>
         public static void HandleSelectionChange(this RephraseManager rephraseManager, ManagedSelection selection)
         {
-            rephraseManager.CloseRephraseToolbar();
+            rephraseManager.HandleSelectionChange(selection.Start != selection.End ? selection.Range : null);
         }
     }
 }

@@ -1,9 +1,11 @@
 using System.Drawing;
 using BrideDor.Views.PopupWindow;
+using ManagedOffice;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Office;
 using MelmeFen.ViewModels.Tags;
+using MelmeFen.WordHighlights;
 using PRITENOTextObjectModel;
 
 namespace BrideDor.UserInteractions
@@ -25,6 +27,7 @@ namespace BrideDor.UserInteractions
             popup.ShowPopup(docTagViewModel, point);
         }
 
-        protected override IOfficeRange CreateRephraseTargetRange(IRange range) => range as IOfficeRange;
+        protected override IOfficeRange CreateRephraseTargetRange(IRange range) =>
+            range as IOfficeRange ?? (range is ManagedRange wordRange ? new WordRange(wordRange, false, wordRange.Text) : null);
     }
 }

@@ -1,21 +1,31 @@
 using System;
+using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using BrideDor.ViewModels;
+using BrideDor.Views.PopupWindow;
+using CalnoVex;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Rephrase;
+using MelmeFen.Utils;
 using PRITENOTextObjectModel;
 
 namespace BrideDor.Rephrase
 {
     /// <summary>
     /// Rephrase on demand for one editor: opens the rephrase popup (<see cref="MelmeFen.UserInteractions.IUserInteractions.ShowRephrasePopupAsync"/>)
-    /// on a selection, and closes it when the user clicks the overlay, scrolls or leaves.
+    /// on a selection, and closes it when the user clicks the overlay, scrolls or leaves. A rephrasable selection that rests
+    /// gets the toolbar (<see cref="RephraseToolbarWindow"/>, one button by the selection) that opens the popup.
     /// </summary>
     public class RephraseManager : IDisposable
     {
+        private const int ShowToolbarDelay = 500;
+
         private readonly AnalysisViewModelBase _vm;
+        private readonly Debouncer _selectionDebouncer = new Debouncer();
+        private IRange _restingSelection;
+        private Action _closeToolbar;
         private Action _stopWatchingOverlay;
         private CancellationTokenSource _popupCts;
         private bool _isDisposed;
@@ -75,8 +85,30 @@ namespace BrideDor.Rephrase
             }
         }
 
+        /// <summary>
+        /// The editor's selection moved (called on the editor's text thread; <paramref name="rephrasableSelection"/> is null when it
+        /// can't be rephrased): the toolbar closes, and shows by the selection once the selection has rested for a moment.
+        /// </summary>
+        public void HandleSelectionChange(IRange rephrasableSelection)
+        {
+            CloseRephraseToolbar();
+            Interlocked.Exchange(ref _restingSelection, rephrasableSelection)?.Dispose();
+            if (rephrasableSelection == null || !IsEnabled)
+                return;
+
+            _selectionDebouncer.Debounce(ShowToolbarDelay, _ => _vm.TextTaskRunner.BeginInvoke(() =>
+            {
+                var selection = Interlocked.Exchange(ref _restingSelection, null);
+                if (selection == null)
+                    return;
+                var caret = _vm.Window.GetCaretPosition();
+                TaskRunner.Instance.BeginInvoke(() => ShowToolbar(selection, new Point(caret.Right, caret.Bottom)));
+            }));
+        }
+
         public void CloseRephraseToolbar()
         {
+            Interlocked.Exchange(ref _closeToolbar, null)?.Invoke();
             var cts = Interlocked.Exchange(ref _popupCts, null);
             if (cts == null)
                 return;
@@ -96,8 +128,36 @@ namespace BrideDor.Rephrase
                 return;
 
             _isDisposed = true;
+            _selectionDebouncer.Dispose();
+            Interlocked.Exchange(ref _restingSelection, null)?.Dispose();
             _stopWatchingOverlay?.Invoke();
             CloseRephraseToolbar();
+        }
+
+        // On the UI thread: the toolbar by the selection; its button opens the popup on the selection, which is released otherwise.
+        private void ShowToolbar(IRange selection, Point point)
+        {
+            if (!IsEnabled)
+            {
+                selection.TaskRunner.BeginInvoke(selection.Dispose);
+                return;
+            }
+
+            var toolbar = new RephraseToolbarWindow(point);
+            var opensPopup = false;
+            toolbar.RephraseClicked += async (s, e) =>
+            {
+                opensPopup = true;
+                AppInsights.TrackEvent(ProductMetricsType.UIActions, "Rephrase", ProductMetricsLocation.RephraseToolbar);
+                await ShowRephrasePopupAsync(selection);
+            };
+            toolbar.Closed += (s, e) =>
+            {
+                if (!opensPopup)
+                    selection.TaskRunner.BeginInvoke(selection.Dispose);
+            };
+            Interlocked.Exchange(ref _closeToolbar, () => toolbar.Dispatcher.BeginInvoke(new Action(toolbar.Close)))?.Invoke();
+            toolbar.Show();
         }
 
         // A click on the overlay closes the toolbar. (No field holds the overlay, whose window type only WPF has.)

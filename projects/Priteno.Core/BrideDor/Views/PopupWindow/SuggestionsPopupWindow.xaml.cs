@@ -1,6 +1,8 @@
 using System.ComponentModel;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using MelmeFen.Rephrase;
 using MelmeFen.ViewModels.Tags;
 
 namespace BrideDor.Views.PopupWindow
@@ -24,6 +26,25 @@ namespace BrideDor.Views.PopupWindow
             Left = point.X;
             Top = point.Y;
             Show();
+        }
+
+        // A tag that can be rephrased: the rephrase popup on the tag's text, with the tag's rephrase model and context.
+        private async void OnRephraseClick(object sender, RoutedEventArgs e)
+        {
+            var tag = (DocTagViewModel)DataContext;
+            var range = tag.Range.GetRange();
+            using (var options = new RephraseOptions
+            {
+                AnalysisContext = tag.AnalysisContext,
+                Selection = range,
+                LeaveSelectionAlive = true,
+                InitiatingTag = tag,
+                Model = tag.Tag.RephraseModel,
+                Context = tag.Tag.RephraseContext,
+            })
+            {
+                await tag.AnalysisContext.Interactions.ShowRephrasePopupAsync(range, options, CancellationToken.None);
+            }
         }
 
         protected override void OnClosing(CancelEventArgs e)

@@ -1,0 +1,30 @@
+using System;
+using System.Windows;
+using BrideDor.Views.Controls;
+using PRITENO.UI;
+
+namespace BrideDor.Views.PopupWindow
+{
+    /// <summary>The rephrase toolbar: one Rephrase button by the selection, which asks for the rephrase popup. Clicks leave the editor active.</summary>
+    public class RephraseToolbarWindow : PwaWindow
+    {
+        public RephraseToolbarWindow(System.Drawing.Point point)
+        {
+            WindowStyle = WindowStyle.None;
+            ResizeMode = ResizeMode.NoResize;
+            SizeToContent = SizeToContent.WidthAndHeight;
+            ShowInTaskbar = false;
+            ShowActivated = false;
+            Topmost = true;
+            WindowStartupLocation = WindowStartupLocation.Manual;
+            Left = point.X;
+            Top = point.Y;
+            var button = new PwaButton { Content = "Rephrase", Padding = new Thickness(8, 2, 8, 2) };
+            button.Click += (s, e) => RephraseClicked?.Invoke(this, EventArgs.Empty);
+            Content = button;
+            SharedHelpers.DisableActivationOnClick(this);
+        }
+
+        public event EventHandler RephraseClicked;
+    }
+}
