@@ -92,8 +92,13 @@ namespace BrideDor.Rephrase
         public void HandleSelectionChange(IRange rephrasableSelection)
         {
             CloseRephraseToolbar();
+            if (!IsEnabled)
+            {
+                rephrasableSelection?.Dispose();
+                rephrasableSelection = null;
+            }
             Interlocked.Exchange(ref _restingSelection, rephrasableSelection)?.Dispose();
-            if (rephrasableSelection == null || !IsEnabled)
+            if (rephrasableSelection == null)
                 return;
 
             _selectionDebouncer.Debounce(ShowToolbarDelay, _ => _vm.TextTaskRunner.BeginInvoke(() =>
