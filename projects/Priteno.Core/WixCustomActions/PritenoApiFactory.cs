@@ -42,5 +42,15 @@ namespace WixCustomActions
         {
             return new SnippetFolderApi(Config());
         }
+
+        public RephraseApi RephraseApi()
+        {
+            return new RephraseApi(Config());
+        }
+
+        public SmartTemplateApi SmartTemplateApi()
+        {
+            return new SmartTemplateApi(Config());
+        }
     }
 }

@@ -33,5 +33,9 @@ namespace BrideDor.PritenoService
         public static ReportHistoryApi ReportHistoryApi() => Factory.ReportHistoryApi();
 
         public static SnippetFolderApi SnippetFolderApi() => Factory.SnippetFolderApi();
+
+        public static RephraseApi RephraseApi() => Factory.RephraseApi();
+
+        public static SmartTemplateApi SmartTemplateApi() => Factory.SmartTemplateApi();
     }
 }
