@@ -51,5 +51,15 @@ namespace Priteno.Tests
         public override void LoadDocumentTypeData(IDocument doc) { }
         public override void SaveDocumentTypeData(IDocument doc) { }
         protected override IEditorDirtyChecker CreateEditorDirtyChecker(IOverlaidWindow window) => null;
+
+        /// <summary>The block and tags the last report handed to the tag cache: its ApplyHighlightsAsync cannot run on Mono (its
+        /// state machine holds a DispatcherPriorityAwaiter, which Mono's WindowsBase lacks).</summary>
+        public (IDocumentRange Block, IExtendedDocTag[] Tags) AppliedReport { get; private set; }
+
+        protected override System.Threading.Tasks.Task ApplyReportTagsAsync(IDocumentRange block, IExtendedDocTag[] tags, string text, System.Threading.CancellationToken ct)
+        {
+            AppliedReport = (block, tags);
+            return System.Threading.Tasks.Task.FromResult(0);
+        }
     }
 }

@@ -15,6 +15,7 @@ using MelmeFen.HighlightsOverlay;
 using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.UserInteractions;
+using MelmeFen.Utils;
 using MelmeFen.ViewModels.Interfaces;
 using PRITENOTextObjectModel;
 using SyvaVo;
@@ -240,7 +241,7 @@ namespace BrideDor.ViewModels
         }
 
         /// <summary>
-        /// Runs <paramref name="reports"/> on the text of <paramref name="selection"/>; the tags are in <see cref="SdkTags"/>.
+        /// Runs <paramref name="reports"/> on the text of <paramref name="selection"/>; the tags are in <see cref="SdkTags"/> and in <see cref="TagCache"/>.
         /// </summary>
         public async Task<AnalysisResult> Analyze(IProgress progress, ISelectionWrapper selection, CancellationToken ct,
             List<string> reports, bool initiatedFromRealtime, bool showProgress)
@@ -268,6 +269,8 @@ namespace BrideDor.ViewModels
                     ct.ThrowIfCancellationRequested();
                     SdkTags = response?.Tags ?? new List<ExternalTag>();
                     SidebarVM.ReportTitle = string.Join(", ", reports);
+                    var tags = SdkTags.Select(t => (IExtendedDocTag)MelmeFen.Realtime.RealtimeApi.ToTag(t, text.Text)).ToArray();
+                    await ApplyReportTagsAsync(new WholeDocumentRange(text, selection), tags, text.Text, ct);
                     return AnalysisResult.Success;
                 }
                 catch (ApiException e) when (e.ErrorCode == 401)
@@ -283,6 +286,17 @@ namespace BrideDor.ViewModels
                     return AnalysisResult.Failure;
                 }
             }
+        }
+
+        /// <summary>
+        /// Puts a report's tags over the whole checked text (<paramref name="block"/>) into <see cref="TagCache"/> in place of the
+        /// ones it held, on the text's thread: the overlay underlines them and the panes list them.
+        /// </summary>
+        protected virtual async Task ApplyReportTagsAsync(IDocumentRange block, IExtendedDocTag[] tags, string text, CancellationToken ct)
+        {
+            await TextTaskRunner.SwitchTo();
+            TagCache.Clear();
+            await TagCache.ApplyHighlightsAsync(block, tags, text, false, null, t => { }, RealtimeApi, realtime: false, ct: ct);
         }
 
         public void OpenFeedbackHistory() => IsFeedbackHistoryOpen = true;

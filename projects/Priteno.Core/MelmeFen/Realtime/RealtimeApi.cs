@@ -124,7 +124,7 @@ namespace MelmeFen.Realtime
                 f.ItemLabel, f.ListIndex, f.PageNumberEnd, f.RowIndex, f.Start);
         }
 
-        private static ExtendedDocTag ToTag(ExternalTag t, string paragraph)
+        internal static ExtendedDocTag ToTag(ExternalTag t, string paragraph)
         {
             return new ExtendedDocTag(t.Text, t.StartPos, t.EndPos, t.Report, t.Urls, t.Category, t.Subcategory, t.Hint, t.Suggestions,
                 t.HelpId, t.Id, t.Invisible, t.Color, t.HelpArticleId, t.RealtimeCategory, t.RealtimeColor, t.RephraseContext,
