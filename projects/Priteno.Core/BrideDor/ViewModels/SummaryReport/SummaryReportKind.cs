@@ -5,7 +5,6 @@ namespace BrideDor.ViewModels.SummaryReport
     {
         Summary,
         Critique,
-        Realtime,
         /// <summary>Outlook's summary.</summary>
         Rich,
         /// <summary>Word's summary.</summary>
@@ -15,5 +14,7 @@ namespace BrideDor.ViewModels.SummaryReport
         /// <summary>The legacy report list's names.</summary>
         SumaryView = Summary,
         CriticalView = Critique,
+        /// <summary>The reports panel's name of the summary.</summary>
+        Realtime = Summary,
     }
 }
