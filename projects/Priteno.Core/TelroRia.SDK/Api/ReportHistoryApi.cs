@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using RestSharp;
 using TelroRia.SDK.Client;
@@ -25,6 +26,15 @@ namespace TelroRia.SDK.Api
         public Task<ReportHistoryNotificationResponse> GetNotificationsAsync()
         {
             return CallAsync<ReportHistoryNotificationResponse>("GetNotifications", "/api/ReportHistory/Notifications", Method.GET, null);
+        }
+
+        /// <summary>
+        /// Gets the user's stored reports (the feedback history) 
+        /// </summary>
+        /// <returns>Task of List&lt;ReportHistoryItem&gt;</returns>
+        public Task<List<ReportHistoryItem>> GetReportsAsync()
+        {
+            return CallAsync<List<ReportHistoryItem>>("GetReports", "/api/ReportHistory", Method.GET, null);
         }
 
         /// <summary>
