@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
+using BrideDor.StoryEdit;
 using BrideDor.ViewModels;
 using BrideDor.Views.Real_time;
 using EvleLio.Settings;
@@ -13,8 +14,10 @@ using Microsoft.Office.Tools;
 namespace BrideDor.ApplicationShared
 {
     /// <summary>
-    /// The add-in's task panes, one for each document window: a <see cref="RealtimeSidebar"/> over the window's
-    /// <see cref="AnalysisViewModel"/>. It keeps the panes' width in the user's settings and tells when a pane is shown or hidden.
+    /// The add-in's task panes, one for each document window, over the window's <see cref="AnalysisViewModel"/>: a
+    /// <see cref="RealtimeSidebar"/> (the realtime check's or a report's tags), or, while the feedback history is open, the
+    /// <see cref="ReportsArchiveView"/> or the docked report's <see cref="DockedReportView"/>. It keeps the panes' width in the
+    /// user's settings and tells when a pane is shown or hidden.
     /// </summary>
     public class TaskPaneManager : IDisposable
     {
@@ -35,7 +38,7 @@ namespace BrideDor.ApplicationShared
         public CustomTaskPane CreateTaskPane(ManagedObject window)
         {
             var control = new UserControl();
-            control.Controls.Add(new ElementHost { Dock = DockStyle.Fill, Child = new RealtimeSidebar() });
+            control.Controls.Add(new ElementHost { Dock = DockStyle.Fill, Child = new PaneContent() });
             var pane = _taskPanes.Add(control, Title, window.InnerObject);
             pane.Visible = false;
             return pane;
@@ -45,7 +48,18 @@ namespace BrideDor.ApplicationShared
         public OurCustomTaskPane AddTaskPane(CustomTaskPane pane, AnalysisViewModel vm, IOverlaidWindow window)
         {
             var taskPane = new OurCustomTaskPane(pane, vm, window, new HighlightOverlay(window, vm.TagCache, vm.Interactions));
-            GetSidebar(taskPane).DataContext = vm;
+            var content = GetContent(taskPane);
+            content.DataContext = vm;
+            content.Archive.OpenReportRequested += (s, item) => vm.OpenReportHistoryItem(item);
+            content.Archive.RunCritiqueRequested += (s, e) => vm.RunCritique();
+            content.Archive.BackRequested += (s, e) => vm.CloseFeedbackHistory();
+            content.Archive.CloseRequested += (s, e) => CloseFeedbackHistory(pane, vm);
+            content.Docked.CloseRequested += (s, e) => CloseFeedbackHistory(pane, vm);
+            vm.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(vm.IsFeedbackHistoryOpen) || e.PropertyName == nameof(vm.DockedReport))
+                    content.Dispatcher.BeginInvoke(new Action(content.Update));
+            };
             pane.VisibleChanged += OnVisibleChanged;
             _panes.Add(taskPane);
             return taskPane;
@@ -56,7 +70,8 @@ namespace BrideDor.ApplicationShared
             if (!_panes.Remove(taskPane))
                 return;
             taskPane.Pane.VisibleChanged -= OnVisibleChanged;
-            GetSidebar(taskPane).DataContext = null;
+            GetContent(taskPane).DataContext = null;
+            GetContent(taskPane).Archive.Dispose();
             taskPane.Overlay.Dispose();
             _taskPanes.Remove(taskPane.Pane);
         }
@@ -94,7 +109,39 @@ namespace BrideDor.ApplicationShared
                 TaskPaneVisibilityChanged?.Invoke(this, new TaskPaneVisibilityChangedEventArgs(taskPane.Model, taskPane.Pane.Visible));
         }
 
-        private static RealtimeSidebar GetSidebar(OurCustomTaskPane taskPane) =>
-            (RealtimeSidebar)((ElementHost)taskPane.Pane.Control.Controls[0]).Child;
+        private void CloseFeedbackHistory(CustomTaskPane pane, AnalysisViewModel vm)
+        {
+            HideTaskPane(pane);
+            vm.CloseFeedbackHistory();
+        }
+
+        private static PaneContent GetContent(OurCustomTaskPane taskPane) =>
+            (PaneContent)((ElementHost)taskPane.Pane.Control.Controls[0]).Child;
+
+        /// <summary>A pane's views, of which it shows the one its DataContext (the <see cref="AnalysisViewModel"/>) holds.</summary>
+        private sealed class PaneContent : System.Windows.Controls.Grid
+        {
+            public readonly RealtimeSidebar Sidebar = new RealtimeSidebar();
+            public readonly ReportsArchiveView Archive = new ReportsArchiveView();
+            public readonly DockedReportView Docked = new DockedReportView();
+
+            public PaneContent()
+            {
+                Children.Add(Sidebar);
+                Children.Add(Archive);
+                Children.Add(Docked);
+                DataContextChanged += (s, e) => Update();
+            }
+
+            public void Update()
+            {
+                var vm = DataContext as AnalysisViewModel;
+                var historyOpen = vm?.IsFeedbackHistoryOpen == true;
+                Docked.DataContext = historyOpen ? vm.DockedReport : null;
+                Sidebar.Visibility = historyOpen ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+                Archive.Visibility = historyOpen && vm.DockedReport == null ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+                Docked.Visibility = historyOpen && vm.DockedReport != null ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            }
+        }
     }
 }

@@ -75,6 +75,13 @@ namespace BrideDor.ViewModels
                 return range.End;
         }
 
+        /// <summary>Opens the feedback history's list: the docked report is closed (its Back comes here).</summary>
+        public override void OpenFeedbackHistory()
+        {
+            DockedReport = null;
+            base.OpenFeedbackHistory();
+        }
+
         /// <summary>Clears the highlights, the current tag and the docked report.</summary>
         public void ClearAll()
         {

@@ -299,7 +299,7 @@ namespace BrideDor.ViewModels
             await TagCache.ApplyHighlightsAsync(block, tags, text, false, null, t => { }, RealtimeApi, realtime: false, ct: ct);
         }
 
-        public void OpenFeedbackHistory() => IsFeedbackHistoryOpen = true;
+        public virtual void OpenFeedbackHistory() => IsFeedbackHistoryOpen = true;
 
         public void CloseFeedbackHistory() => IsFeedbackHistoryOpen = false;
 
@@ -308,6 +308,9 @@ namespace BrideDor.ViewModels
             IsFeedbackHistoryOpen = true;
             OpenReportHistoryItemRequested?.Invoke(this, item);
         }
+
+        /// <summary>Asks the add-in to run a critique (the feedback history's button).</summary>
+        public void RunCritique() => RunCritiqueRequested?.Invoke(this, EventArgs.Empty);
 
         public void Dispose()
         {
