@@ -188,13 +188,14 @@ namespace BrideDor.ViewModels
 
         /// <summary>
         /// Starts checking the document of <paramref name="wrapper"/> as the user types. False when no one is signed in.
+        /// The checker starts the wrapper on the wrapper's text thread (its <see cref="IEditorWrapper.TextTaskRunner"/>), inline where it has none.
         /// </summary>
-        public Task<bool> StartRealtimeChecking(IEditorWrapper wrapper)
+        public async Task<bool> StartRealtimeChecking(IEditorWrapper wrapper)
         {
             if (!AuthenticationService.Current.IsSignedIn)
             {
                 Messenger.Default.Send(new LoginRequestedMessage());
-                return Task.FromResult(false);
+                return false;
             }
 
             StopRealtimeChecking();
@@ -202,9 +203,13 @@ namespace BrideDor.ViewModels
             _checker = new RealtimeGrammarChecker(wrapper, _documentName, TagCache, RealtimeApi);
             RealtimeVM.Attach(_checker);
             RealtimePaused = false;
-            _checker.Start();
+            var checker = _checker;
+            if (wrapper.TextTaskRunner == null)
+                checker.Start();
+            else
+                await wrapper.TextTaskRunner.InvokeAsync(checker.Start);
             RaisePropertyChanged(nameof(RealtimeEnabled));
-            return Task.FromResult(true);
+            return true;
         }
 
         public void PauseRealtimeChecking()
