@@ -20,7 +20,7 @@ namespace ZallaFen
 {
     /// <summary>
     /// An editor read through IAccessible2 (Chrome, Gecko, LibreOffice): its <see cref="IA2Application"/> (made by
-    /// <see cref="IA2Application.Create"/> for the kind of editor), the 013 <see cref="IA2TextEditor"/> over it, and, for
+    /// <see cref="IA2Application.Create"/> for the element's framework), the 013 <see cref="IA2TextEditor"/> over it, and, for
     /// realtime checking, an <see cref="IA2DocumentWrapper"/>. The desktop AnalysisViewModel gives it the IA2 tag cache (it is
     /// an <see cref="IIA2Editor"/>) and the IA2 dirty checker (its document is an <see cref="IA2Document"/>).
     /// </summary>
@@ -49,7 +49,7 @@ namespace ZallaFen
             var attached = new AttachedIA2Editor(editor, parentHwnd, editorInfo, focusTracker, manager);
             try
             {
-                attached._application = IA2Application.Create(editor, editorInfo);
+                attached._application = IA2Application.Create(editor, EditorInfoHelper.GetIA2ApplicationEditorInfo(editor, editorInfo));
                 attached._textEditor = new IA2TextEditor(attached._application, parentHwnd);
                 await TaskRunner.Instance.InvokeAsync(attached.InitializeUI);
                 attached._isInitialized = true;

@@ -50,6 +50,22 @@ namespace ZallaFen
             return new EditorInfo(type, app, null, process, GetHtmlEditorType(element, app));
         }
 
+        /// <summary>
+        /// The editor info <see cref="IA2Application.Create"/> takes for <paramref name="element"/>: <paramref name="editorInfo"/> with the type
+        /// of the element's framework (Chrome, Gecko, LibreOffice), which the IA2 text model goes by.
+        /// </summary>
+        public static EditorInfo GetIA2ApplicationEditorInfo(Accessible2Info element, EditorInfo editorInfo)
+        {
+            var type = element.Framework switch
+            {
+                IA2Framework.Chrome => EditorType.Chrome,
+                IA2Framework.Gecko => EditorType.Gecko,
+                IA2Framework.LibreOffice => EditorType.LibreOffice,
+                _ => editorInfo.Type
+            };
+            return new EditorInfo(type, editorInfo.App, editorInfo.Name, editorInfo.Process, editorInfo.HtmlEditorType);
+        }
+
         /// <summary>A UIA editor (a native text control or document).</summary>
         public static EditorInfo GetEditorInfo(AutomationElementInfo element, AutomationElementInfo parentWindow, ProcessInfo process)
         {
