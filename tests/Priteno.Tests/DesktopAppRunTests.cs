@@ -1,25 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
 using AutomationCommon;
+using BrideDor;
+using BrideDor.PritenoService;
 using IA2Text;
+using MelmeFen.HighlightsOverlay;
+using MelmeFen.Realtime;
+using MelmeFen.Realtime.ApiClasses;
+using MelmeFen.ViewModels.Tags;
+using PRITENOTextObjectModel;
+using TelroRia.SDK.Model;
 using Xunit;
 using ZallaFen;
 
 namespace Priteno.Tests
 {
     /// <summary>The desktop app's start-up, telemetry and realtime checking (issue 18), beneath its screens.</summary>
+    [Collection(TestDataFolder.SettingsFile)]
     public class DesktopAppRunTests
     {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
         [Fact]
         public void AnIA2EditorsApplicationIsMadeForItsFramework()
         {
             var element = new Accessible2Info(new FakeAccessibleText("", 0x0F) { Attributes = "tag:body;" }.Accessible);
-            typeof(Accessible2Info).GetField("_framework", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(element, IA2Framework.Gecko);
+            typeof(Accessible2Info).GetField("_framework", Private).SetValue(element, IA2Framework.Gecko);
             var editorInfo = EditorInfoHelper.GetEditorInfo(element, null, new ProcessInfo(1, "thunderbird", "", null));
 
             var info = EditorInfoHelper.GetIA2ApplicationEditorInfo(element, editorInfo);
 
             Assert.Equal((EditorType.Gecko, EditorApp.Thunderbird, HtmlEditorType.Default), (info.Type, info.App, info.HtmlEditorType.Value));
             Assert.True(info.IsEmail());
+        }
+
+        // A tag's "disable rule" reaches its parent, the view model that owns the tag cache: the rule's tags on the same text go from
+        // the cache and from the checker's cache, so a re-check of the paragraph does not bring them back; other tags stay.
+        [Fact]
+        public async Task DisablingARuleDropsItsTagsFromTheTagCacheAndTheCheckersCache()
+        {
+            const string text = "Fix teh typo. Teh end.";
+            AuthenticationService.Current.SignIn(42, "abc", new AppUserDetails(Id: 7));
+            try
+            {
+                var vm = new TestAnalysisViewModel(new FakeWindow());
+                Assert.True(await vm.StartRealtimeChecking(new IdleWrapper()));
+                var spelling = new[] { Tag("teh", 4, 6, "grammarspelling"), Tag("Teh", 14, 16, "grammarspelling") };
+                var style = Tag("typo", 8, 11, "style");
+                var checker = typeof(BrideDor.ViewModels.AnalysisViewModelBase).GetField("_checker", Private).GetValue(vm);
+                var checkerCache = typeof(RealtimeGrammarChecker).GetField("_cache", Private).GetValue(checker);
+                checkerCache.GetType().GetMethod("Set").Invoke(checkerCache, new object[] { text, TagType.Light, new TagResult(spelling.Append(style).ToList(), null) });
+                var tags = spelling.Append(style).Select(TagViewModel).ToArray();
+                var block = new HighlightTagCache.DocumentBlockData(new FakeBlock(0, text.Length));
+                foreach (var tag in tags)
+                    block.AddTag(tag);
+                ((System.Collections.IDictionary)typeof(HighlightTagCache).GetField("_currentData", Private).GetValue(vm.TagCache)).Add(block.Block, block);
+
+                ((IDocTagParent)vm).DisableRule(tags[0], moveNext: false, confirm: false, popupOpen: false);
+
+                Assert.Equal(new[] { "typo" }, vm.TagCache.GetCurrentRanges().Select(x => x.Text));
+                var cached = (TagResult)checkerCache.GetType().GetMethod("Get").Invoke(checkerCache, new object[] { text, TagType.Light });
+                Assert.Equal(new[] { "typo" }, cached.Tags.Select(x => x.Text));
+            }
+            finally
+            {
+                AuthenticationService.Current.SignOut();
+            }
+        }
+
+        private static IExtendedDocTag Tag(string text, int start, int end, string category) =>
+            new ExtendedDocTag(text, start, end, "grammar", null, category, null, null, new List<string>(), "1", Guid.NewGuid().ToString(),
+                false, null, null, null, null, null, null, false, null, PremiumDocTagState.NoPremium, null, false);
+
+        // DocTagViewModel's constructor raises PropertyChanged through TaskRunner, which Mono cannot load (it names WindowsBase's
+        // DispatcherPriorityAwaitable): the tag is made without it, with only its tag.
+        private static DocTagViewModel TagViewModel(IExtendedDocTag tag)
+        {
+            var viewModel = (DocTagViewModel)FormatterServices.GetUninitializedObject(typeof(DocTagViewModel));
+            viewModel.Tag = tag;
+            return viewModel;
+        }
+
+        /// <summary>An editor wrapper with no text thread and no blocks.</summary>
+        private sealed class IdleWrapper : IEditorWrapper
+        {
+            public bool IsDocumentEmpty => true;
+            public ITaskRunner TextTaskRunner => null;
+            public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
+            public event EventHandler<BlockChangedEventArgs> OnBlockChanged { add { } remove { } }
+            public event EventHandler<bool> OnAllBlocksChecked { add { } remove { } }
+            public event EventHandler<VisibleBlocksChangedEventArgs> VisibleBlocksChanged { add { } remove { } }
+            public event EventHandler Reset { add { } remove { } }
+            public void Start(int initialDelayMilliseconds) { }
+            public void Stop() { }
+            public void Dispose() { }
+            public int TotalBlocks() => 0;
+            public int KnownBlocks() => 0;
+            public bool TooLongForRealtime() => false;
+            public void AddQueuedChange(IRange para, BlockPriority priority) { }
+            public Task ProcessQueuedChangesAsync() => Task.FromResult(0);
+            public void MarkBlockAsChanged(IDocumentBlock block) { }
+            public void Update() { }
         }
     }
 }

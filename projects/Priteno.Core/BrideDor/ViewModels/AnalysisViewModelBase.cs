@@ -16,6 +16,7 @@ using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.UserInteractions;
 using MelmeFen.ViewModels.Interfaces;
+using MelmeFen.ViewModels.Tags;
 using PRITENOTextObjectModel;
 using SyvaVo;
 using TelroRia.SDK.Client;
@@ -41,8 +42,9 @@ namespace BrideDor.ViewModels
     /// The analysis of one document: the realtime check (a <see cref="RealtimeGrammarChecker"/> over <see cref="RealtimeApi"/> for an
     /// <see cref="IEditorWrapper"/>, its tags in <see cref="TagCache"/>), the reports run on a selection, the writing style and
     /// document type they use, and the sidebar's state. The desktop app and the Office add-ins subclass it.
+    /// It is the parent of the tags in its cache: a tag's accept, ignore and "disable rule" reach the checker's cache through it.
     /// </summary>
-    public abstract class AnalysisViewModelBase : ViewModelBase, IAnalysisContext, IDocumentSettings, IDisposable
+    public abstract class AnalysisViewModelBase : ViewModelBase, IAnalysisContext, IDocumentSettings, IDocTagParent, IDisposable
     {
         private readonly PritenoSettings _settings;
         private readonly IPritenoService _pritenoService;
@@ -71,6 +73,7 @@ namespace BrideDor.ViewModels
             Interactions = userInteractionsFactory?.Invoke(this);
             TagCache = CreateTagCache(canScrollIntoView, adjustTagPositions, User);
             TagCache.VisibleTagsUpdated += (s, e) => _forceRedraw?.Invoke();
+            TagCache.TagAdded += (s, tag) => tag.ParentViewModel = this;
             RealtimeVM = new RealtimeViewModel(TagCache);
         }
 
@@ -298,6 +301,51 @@ namespace BrideDor.ViewModels
         {
             IsFeedbackHistoryOpen = true;
             OpenReportHistoryItemRequested?.Invoke(this, item);
+        }
+
+        bool IDocTagParent.IsRealtime => _checker != null;
+
+        /// <summary>An accepted tag's tag is dropped from the checker's cache, so the cache does not serve it again.</summary>
+        void IDocTagParent.ApplySuggestion(DocTagViewModel tag, DocTagSuggestionViewModel suggestion, bool moveNext, bool popupOpen)
+        {
+            _checker?.RemoveFromCache(tag.Tag);
+            OpenNext(moveNext ? GetNextItem(tag, x => x.ShouldBeVisible()) : null, popupOpen);
+        }
+
+        /// <summary>An ignored tag's tag is dropped from the checker's cache.</summary>
+        void IDocTagParent.Ignore(DocTagViewModel tag, bool moveNext, bool popupOpen)
+        {
+            _checker?.RemoveFromCache(tag.Tag);
+            OpenNext(moveNext ? GetNextItem(tag, x => x.ShouldBeVisible()) : null, popupOpen);
+        }
+
+        /// <summary>
+        /// Hides the tags of the disabled rule on the same text (what the checker's cache holds as similar: the same category,
+        /// subcategory and text) and drops them from the checker's cache.
+        /// </summary>
+        void IDocTagParent.DisableRule(DocTagViewModel tag, bool moveNext, bool confirm, bool popupOpen)
+        {
+            bool IsSimilar(DocTagViewModel x) => x.Category == tag.Category && x.Subcategory == tag.Subcategory &&
+                string.Equals(x.Text, tag.Text, StringComparison.OrdinalIgnoreCase);
+
+            var next = moveNext ? GetNextItem(tag, x => !IsSimilar(x) && x.ShouldBeVisible()) : null;
+            foreach (var similar in TagCache.GetCurrentRanges().Where(IsSimilar))
+            {
+                similar.Range?.UnMark();
+                TagCache.Remove(similar);
+            }
+            _checker?.RemoveSimilarFromCache(tag.Tag);
+            OpenNext(next, popupOpen);
+        }
+
+        public DocTagViewModel GetNextItem(DocTagViewModel tag, Func<DocTagViewModel, bool> predicate)
+        {
+            return TagCache.GetCurrentRanges().SkipWhile(x => x != tag).Skip(1).FirstOrDefault(predicate);
+        }
+
+        private static void OpenNext(DocTagViewModel next, bool popupOpen)
+        {
+            next?.Open(new DocTagViewModelOpenOptions { OpenPopup = popupOpen });
         }
 
         public void Dispose()
