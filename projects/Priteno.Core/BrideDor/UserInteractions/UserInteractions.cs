@@ -13,6 +13,8 @@ using MelmeFen.UserInteractions;
 using MelmeFen.ViewModels;
 using MelmeFen.ViewModels.Tags;
 using PRITENOTextObjectModel;
+using Windows.Win32;
+using Windows.Win32.Foundation;
 
 namespace BrideDor.UserInteractions
 {
@@ -55,7 +57,7 @@ namespace BrideDor.UserInteractions
 
         public virtual bool AllowViewReportForGoal => false;
 
-        public bool IsMouseOverSuggestionsPopup => false;
+        public bool IsMouseOverSuggestionsPopup => PopupWindow?.IsMouseOver == true;
 
         public event EventHandler RephraseTargetChanged;
 
@@ -76,7 +78,7 @@ namespace BrideDor.UserInteractions
         {
             PopupWindow ??= new SuggestionsPopupWindow();
             _popupIsVisible = true;
-            ShowSuggestionsPopupCore(docTagViewModel, point, _window, PopupWindow);
+            ShowSuggestionsPopupCore(docTagViewModel, ToScreen(point), _window, PopupWindow);
         }
 
         /// <summary>Marks <paramref name="targetRange"/> as the text being rephrased (the overlay highlights it) until the popup hides.</summary>
@@ -97,6 +99,7 @@ namespace BrideDor.UserInteractions
         {
             HidingPopup?.Invoke(this, new HidePopupEventArgs(reason));
             _popupIsVisible = false;
+            PopupWindow?.Hide();
             if (RephraseTarget != null)
             {
                 RephraseTarget = null;
@@ -122,6 +125,21 @@ namespace BrideDor.UserInteractions
 
         /// <summary>The window the dialogs show over when they have no owner: the editor's.</summary>
         protected virtual nint GetDialogPlacementTarget() => _window.GetHwnd();
+
+        /// <summary>
+        /// A tag's click point, in the client coordinates of the window it was clicked in (the one under the mouse), on the screen;
+        /// with no point (a tag opened from a list), the corner of the editor's window.
+        /// </summary>
+        private Point ToScreen(Point point)
+        {
+            var hwnd = (HWND)_window.GetHwnd();
+            if (point != default && PInvoke.GetCursorPos(out var cursor))
+            {
+                hwnd = PInvoke.WindowFromPoint(cursor);
+            }
+            PInvoke.ClientToScreen(hwnd, ref point);
+            return point;
+        }
 
         private bool ShowDialog(ContentDialog dialog)
         {

@@ -1,13 +1,16 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using System.Windows.Interop;
+using PRITENO.UI;
 using MelmeFen.ViewModels.Tags;
 
 namespace BrideDor.Views.PopupWindow
 {
     /// <summary>
     /// The suggestions popup: a tag's hint, its suggestions (a click accepts one) and Ignore, Add to dictionary, Disable rule
-    /// and Help, at the point it was asked for. It hides after a click, when it loses the focus or when it is closed.
+    /// and Help, at the point it was asked for. It shows without taking the focus from the editor (a click on it does not take it
+    /// either) and hides after a click, when it is asked to (HidePopup), when it loses the focus or when it is closed.
     /// </summary>
     public partial class SuggestionsPopupWindow : IPopupWindow
     {
@@ -16,13 +19,16 @@ namespace BrideDor.Views.PopupWindow
             InitializeComponent();
             AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((s, e) => Hide()));
             Deactivated += (s, e) => Hide();
+            SharedHelpers.DisableActivationOnClick(this);
         }
 
         public void ShowPopup(DocTagViewModel docTagViewModel, System.Drawing.Point point)
         {
             DataContext = docTagViewModel;
-            Left = point.X;
-            Top = point.Y;
+            var position = HwndSource.FromHwnd(new WindowInteropHelper(this).EnsureHandle()).CompositionTarget.TransformFromDevice
+                .Transform(new Point(point.X, point.Y));
+            Left = position.X;
+            Top = position.Y;
             Show();
         }
 
