@@ -9,6 +9,7 @@ using AutomationCommon;
 using BrideDor;
 using BrideDor.PritenoService;
 using IA2Text;
+using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;
@@ -70,6 +71,24 @@ namespace Priteno.Tests
             finally
             {
                 AuthenticationService.Current.SignOut();
+            }
+        }
+
+        // The desktop app's configuration names its product; telemetry is initialized with that product's key.
+        [Fact]
+        public void TheDesktopAppsConfigurationGivesTelemetryTheWindowsAppsKey()
+        {
+            var product = PritenoConfig.Product;
+            try
+            {
+                BrideDor.Configuration.Configure();
+
+                Assert.True(PritenoConfig.IsWindowsApp);
+                Assert.Equal("WINDOWS_APP_TELEMETRY_KEY_PLACEHOLDER", PritenoSettings.Instance.TelemetryAIKey);
+            }
+            finally
+            {
+                PritenoConfig.Product = product;
             }
         }
 

@@ -23,6 +23,7 @@ namespace SyvaVo
         Word = 18,
         Outlook = 19,
         PowerPoint = 20,
-        OfficeAddin = 21,
+        /// <summary>The desktop app, as 018's BrideDor.Configuration names it: the Windows app.</summary>
+        OfficeAddin = WindowsApp,
     }
 }
