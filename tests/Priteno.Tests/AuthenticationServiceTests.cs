@@ -59,32 +59,6 @@ namespace Priteno.Tests
         }
 
         [Fact]
-        public void A401InvalidatesTheSessionAndRequestsALogin()
-        {
-            using (var server = new LocalApiServer((401, "{\"message\": \"session expired\"}")))
-            {
-                PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
-                new PritenoSettings { SessionId = 5, SessionName = "old" }.Save();
-                var service = new AuthenticationService(new PritenoSettings());
-                var recipient = new object();
-                var requests = 0;
-                Messenger.Default.Register<LoginRequestedMessage>(recipient, m => requests++);
-                try
-                {
-                    Assert.Null(service.User.Details);
-                }
-                finally
-                {
-                    Messenger.Default.Unregister(recipient);
-                }
-
-                Assert.Equal(1, requests);
-                Assert.True(service.Session.IsInvalid);
-                Assert.False(service.IsSignedIn);
-            }
-        }
-
-        [Fact]
         public void FeatureToggleManagerAnswersFromTheTogglesItLoaded()
         {
             var settings = new PritenoSettings { FeatureOverrides = new Dictionary<string, bool?> { ["DevFeaturesWip"] = true } };

@@ -70,7 +70,8 @@ namespace ZallaFen
 			}
 			
 			AppSettings.Instance.ResetInitializationFailureCount();
-			AutomationThread.Current.Hung += OnAutomationThreadHung;
+			// Hung is raised on a pool thread: the recovery (a restart shuts the app down) runs on the app's dispatcher.
+			AutomationThread.Current.Hung += (s, args) => Dispatcher.BeginInvoke(new Action(() => OnAutomationThreadHung(s, args)));
 
 			// get product user details and pass it to automation thread asap
 			//

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using BrideDor.Messages;
 using CalnoVex;
 using GalaSoft.MvvmLight.Messaging;
+using MelmeFen.Utils;
 using TelroRia.SDK.Client;
 using TelroRia.SDK.Model;
 
@@ -11,7 +12,8 @@ namespace BrideDor.PritenoService
 {
     /// <summary>
     /// The signed-in user. <see cref="Details"/> are fetched through AuthApi the first time they are read (callers read them
-    /// on a worker thread to have them early); a 401 marks the session invalid and sends a <see cref="LoginRequestedMessage"/>.
+    /// on a worker thread to have them early); a 401 marks the session invalid and sends a <see cref="LoginRequestedMessage"/>
+    /// on the UI thread, where its handlers sign out and open the sign-in window.
     /// </summary>
     public class PritenoUser : MelmeFen.IUser
     {
@@ -108,7 +110,7 @@ namespace BrideDor.PritenoService
             catch (ApiException e) when (e.ErrorCode == 401)
             {
                 session.IsInvalid = true;
-                Messenger.Default.Send(new LoginRequestedMessage());
+                RequestLogin();
             }
             catch (Exception e)
             {
@@ -116,6 +118,11 @@ namespace BrideDor.PritenoService
             }
 
             return null;
+        }
+
+        private static void RequestLogin()
+        {
+            TaskRunner.Instance.BeginInvoke(() => Messenger.Default.Send(new LoginRequestedMessage()));
         }
     }
 }
