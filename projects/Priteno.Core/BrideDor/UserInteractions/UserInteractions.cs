@@ -14,6 +14,8 @@ using MelmeFen.UserInteractions;
 using MelmeFen.ViewModels;
 using MelmeFen.ViewModels.Tags;
 using PRITENOTextObjectModel;
+using Windows.Win32;
+using Windows.Win32.Foundation;
 
 namespace BrideDor.UserInteractions
 {
@@ -57,7 +59,7 @@ namespace BrideDor.UserInteractions
 
         public virtual bool AllowViewReportForGoal => false;
 
-        public bool IsMouseOverSuggestionsPopup => false;
+        public bool IsMouseOverSuggestionsPopup => PopupWindow?.IsMouseOver == true;
 
         public event EventHandler RephraseTargetChanged;
 
@@ -78,7 +80,7 @@ namespace BrideDor.UserInteractions
         {
             PopupWindow ??= new SuggestionsPopupWindow();
             _popupIsVisible = true;
-            ShowSuggestionsPopupCore(docTagViewModel, point, _window, PopupWindow);
+            ShowSuggestionsPopupCore(docTagViewModel, ToScreen(point), _window, PopupWindow);
         }
 
         /// <summary>
@@ -125,6 +127,7 @@ namespace BrideDor.UserInteractions
             HidingPopup?.Invoke(this, new HidePopupEventArgs(reason));
             _popupIsVisible = false;
             _rephrasePopupCts?.Cancel();
+            PopupWindow?.Hide();
             if (RephraseTarget != null)
             {
                 RephraseTarget = null;
@@ -150,6 +153,21 @@ namespace BrideDor.UserInteractions
 
         /// <summary>The window the dialogs show over when they have no owner: the editor's.</summary>
         protected virtual nint GetDialogPlacementTarget() => _window.GetHwnd();
+
+        /// <summary>
+        /// A tag's click point, in the client coordinates of the window it was clicked in (the one under the mouse), on the screen;
+        /// with no point (a tag opened from a list), the corner of the editor's window.
+        /// </summary>
+        private Point ToScreen(Point point)
+        {
+            var hwnd = (HWND)_window.GetHwnd();
+            if (point != default && PInvoke.GetCursorPos(out var cursor))
+            {
+                hwnd = PInvoke.WindowFromPoint(cursor);
+            }
+            PInvoke.ClientToScreen(hwnd, ref point);
+            return point;
+        }
 
         private bool ShowDialog(ContentDialog dialog)
         {
