@@ -59,6 +59,23 @@ namespace Priteno.Tests
         }
 
         [Fact]
+        public void A401InvalidatesTheSession()
+        {
+            using (var server = new LocalApiServer((401, "{\"message\": \"session expired\"}")))
+            {
+                PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
+                new PritenoSettings { SessionId = 5, SessionName = "old" }.Save();
+                var service = new AuthenticationService(new PritenoSettings());
+
+                // The login request then goes to the UI thread through TaskRunner, which Mono cannot load (TypeLoadException here).
+                Record.Exception(() => service.User.Details);
+
+                Assert.True(service.Session.IsInvalid);
+                Assert.False(service.IsSignedIn);
+            }
+        }
+
+        [Fact]
         public void FeatureToggleManagerAnswersFromTheTogglesItLoaded()
         {
             var settings = new PritenoSettings { FeatureOverrides = new Dictionary<string, bool?> { ["DevFeaturesWip"] = true } };
