@@ -1,16 +1,22 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
+using BrideDor;
 using BrideDor.Messages;
 using BrideDor.StoryEdit;
 using GalaSoft.MvvmLight.Messaging;
 using TelroRia.SDK.Model;
 using Xunit;
-using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
 
 namespace Priteno.Tests
 {
-    public class ReportsArchiveTests
+    [Collection(TestDataFolder.SettingsFile)]
+    public class ReportsArchiveTests : IDisposable
     {
+        private readonly string _apiOverride = PritenoSettings.Instance.ApiBasePathOverride;
+
+        public void Dispose() => PritenoSettings.Instance.ApiBasePathOverride = _apiOverride;
+
         private const string Reports = "[{\"Id\": 3, \"ReportName\": \"Critique\", \"DocumentName\": \"Chapter 1\", \"BlobName\": \"b3\", " +
             "\"Status\": 1, \"ReportCompletedDateTime\": \"2024-05-01T10:00:00\"}]";
 
@@ -19,7 +25,8 @@ namespace Priteno.Tests
         {
             using (var server = new LocalApiServer((200, Reports), (200, "[]")))
             {
-                var vm = new ReportsArchiveViewModel(() => new PritenoApiFactory(server.BaseUrl).ReportHistoryApi());
+                PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
+                var vm = new ReportsArchiveViewModel();
 
                 await vm.LoadAsync();
 

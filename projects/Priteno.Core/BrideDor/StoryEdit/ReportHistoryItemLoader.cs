@@ -35,7 +35,7 @@ namespace BrideDor.StoryEdit
             _api = api ?? throw new ArgumentNullException(nameof(api));
         }
 
-        /// <summary>A loader over the given API client (the tests', whose assembly does not see WPF's Window).</summary>
+        /// <summary>A loader over the given API client: the tests' way in, as Mono cannot bind a constructor beside the one that takes WPF's Window.</summary>
         internal static ReportHistoryItemLoader Create(Func<ReportHistoryApi> api) => new ReportHistoryItemLoader(api);
 
         /// <summary>The report last opened.</summary>

@@ -5,7 +5,6 @@ using BrideDor.Messages;
 using BrideDor.PritenoService;
 using CalnoVex;
 using GalaSoft.MvvmLight;
-using TelroRia.SDK.Api;
 using TelroRia.SDK.Model;
 
 namespace BrideDor.StoryEdit
@@ -16,17 +15,10 @@ namespace BrideDor.StoryEdit
     /// </summary>
     public class ReportsArchiveViewModel : ViewModelBase
     {
-        private readonly Func<ReportHistoryApi> _api;
         private bool _hasError;
 
         public ReportsArchiveViewModel()
-            : this(() => PwaApiFactory.ReportHistoryApi())
         {
-        }
-
-        internal ReportsArchiveViewModel(Func<ReportHistoryApi> api)
-        {
-            _api = api ?? throw new ArgumentNullException(nameof(api));
             MessengerInstance.Register<RefreshFeedbackHistoryMessage>(this, m => _ = LoadAsync());
         }
 
@@ -44,7 +36,7 @@ namespace BrideDor.StoryEdit
         {
             try
             {
-                var items = await _api().GetReportsAsync();
+                var items = await PwaApiFactory.ReportHistoryApi().GetReportsAsync();
                 Items.Clear();
                 foreach (var item in items ?? new System.Collections.Generic.List<ReportHistoryItem>())
                     Items.Add(item);
