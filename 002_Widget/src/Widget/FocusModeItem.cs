@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Windows.Data;
 using CalnoVex;
 
 namespace ZallaFen.Widget
@@ -20,6 +21,7 @@ namespace ZallaFen.Widget
         public FocusModeItem(IWidget widget)
         {
             _widget = widget ?? throw new ArgumentNullException(nameof(widget));
+            SetBinding(IsOnProperty, new Binding(nameof(FocusModeManager.IsFocusModeOn)) { Source = FocusModeManager.Current, Mode = BindingMode.TwoWay });
 
             Click += OnClick;
         }
