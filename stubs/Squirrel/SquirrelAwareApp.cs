@@ -1,5 +1,6 @@
 // Stand-in for Squirrel.Windows' SquirrelAwareApp (the package is not served here).
-// It reads the "--squirrel-<event> VERSION" arguments that Squirrel's Update.exe passes to an app and calls the matching hook.
+// It reads the "--squirrel-<event> VERSION" arguments that Squirrel's Update.exe passes to an app and calls the matching hook;
+// then, as Squirrel does, it ends the process (an installer event never goes on to start the app), unless a test runner hosts it.
 using System;
 using System.Linq;
 
@@ -34,13 +35,29 @@ namespace Squirrel
 
             var hook = args[0] switch
             {
-                "--squirrel-install" => onInitialInstall,
-                "--squirrel-updated" => onAppUpdate,
-                "--squirrel-obsolete" => onAppObsoleted,
-                "--squirrel-uninstall" => onAppUninstall,
+                "--squirrel-install" => onInitialInstall ?? (_ => { }),
+                "--squirrel-updated" => onAppUpdate ?? (_ => { }),
+                "--squirrel-obsolete" => onAppObsoleted ?? (_ => { }),
+                "--squirrel-uninstall" => onAppUninstall ?? (_ => { }),
                 _ => null,
             };
-            hook?.Invoke(new Version(args[1]));
+            if (hook == null)
+            {
+                return;
+            }
+
+            hook(new Version(args[1]));
+            if (!InUnitTestRunner())
+            {
+                Environment.Exit(0);
+            }
+        }
+
+        // Squirrel's (Splat's ModeDetector) test: a test framework's assembly is loaded.
+        private static bool InUnitTestRunner()
+        {
+            var testAssemblies = new[] { "CSUNIT", "NUNIT", "XUNIT", "MBUNIT", "NBEHAVE", "VISUALSTUDIO.QUALITYTOOLS", "FIXIE", "NCRUNCH" };
+            return AppDomain.CurrentDomain.GetAssemblies().Any(a => testAssemblies.Any(name => a.FullName.ToUpperInvariant().Contains(name)));
         }
     }
 }
