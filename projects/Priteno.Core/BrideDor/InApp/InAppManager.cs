@@ -11,7 +11,8 @@ namespace BrideDor.InApp
 {
     /// <summary>
     /// The in-app messages of the TelroRia server: after <see cref="Initialize"/> it asks the server for the signed-in
-    /// user's next message now and then, and raises <see cref="RequestShowMessage"/> once for each message.
+    /// user's next message now and then, and raises <see cref="RequestShowMessage"/> once for each message, on the thread
+    /// that called <see cref="Initialize"/> (its handlers show WPF windows).
     /// </summary>
     public partial class InAppManager
     {
@@ -20,6 +21,7 @@ namespace BrideDor.InApp
         private readonly HashSet<string> _requested = new HashSet<string>();
         private string _packageName;
         private Timer _timer;
+        private SynchronizationContext _context;
 
         public InAppManager(Func<InAppApi> api)
         {
@@ -35,6 +37,7 @@ namespace BrideDor.InApp
         public void Initialize(string packageName)
         {
             _packageName = packageName;
+            _context = SynchronizationContext.Current;
             _timer ??= new Timer(_ =>
             {
                 if (AuthenticationService.Current.IsSignedIn)
@@ -63,7 +66,15 @@ namespace BrideDor.InApp
                     }
                 }
 
-                RequestShowMessage?.Invoke(this, new RequestShowMessageEventArgs(message));
+                var args = new RequestShowMessageEventArgs(message);
+                if (_context == null)
+                {
+                    RequestShowMessage?.Invoke(this, args);
+                }
+                else
+                {
+                    _context.Post(_ => RequestShowMessage?.Invoke(this, args), null);
+                }
             }
             catch (Exception e)
             {

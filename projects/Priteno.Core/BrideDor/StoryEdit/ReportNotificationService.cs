@@ -15,7 +15,8 @@ namespace BrideDor.StoryEdit
     /// <summary>
     /// Tells the program when a report that runs on the server (e.g. a manuscript analysis) is ready: while
     /// <see cref="AutoCheck"/> is on it asks the report-history API now and then, and raises <see cref="ReportReady"/>
-    /// once for each completed report the user has not been told about. A handler that shows the report sets Handled.
+    /// once for each completed report the user has not been told about, on the thread that turned AutoCheck on (its handlers
+    /// show WPF popups). A handler that shows the report sets Handled.
     /// </summary>
     public class ReportNotificationService : ObservableObject
     {
@@ -26,6 +27,7 @@ namespace BrideDor.StoryEdit
         private readonly Timer _timer;
         private bool _autoCheck;
         private bool _hasNotification;
+        private SynchronizationContext _context;
 
         public ReportNotificationService(Func<ReportHistoryApi> api)
         {
@@ -49,6 +51,11 @@ namespace BrideDor.StoryEdit
             {
                 if (Set(ref _autoCheck, value))
                 {
+                    if (value)
+                    {
+                        _context = SynchronizationContext.Current;
+                    }
+
                     _timer.Change(value ? TimeSpan.Zero : Timeout.InfiniteTimeSpan, value ? CheckInterval : Timeout.InfiniteTimeSpan);
                 }
             }
@@ -124,7 +131,14 @@ namespace BrideDor.StoryEdit
 
             foreach (var _ in newReports)
             {
-                ReportReady?.Invoke(this, new HandledEventArgs());
+                if (_context == null)
+                {
+                    ReportReady?.Invoke(this, new HandledEventArgs());
+                }
+                else
+                {
+                    _context.Post(__ => ReportReady?.Invoke(this, new HandledEventArgs()), null);
+                }
             }
         }
     }

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using System.Threading.Tasks;
+using BrideDor.InApp;
+using BrideDor.StoryEdit;
+using Xunit;
+using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
+
+namespace Priteno.Tests
+{
+    /// <summary>
+    /// The services that ask the server on timer threads raise their events on the thread that started them (the app's UI
+    /// thread, whose handlers show WPF windows).
+    /// </summary>
+    [Collection(TestDataFolder.SettingsFile)]
+    public class UiThreadEventsTests
+    {
+        // AutoCheck at once asks whether the user is signed in: the settings are read from the tests' own folder.
+        private readonly string Folder = TestDataFolder.Path;
+
+        /// <summary>A thread that runs what is posted to its synchronization context, as a UI thread's dispatcher does.</summary>
+        private sealed class LoopThread : SynchronizationContext, IDisposable
+        {
+            private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
+            private readonly Thread _thread;
+
+            public LoopThread()
+            {
+                _thread = new Thread(() =>
+                {
+                    SetSynchronizationContext(this);
+                    foreach (var action in _queue.GetConsumingEnumerable())
+                    {
+                        action();
+                    }
+                }) { IsBackground = true };
+                _thread.Start();
+            }
+
+            public int ThreadId => _thread.ManagedThreadId;
+
+            public override void Post(SendOrPostCallback d, object state) => _queue.Add(() => d(state));
+
+            public Task RunAsync(Action action)
+            {
+                var done = new TaskCompletionSource<bool>();
+                Post(_ => { action(); done.SetResult(true); }, null);
+                return done.Task;
+            }
+
+            public void Dispose() => _queue.CompleteAdding();
+        }
+
+        [Fact]
+        public async Task InAppMessagesAreRaisedOnTheThreadThatInitializedTheManager()
+        {
+            using (var ui = new LoopThread())
+            using (var server = new LocalApiServer((200, "{\"Id\": \"m1\", \"Title\": \"New\"}")))
+            {
+                var manager = new InAppManager(() => new PritenoApiFactory(server.BaseUrl).InAppApi());
+                var raisedOn = new TaskCompletionSource<int>();
+                manager.RequestShowMessage += (s, e) => raisedOn.TrySetResult(Thread.CurrentThread.ManagedThreadId);
+                await ui.RunAsync(() => manager.Initialize("EverywhereWindows"));
+
+                await Task.Run(() => manager.CheckAsync());
+
+                Assert.Equal(ui.ThreadId, await raisedOn.Task);
+            }
+        }
+
+        [Fact]
+        public async Task ReportReadyIsRaisedOnTheThreadThatTurnedAutoCheckOn()
+        {
+            const string answer = "{\"Items\": [{\"BlobName\": \"b1\", \"Status\": \"Completed\"}]}";
+            using (var ui = new LoopThread())
+            using (var server = new LocalApiServer((200, answer), (200, answer)))
+            {
+                var service = new ReportNotificationService(() => new PritenoApiFactory(server.BaseUrl).ReportHistoryApi());
+                var raisedOn = new TaskCompletionSource<int>();
+                service.ReportReady += (s, e) => raisedOn.TrySetResult(Thread.CurrentThread.ManagedThreadId);
+                await ui.RunAsync(() => service.AutoCheck = true);
+
+                try
+                {
+                    await Task.Run(() => service.CheckAsync());
+
+                    Assert.Equal(ui.ThreadId, await raisedOn.Task);
+                }
+                finally
+                {
+                    service.AutoCheck = false;
+                }
+            }
+        }
+    }
+}
