@@ -200,6 +200,8 @@ namespace BrideDor
                 {
                     case PRITENOProduct.Office:
                     case PRITENOProduct.WinOutlook:
+                    case PRITENOProduct.Word:
+                    case PRITENOProduct.Outlook:
                         return "OFFICE_TELEMETRY_KEY_PLACEHOLDER";
 
                     case PRITENOProduct.WindowsApp:

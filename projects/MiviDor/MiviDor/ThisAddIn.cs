@@ -27,6 +27,7 @@ namespace MiviDor
             Globals.ThisAddIn = this;
             // Here, since Office asks for the ribbon before Startup, and WordRibbon.GetCustomUI reads the Office version.
             OfficeVersion.Initialize(Application.Version);
+            MelmeFen.PritenoConfig.Product = SyvaVo.PRITENOProduct.Word;
 
             Startup += ThisAddIn_Startup;
             Shutdown += ThisAddIn_Shutdown;

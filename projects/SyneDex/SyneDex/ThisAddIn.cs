@@ -26,6 +26,7 @@ namespace SyneDex
             Globals.ThisAddIn = this;
             // Here, since Office asks for the ribbon before Startup, and CustomUIBuilder picks its XML by the Office version.
             OfficeVersion.Initialize(Application.Version, isOutlook: true);
+            MelmeFen.PritenoConfig.Product = SyvaVo.PRITENOProduct.Outlook;
             Startup += ThisAddIn_Startup;
             Shutdown += ThisAddIn_Shutdown;
         }
