@@ -3,8 +3,8 @@ using Microsoft.Office.Interop.Word;
 namespace MiviDor
 {
     // The half of DocumentWindowManager (008 MiviDor/DocumentWindowManager.cs) that 008 lacks: Initialize, which ThisAddIn's
-    // startup calls to subscribe Word's document and window events to the manager's handlers for them; the ribbon finds
-    // windows only once IsInitialized is set.
+    // startup calls to subscribe Word's document and window events to the manager's handlers for them and to register the
+    // active document's window; the ribbon finds windows only once IsInitialized is set.
     internal partial class DocumentWindowManager
     {
         public void Initialize(Application application)
@@ -15,6 +15,8 @@ namespace MiviDor
             application.WindowActivate += Application_WindowActivate;
             application.WindowDeactivate += Application_WindowDeactivate;
             IsInitialized = true;
+            // A document already open when the add-in starts is registered now, as Word raises no event for it.
+            Application_DocumentChange();
         }
     }
 }
