@@ -38,6 +38,8 @@ namespace MiviDor
 
         private void ThisAddIn_Startup(object sender, EventArgs e)
         {
+            // The WPF application object with the shared styles, which every window of the add-in names by key.
+            BrideDor.Views.Controls.App.EnsureApp();
             ManagedApplication.SetCurrent(Application);
             OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
             OfficeContext.Initialize();
