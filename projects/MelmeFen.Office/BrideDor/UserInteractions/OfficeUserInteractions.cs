@@ -3,6 +3,7 @@ using BrideDor.Views.PopupWindow;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Office;
+using MelmeFen.UserInteractions;
 using MelmeFen.ViewModels.Tags;
 using PRITENOTextObjectModel;
 
@@ -10,14 +11,23 @@ namespace BrideDor.UserInteractions
 {
     /// <summary>
     /// The Word and Outlook add-ins' <see cref="UserInteractions"/>, which no Office file holds (019's highlight overlay and the
-    /// tags call them: the editor losing the focus, a click on a highlight): the add-ins list suggestions in their task pane, so
-    /// the popup shows only for the tags that always ask for it; the text to rephrase is a Word range.
+    /// tags call them: the editor losing the focus, a click on a highlight): a click on a highlight shows the suggestions popup,
+    /// where a suggestion is accepted, and Word's text area losing the focus hides it (unless the mouse is over it, being
+    /// clicked); the text to rephrase is a Word range.
     /// </summary>
     public class OfficeUserInteractions : UserInteractions
     {
         public OfficeUserInteractions(IOverlaidWindow window, IAnalysisContext analysisContext)
             : base(window, null, analysisContext)
         {
+        }
+
+        public override bool ShowPopupWindow => true;
+
+        public override void NotifyEditorLostFocus()
+        {
+            if (!IsMouseOverSuggestionsPopup)
+                HidePopup(HidePopupReason.Focus);
         }
 
         protected override void ShowSuggestionsPopupCore(DocTagViewModel docTagViewModel, Point point, IOverlaidWindow window, IPopupWindow popup)

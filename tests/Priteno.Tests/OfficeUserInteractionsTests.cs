@@ -1,0 +1,22 @@
+using BrideDor.UserInteractions;
+using MelmeFen.UserInteractions;
+using Xunit;
+
+namespace Priteno.Tests
+{
+    public class OfficeUserInteractionsTests
+    {
+        [Fact]
+        public void OfficeOffersTheSuggestionsPopupAndHidesItWhenWordsTextAreaLosesTheFocus()
+        {
+            IUserInteractions interactions = new OfficeUserInteractions(new FakeWindow(), null);
+            HidePopupReason? hidden = null;
+            interactions.HidingPopup += (s, e) => hidden = e.Reason;
+
+            interactions.NotifyEditorLostFocus();
+
+            Assert.True(interactions.ShowPopupWindow);
+            Assert.Equal(HidePopupReason.Focus, hidden);
+        }
+    }
+}
