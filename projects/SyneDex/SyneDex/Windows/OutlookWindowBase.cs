@@ -54,6 +54,9 @@ namespace SyneDex
         // analysis's types (WPF's, which Mono, running the tests, lacks).
         private void CreateAnalysisManager(ManagedDocument document)
         {
+            // The window owns the message's document until the analysis is destroyed, as Word's DocumentWindow owns its own: the
+            // analysis (its realtime check, reports, word cloud) disposes what it is handed.
+            document.CanDispose = false;
             AnalysisManager = new OutlookAnalysisManager(this, document, OutlookAddIn.Current.TaskPaneManager);
             AnalysisManager.RealtimeStarted += OnRealtimeChanged;
             AnalysisManager.RealtimeStopped += OnRealtimeChanged;
@@ -72,8 +75,11 @@ namespace SyneDex
         {
             AnalysisManager.RealtimeStarted -= OnRealtimeChanged;
             AnalysisManager.RealtimeStopped -= OnRealtimeChanged;
+            var document = AnalysisManager.Document;
             AnalysisManager.Dispose();
             AnalysisManager = null;
+            document.CanDispose = true;
+            document.Dispose();
             OutlookWindowManager.Current.OnWindowHasDocumentChanged(this);
         }
 
