@@ -1,4 +1,5 @@
 using System;
+using BrideDor.PritenoService;
 using ManagedOffice;
 
 namespace SyneDex
@@ -61,6 +62,9 @@ namespace SyneDex
             AnalysisManager.RealtimeStarted += OnRealtimeChanged;
             AnalysisManager.RealtimeStopped += OnRealtimeChanged;
             OutlookWindowManager.Current.OnWindowHasDocumentChanged(this);
+
+            if (PwaSettings.Instance.AutoStartRealtimeOutlook != false && AuthenticationService.Current.IsSignedIn)
+                AnalysisManager.StartRealtime();
         }
 
         protected void DestroyAnalysisManager()
