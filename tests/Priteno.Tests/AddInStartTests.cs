@@ -13,6 +13,9 @@ namespace Priteno.Tests
     [Collection(TestDataFolder.SettingsFile)]
     public class AddInStartTests
     {
+        // Sets the settings folder to the test run's before the settings are first read.
+        private readonly string Folder = TestDataFolder.Path;
+
         [Fact]
         public void EachAddInsStartSetsItsProductWhichHasATelemetryKey()
         {

@@ -37,5 +37,10 @@ namespace WixCustomActions
         {
             return new ReportHistoryApi(Config());
         }
+
+        public ToneApi ToneApi()
+        {
+            return new ToneApi(Config());
+        }
     }
 }

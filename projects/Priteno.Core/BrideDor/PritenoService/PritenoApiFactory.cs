@@ -31,5 +31,7 @@ namespace BrideDor.PritenoService
         public static InAppApi InAppApi() => Factory.InAppApi();
 
         public static ReportHistoryApi ReportHistoryApi() => Factory.ReportHistoryApi();
+
+        public static ToneApi ToneApi() => Factory.ToneApi();
     }
 }

@@ -71,6 +71,7 @@ namespace BrideDor.ViewModels
             Interactions = userInteractionsFactory?.Invoke(this);
             TagCache = CreateTagCache(canScrollIntoView, adjustTagPositions, User);
             TagCache.VisibleTagsUpdated += (s, e) => _forceRedraw?.Invoke();
+            TagCache.StatsChanged += (s, e) => _ = GoalsVM.ToneGoal.UpdateAsync(TagCache.GetTextStats());
             RealtimeVM = new RealtimeViewModel(TagCache);
         }
 

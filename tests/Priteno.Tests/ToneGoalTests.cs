@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using BrideDor;
+using BrideDor.ViewModels;
+using MelmeFen.Realtime.Scores;
+using Xunit;
+
+namespace Priteno.Tests
+{
+    [Collection(TestDataFolder.SettingsFile)]
+    public class ToneGoalTests : IDisposable
+    {
+        private const string Tones = "{\"MainTones\": [{\"StatTypeString\": \"ToneAnger\", \"Value\": 0.9}]}";
+
+        // Sets the settings folder to the test run's before the settings are first read.
+        private readonly string Folder = TestDataFolder.Path;
+
+        private readonly string _apiOverride = PritenoSettings.Instance.ApiBasePathOverride;
+
+        public void Dispose()
+        {
+            PritenoSettings.Instance.ApiBasePathOverride = _apiOverride;
+        }
+
+        [Fact]
+        public async Task TheToneGoalIsFilledFromTheMainTonesOfTheParagraphsStatistics()
+        {
+            using (var server = new LocalApiServer((200, Tones), (200, "{}")))
+            {
+                PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
+                var vm = new TestAnalysisViewModel(new FakeWindow());
+                var tone = vm.GoalsVM.ToneGoal;
+
+                // A change of the tag cache's statistics (here: cleared) asks for the tones; Check reads them by statistic name.
+                vm.TagCache.Clear();
+                for (var i = 0; i < 500 && (tone.Tones.Count == 0 || tone.IsCalculating); i++)
+                    await Task.Delay(20);
+                Assert.Equal("ToneAnger", Assert.Single(tone.Tones).Name);
+
+                // The paragraphs' statistics go to the API; the goal is calculating until it answers.
+                var stats = new ApiTextStats(null, new List<List<ApiTextStat>> { new List<ApiTextStat> { new ApiTextStat("ToneJoy", new[] { 0.4 }, null) } });
+                var update = tone.UpdateAsync(stats);
+                Assert.True(tone.IsCalculating);
+                await update;
+                Assert.False(tone.IsCalculating);
+                Assert.Empty(tone.Tones);
+                Assert.Contains("\"ParagraphsStats\":[{\"Stats\":[{\"StatType\":\"ToneJoy\",\"Values\":[0.4]", server.Requests[1].Body);
+            }
+        }
+    }
+}
