@@ -27,6 +27,7 @@ namespace MiviDor
             Globals.ThisAddIn = this;
             // Here, since Office asks for the ribbon before Startup, and WordRibbon.GetCustomUI reads the Office version.
             OfficeVersion.Initialize(Application.Version);
+            MelmeFen.PritenoConfig.Product = SyvaVo.PRITENOProduct.Word;
 
             Startup += ThisAddIn_Startup;
             Shutdown += ThisAddIn_Shutdown;
@@ -37,6 +38,8 @@ namespace MiviDor
 
         private void ThisAddIn_Startup(object sender, EventArgs e)
         {
+            // The WPF application object with the shared styles, which every window of the add-in names by key.
+            BrideDor.Views.Controls.App.EnsureApp();
             ManagedApplication.SetCurrent(Application);
             OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
             OfficeContext.Initialize();

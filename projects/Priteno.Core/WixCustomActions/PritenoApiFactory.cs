@@ -52,5 +52,10 @@ namespace WixCustomActions
         {
             return new SmartTemplateApi(Config());
         }
+
+        public ToneApi ToneApi()
+        {
+            return new ToneApi(Config());
+        }
     }
 }

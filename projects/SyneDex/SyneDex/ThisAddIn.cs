@@ -26,6 +26,7 @@ namespace SyneDex
             Globals.ThisAddIn = this;
             // Here, since Office asks for the ribbon before Startup, and CustomUIBuilder picks its XML by the Office version.
             OfficeVersion.Initialize(Application.Version, isOutlook: true);
+            MelmeFen.PritenoConfig.Product = SyvaVo.PRITENOProduct.Outlook;
             Startup += ThisAddIn_Startup;
             Shutdown += ThisAddIn_Shutdown;
         }
@@ -39,6 +40,8 @@ namespace SyneDex
 
         private void ThisAddIn_Startup(object sender, EventArgs e)
         {
+            // The WPF application object with the shared styles, which every window of the add-in names by key.
+            BrideDor.Views.Controls.App.EnsureApp();
             OutlookApplication.SetCurrent(Application);
             OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
             OfficeContext.Initialize();

@@ -37,5 +37,7 @@ namespace BrideDor.PritenoService
         public static RephraseApi RephraseApi() => Factory.RephraseApi();
 
         public static SmartTemplateApi SmartTemplateApi() => Factory.SmartTemplateApi();
+
+        public static ToneApi ToneApi() => Factory.ToneApi();
     }
 }

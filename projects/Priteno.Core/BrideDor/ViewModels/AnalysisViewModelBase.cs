@@ -75,6 +75,7 @@ namespace BrideDor.ViewModels
             TagCache = CreateTagCache(canScrollIntoView, adjustTagPositions, User);
             TagCache.VisibleTagsUpdated += (s, e) => _forceRedraw?.Invoke();
             TagCache.TagAdded += (s, tag) => tag.ParentViewModel = this;
+            TagCache.StatsChanged += (s, e) => { if (PritenoConfig.IsOutlook) _ = GoalsVM.ToneGoal.UpdateAsync(TagCache.GetTextStats()); };
             RealtimeVM = new RealtimeViewModel(TagCache);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using BrideDor.PritenoService;
 using ManagedOffice;
 
 namespace SyneDex
@@ -54,10 +55,16 @@ namespace SyneDex
         // analysis's types (WPF's, which Mono, running the tests, lacks).
         private void CreateAnalysisManager(ManagedDocument document)
         {
+            // The window owns the message's document until the analysis is destroyed, as Word's DocumentWindow owns its own: the
+            // analysis (its realtime check, reports, word cloud) disposes what it is handed.
+            document.CanDispose = false;
             AnalysisManager = new OutlookAnalysisManager(this, document, OutlookAddIn.Current.TaskPaneManager);
             AnalysisManager.RealtimeStarted += OnRealtimeChanged;
             AnalysisManager.RealtimeStopped += OnRealtimeChanged;
             OutlookWindowManager.Current.OnWindowHasDocumentChanged(this);
+
+            if (PwaSettings.Instance.AutoStartRealtimeOutlook != false && AuthenticationService.Current.IsSignedIn)
+                AnalysisManager.StartRealtime();
         }
 
         protected void DestroyAnalysisManager()
@@ -72,8 +79,11 @@ namespace SyneDex
         {
             AnalysisManager.RealtimeStarted -= OnRealtimeChanged;
             AnalysisManager.RealtimeStopped -= OnRealtimeChanged;
+            var document = AnalysisManager.Document;
             AnalysisManager.Dispose();
             AnalysisManager = null;
+            document.CanDispose = true;
+            document.Dispose();
             OutlookWindowManager.Current.OnWindowHasDocumentChanged(this);
         }
 
