@@ -8,6 +8,7 @@ using CalnoVex;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Rephrase;
+using MelmeFen.UserInteractions;
 using MelmeFen.Utils;
 using PRITENOTextObjectModel;
 
@@ -45,6 +46,12 @@ namespace BrideDor.Rephrase
             if (application == null)
                 throw new ArgumentNullException(nameof(application));
             MouseListenerFactory = mouseListenerFactory ?? new MouseListenerFactory();
+            // Scrolling Word's text hides the popups (HidePopup with Scroll): the toolbar goes with them.
+            vm.Interactions.HidingPopup += (s, e) =>
+            {
+                if (e.Reason == HidePopupReason.Scroll)
+                    CloseRephraseToolbarOnScroll();
+            };
         }
 
         private RephraseManager(AnalysisViewModelBase vm, HighlightOverlayBase overlay)
@@ -134,7 +141,8 @@ namespace BrideDor.Rephrase
 
             _isDisposed = true;
             _selectionDebouncer.Dispose();
-            Interlocked.Exchange(ref _restingSelection, null)?.Dispose();
+            var restingSelection = Interlocked.Exchange(ref _restingSelection, null);
+            restingSelection?.TaskRunner.BeginInvoke(restingSelection.Dispose);
             _stopWatchingOverlay?.Invoke();
             CloseRephraseToolbar();
         }

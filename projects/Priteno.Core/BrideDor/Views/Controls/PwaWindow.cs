@@ -45,5 +45,13 @@ namespace BrideDor.Views.Controls
             get => new WindowInteropHelper(this).Owner;
             set => new WindowInteropHelper(this).Owner = value;
         }
+
+        /// <summary>Puts the window's top left corner at a point of the screen given in device pixels (in the window's own units).</summary>
+        public void MoveTo(System.Drawing.Point point)
+        {
+            var position = HwndSource.FromHwnd(Handle).CompositionTarget.TransformFromDevice.Transform(new Point(point.X, point.Y));
+            Left = position.X;
+            Top = position.Y;
+        }
     }
 }

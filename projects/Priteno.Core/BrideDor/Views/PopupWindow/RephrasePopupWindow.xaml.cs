@@ -14,8 +14,7 @@ namespace BrideDor.Views.PopupWindow
             InitializeComponent();
             SharedHelpers.DisableActivationOnClick(this);
             DataContext = viewModel;
-            Left = point.X;
-            Top = point.Y;
+            MoveTo(point);
             viewModel.RequestClose += (s, e) => Close();
         }
     }

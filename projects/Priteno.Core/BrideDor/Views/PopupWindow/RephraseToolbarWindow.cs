@@ -17,12 +17,11 @@ namespace BrideDor.Views.PopupWindow
             ShowActivated = false;
             Topmost = true;
             WindowStartupLocation = WindowStartupLocation.Manual;
-            Left = point.X;
-            Top = point.Y;
             var button = new PwaButton { Content = "Rephrase", Padding = new Thickness(8, 2, 8, 2) };
             button.Click += (s, e) => RephraseClicked?.Invoke(this, EventArgs.Empty);
             Content = button;
             SharedHelpers.DisableActivationOnClick(this);
+            MoveTo(point);
         }
 
         public event EventHandler RephraseClicked;

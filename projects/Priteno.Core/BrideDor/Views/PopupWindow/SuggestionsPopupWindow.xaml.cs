@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using System.Windows.Interop;
 using MelmeFen.Rephrase;
 using PRITENO.UI;
 using MelmeFen.ViewModels.Tags;
@@ -27,10 +26,7 @@ namespace BrideDor.Views.PopupWindow
         public void ShowPopup(DocTagViewModel docTagViewModel, System.Drawing.Point point)
         {
             DataContext = docTagViewModel;
-            var position = HwndSource.FromHwnd(new WindowInteropHelper(this).EnsureHandle()).CompositionTarget.TransformFromDevice
-                .Transform(new Point(point.X, point.Y));
-            Left = position.X;
-            Top = position.Y;
+            MoveTo(point);
             Show();
         }
 
