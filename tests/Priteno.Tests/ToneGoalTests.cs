@@ -28,7 +28,8 @@ namespace Priteno.Tests
         [Fact]
         public async Task TheToneGoalIsFilledFromTheMainTonesOfTheParagraphsStatistics()
         {
-            using (var server = new LocalApiServer((200, Tones), (200, "{}")))
+            // Four answers alike: a view model of an earlier test may still ask while the product is Outlook.
+            using (var server = new LocalApiServer((200, Tones), (200, Tones), (200, Tones), (200, Tones)))
             {
                 PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
                 MelmeFen.PritenoConfig.Product = SyvaVo.PRITENOProduct.Outlook;
@@ -41,14 +42,15 @@ namespace Priteno.Tests
                     await Task.Delay(20);
                 Assert.Equal("ToneAnger", Assert.Single(tone.Tones).Name);
 
-                // The paragraphs' statistics go to the API; the goal is calculating until it answers.
+                // The paragraphs' statistics go to the API; a goal is calculating until it answers.
+                var goal = new ToneGoalViewModel();
                 var stats = new ApiTextStats(null, new List<List<ApiTextStat>> { new List<ApiTextStat> { new ApiTextStat("ToneJoy", new[] { 0.4 }, null) } });
-                var update = tone.UpdateAsync(stats);
-                Assert.True(tone.IsCalculating);
-                await update;
-                Assert.False(tone.IsCalculating);
-                Assert.Empty(tone.Tones);
-                Assert.Contains("\"ParagraphsStats\":[{\"Stats\":[{\"StatType\":\"ToneJoy\",\"Values\":[0.4]", server.Requests[1].Body);
+                var calculating = new List<bool>();
+                goal.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(goal.IsCalculating)) calculating.Add(goal.IsCalculating); };
+                await goal.UpdateAsync(stats);
+                Assert.Equal(new[] { true, false }, calculating);
+                Assert.Equal("ToneAnger", Assert.Single(goal.Tones).Name);
+                Assert.Contains(server.Requests.ToArray(), r => r.Body.Contains("\"ParagraphsStats\":[{\"Stats\":[{\"StatType\":\"ToneJoy\",\"Values\":[0.4]"));
             }
         }
     }
