@@ -1,6 +1,7 @@
 // Stand-in for Squirrel.Windows' SquirrelAwareApp (the package is not served here).
 // It reads the "--squirrel-<event> VERSION" arguments that Squirrel's Update.exe passes to an app and calls the matching hook;
-// then, as Squirrel does, it ends the process (an installer event never goes on to start the app), unless a test runner hosts it.
+// then, as Squirrel does, it ends the process (an installer event never goes on to start the app; -1 if the hook threw), unless a
+// test runner hosts it.
 using System;
 using System.Linq;
 
@@ -46,10 +47,21 @@ namespace Squirrel
                 return;
             }
 
-            hook(new Version(args[1]));
-            if (!InUnitTestRunner())
+            try
             {
-                Environment.Exit(0);
+                hook(new Version(args[1]));
+                if (!InUnitTestRunner())
+                {
+                    Environment.Exit(0);
+                }
+            }
+            catch (Exception)
+            {
+                // Squirrel logs a failed hook and ends the process with -1 (the hooks log their own errors).
+                if (!InUnitTestRunner())
+                {
+                    Environment.Exit(-1);
+                }
             }
         }
 

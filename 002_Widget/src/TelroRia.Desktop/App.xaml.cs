@@ -41,7 +41,7 @@ namespace ZallaFen
 		protected override async void OnStartup(StartupEventArgs e)
 		{
 			base.OnStartup(e);
-			new InstallEventsHandler().HandleEvents(e.Args);
+			new InstallEventsHandler().HandleEvents();
 
 			new SettingsUpgrader(AppSettings.Instance, PerAppSettings.Instance)
 				.Upgrade();

@@ -14,7 +14,7 @@ namespace EvleLio
 
         protected ILog Log { get; }
 
-        public void HandleEvents(string[] arguments = null)
+        public void HandleEvents()
         {
             using (var mgr = new UpdateManager(string.Empty))
             {
@@ -37,8 +37,7 @@ namespace EvleLio
                         Log.Info($"Uninstalling version {ToString(v)}");
                         InvokeHandler(OnAppUninstall, mgr, v);
                         Log.Info($"Uninstalled version {ToString(v)}");
-                    },
-                    arguments: arguments);
+                    });
             }
         }
 
