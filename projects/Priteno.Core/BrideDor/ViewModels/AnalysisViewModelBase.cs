@@ -258,7 +258,9 @@ namespace BrideDor.ViewModels
             if (!AuthenticationService.Current.IsSignedIn)
                 return AnalysisResult.NoAccessToken;
 
-            using (var text = selection.GetText(showProgress ? progress : null, ct))
+            // the text is read on the text's thread (the desktop's automation thread; the caller's own in Office), inline where there is none
+            Func<MelmeFen.TextPositionMaps.ITextPositionMap> getText = () => selection.GetText(showProgress ? progress : null, ct);
+            using (var text = TextTaskRunner == null ? getText() : await TextTaskRunner.InvokeAsync(getText))
             {
                 if (string.IsNullOrWhiteSpace(text?.Text))
                     return AnalysisResult.TextIsEmpty;
