@@ -72,6 +72,7 @@ namespace BrideDor.ApplicationShared
             taskPane.Pane.VisibleChanged -= OnVisibleChanged;
             GetContent(taskPane).DataContext = null;
             GetContent(taskPane).Archive.Dispose();
+            GetContent(taskPane).Docked.Dispose();
             taskPane.Overlay.Dispose();
             _taskPanes.Remove(taskPane.Pane);
         }
