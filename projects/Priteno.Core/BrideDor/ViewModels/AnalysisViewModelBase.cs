@@ -177,8 +177,8 @@ namespace BrideDor.ViewModels
             private set => Set(ref _isFeedbackHistoryOpen, value);
         }
 
-        /// <summary>Whether the pane should open on the feedback history (the reports archive).</summary>
-        public bool ShowReportsArchive { get; set; }
+        /// <summary>Whether the pane is on the feedback history (the reports archive): Word then only refreshes its list.</summary>
+        public bool ShowReportsArchive => IsFeedbackHistoryOpen;
 
         public abstract void LoadDocumentTypeData(IDocument doc);
 
