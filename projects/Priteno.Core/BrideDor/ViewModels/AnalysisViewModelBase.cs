@@ -258,9 +258,10 @@ namespace BrideDor.ViewModels
             if (!AuthenticationService.Current.IsSignedIn)
                 return AnalysisResult.NoAccessToken;
 
-            // the text is read on the text's thread (the desktop's automation thread; the caller's own in Office), inline where there is none
+            // the text is read and disposed on the text's thread (the desktop's automation thread; the caller's own in Office), inline where there is none
             Func<MelmeFen.TextPositionMaps.ITextPositionMap> getText = () => selection.GetText(showProgress ? progress : null, ct);
-            using (var text = TextTaskRunner == null ? getText() : await TextTaskRunner.InvokeAsync(getText))
+            var text = TextTaskRunner == null ? getText() : await TextTaskRunner.InvokeAsync(getText);
+            try
             {
                 if (string.IsNullOrWhiteSpace(text?.Text))
                     return AnalysisResult.TextIsEmpty;
@@ -296,6 +297,13 @@ namespace BrideDor.ViewModels
                     _pritenoService?.OnError?.Invoke(e.Message);
                     return AnalysisResult.Failure;
                 }
+            }
+            finally
+            {
+                if (TextTaskRunner == null)
+                    text?.Dispose();
+                else
+                    TextTaskRunner.BeginInvoke(() => text?.Dispose());
             }
         }
 
