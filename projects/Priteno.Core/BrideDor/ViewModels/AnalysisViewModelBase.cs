@@ -177,8 +177,8 @@ namespace BrideDor.ViewModels
             private set => Set(ref _isFeedbackHistoryOpen, value);
         }
 
-        /// <summary>Whether the pane should open on the feedback history (the reports archive).</summary>
-        public bool ShowReportsArchive { get; set; }
+        /// <summary>Whether the pane is on the feedback history (the reports archive): Word then only refreshes its list.</summary>
+        public bool ShowReportsArchive => IsFeedbackHistoryOpen;
 
         public abstract void LoadDocumentTypeData(IDocument doc);
 
@@ -258,7 +258,10 @@ namespace BrideDor.ViewModels
             if (!AuthenticationService.Current.IsSignedIn)
                 return AnalysisResult.NoAccessToken;
 
-            using (var text = selection.GetText(showProgress ? progress : null, ct))
+            // the text is read and disposed on the text's thread (the desktop's automation thread; the caller's own in Office), inline where there is none
+            Func<MelmeFen.TextPositionMaps.ITextPositionMap> getText = () => selection.GetText(showProgress ? progress : null, ct);
+            var text = TextTaskRunner == null ? getText() : await TextTaskRunner.InvokeAsync(getText);
+            try
             {
                 if (string.IsNullOrWhiteSpace(text?.Text))
                     return AnalysisResult.TextIsEmpty;
@@ -294,6 +297,13 @@ namespace BrideDor.ViewModels
                     _pritenoService?.OnError?.Invoke(e.Message);
                     return AnalysisResult.Failure;
                 }
+            }
+            finally
+            {
+                if (TextTaskRunner == null)
+                    text?.Dispose();
+                else
+                    TextTaskRunner.BeginInvoke(() => text?.Dispose());
             }
         }
 
