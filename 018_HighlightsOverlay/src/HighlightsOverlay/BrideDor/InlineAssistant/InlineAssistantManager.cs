@@ -42,7 +42,7 @@ namespace BrideDor.InlineAssistant
                     selection.MoveStart(-searchText.Length);
                     selection.Select();
                 }
-                else // IA2 editors and Word: through the focused element's UI Automation text pattern
+                else if (doc is IA2Document)
                 {
                     var automation = UIAHelper.CreateAutomation();
                     try
@@ -69,14 +69,9 @@ namespace BrideDor.InlineAssistant
 
                 await TaskRunner.Instance.SwitchTo(DispatcherPriority.Send);
 
-                if (win.TextEditor is not IAutomationTextEditor editorInfo)
-                {
-                    // Word's editor types into its selection, which replaces the text selected above.
-                    win.TextEditor.TypeText(TryConvertToPlainText(content, out var wordText) ? wordText : HtmlToText.ConvertHtml(content).Trim(), false, false);
-                    return;
-                }
-
                 InputHelper.TypeBackspace();
+
+                var editorInfo = (IAutomationTextEditor)win.TextEditor;
 
                 if (TryConvertToPlainText(content, out var plainText))
                 {

@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using System.Windows;
+using System.Windows.Interop;
 using BrideDor.InlineAssistant;
 using PRITENO.UI;
 
@@ -28,8 +30,11 @@ namespace BrideDor.Views.PopupWindow
 
             if (viewModel.IsOpen)
             {
-                Left = viewModel.Caret.Left;
-                Top = viewModel.Caret.Bottom;
+                // The caret is in screen pixels; the window's position in device-independent units.
+                var position = HwndSource.FromHwnd(new WindowInteropHelper(this).EnsureHandle()).CompositionTarget.TransformFromDevice
+                    .Transform(new Point(viewModel.Caret.Left, viewModel.Caret.Bottom));
+                Left = position.X;
+                Top = position.Y;
                 Show();
             }
             else
