@@ -41,12 +41,12 @@ namespace Priteno.Tests
                     await Task.Delay(20);
                 Assert.Equal("ToneAnger", Assert.Single(tone.Tones).Name);
 
-                // The paragraphs' statistics go to the API; the goal is calculating until it answers.
+                // The paragraphs' statistics go to the API; the goal is calculating until its answer's tones are set.
                 var stats = new ApiTextStats(null, new List<List<ApiTextStat>> { new List<ApiTextStat> { new ApiTextStat("ToneJoy", new[] { 0.4 }, null) } });
-                var update = tone.UpdateAsync(stats);
-                Assert.True(tone.IsCalculating);
-                await update;
-                Assert.False(tone.IsCalculating);
+                var changes = new List<string>();
+                tone.PropertyChanged += (s, e) => changes.Add(e.PropertyName + ": " + tone.IsCalculating);
+                await tone.UpdateAsync(stats);
+                Assert.Equal(new[] { "IsCalculating: True", "Tones: True", "IsCalculating: False" }, changes);
                 Assert.Empty(tone.Tones);
                 Assert.Contains("\"ParagraphsStats\":[{\"Stats\":[{\"StatType\":\"ToneJoy\",\"Values\":[0.4]", server.Requests[1].Body);
             }
