@@ -42,13 +42,13 @@ namespace Priteno.Tests
                     await Task.Delay(20);
                 Assert.Equal("ToneAnger", Assert.Single(tone.Tones).Name);
 
-                // The paragraphs' statistics go to the API; a goal is calculating until it answers.
+                // The paragraphs' statistics go to the API; a goal is calculating until its answer's tones are set.
                 var goal = new ToneGoalViewModel();
                 var stats = new ApiTextStats(null, new List<List<ApiTextStat>> { new List<ApiTextStat> { new ApiTextStat("ToneJoy", new[] { 0.4 }, null) } });
-                var calculating = new List<bool>();
-                goal.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(goal.IsCalculating)) calculating.Add(goal.IsCalculating); };
+                var changes = new List<string>();
+                goal.PropertyChanged += (s, e) => changes.Add(e.PropertyName + ": " + goal.IsCalculating);
                 await goal.UpdateAsync(stats);
-                Assert.Equal(new[] { true, false }, calculating);
+                Assert.Equal(new[] { "IsCalculating: True", "Tones: True", "IsCalculating: False" }, changes);
                 Assert.Equal("ToneAnger", Assert.Single(goal.Tones).Name);
                 Assert.Contains(server.Requests.ToArray(), r => r.Body.Contains("\"ParagraphsStats\":[{\"Stats\":[{\"StatType\":\"ToneJoy\",\"Values\":[0.4]"));
             }
