@@ -93,8 +93,9 @@ namespace Priteno.Tests
             {
                 PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
                 var vm = new TestAnalysisViewModel(new FakeWindow()) { WritingStyle = SyvaVo.WritingStyleShared.Business };
+                var selection = new FakeSelection("Fix teh typo");
 
-                var result = await vm.Analyze(null, new FakeSelection("Fix teh typo"), CancellationToken.None, new List<string> { "grammar", "style" }, false, false);
+                var result = await vm.Analyze(null, selection, CancellationToken.None, new List<string> { "grammar", "style" }, false, false);
 
                 Assert.Equal(AnalysisResult.Success, result);
                 var tag = Assert.Single(vm.SdkTags);
@@ -102,6 +103,17 @@ namespace Priteno.Tests
                 Assert.Equal("grammar, style", vm.SidebarVM.ReportTitle);
                 Assert.Contains("\"Reports\":\"grammar,style\"", server.Requests[0].Body);
                 Assert.Contains("\"Style\":\"Business\"", server.Requests[0].Body);
+
+                // The report's tags go to the tag cache over the whole checked text.
+                var block = Assert.IsType<WholeDocumentRange>(vm.AppliedReport.Block);
+                Assert.Equal("Fix teh typo", await block.GetTextAsync(CancellationToken.None));
+                var cached = Assert.Single(vm.AppliedReport.Tags);
+                Assert.Equal(("teh", "grammar", "Spelling"), (cached.Text, cached.Report, cached.Category));
+
+                // the cache asks the block for the tag's range in the document: the map's range over the selection
+                block.GetRange(cached.StartPosInDoc, cached.EndPosInDoc, cached.Color, cached.Text);
+                Assert.Equal((selection, 4, 7, "teh"), selection.RangeAsked);
+
                 Assert.Equal(AnalysisResult.TextIsEmpty, await vm.Analyze(null, new FakeSelection(" "), CancellationToken.None, new List<string> { "grammar" }, false, false));
             }
         }
@@ -149,9 +161,11 @@ namespace Priteno.Tests
             public void Update() { }
         }
 
+        /// <summary>A document whose whole text is the selection; it records the range the tag cache asks of its text's map.</summary>
         private sealed class FakeSelection : ISelectionWrapper, ITextPositionMap
         {
             public FakeSelection(string text) => Text = text;
+            public (ISelectionWrapper, int, int, string) RangeAsked { get; private set; }
             public ITextPositionMap GetText(IProgress progress, CancellationToken ct = default, bool isCheckOnly = false) => this;
             public string Text { get; }
             public string CurrentText => Text;
@@ -159,7 +173,11 @@ namespace Priteno.Tests
             public int End => Text.Length;
             public ApiLanguageEnum? PredominantLanguage => null;
             public bool HasOtherLanguageText => false;
-            public IOfficeRange GetRange(ISelectionWrapper doc, int startPos, int endPos, Color color, string originalText, bool hideProofing, RangeUnderlineStyle underlineStyle) => throw new NotSupportedException();
+            public IOfficeRange GetRange(ISelectionWrapper doc, int startPos, int endPos, Color color, string originalText, bool hideProofing, RangeUnderlineStyle underlineStyle)
+            {
+                RangeAsked = (doc, startPos, endPos, originalText);
+                return null;
+            }
             public void AddFormatting(ApiTextFormatting textFormatting, TextFormattingExtraData extraData = null) { }
             public ApiTextFormatting[] GetFormatting() => new ApiTextFormatting[0];
             public int MapDocPositionToStringPosition(int position, IDocument doc) => position;
