@@ -102,8 +102,11 @@ namespace BrideDor.InlineAssistant
             }
         }
 
-        /// <summary>The text selected in the focused editor, or null.</summary>
-        protected abstract Task<string> GetSelectedTextAsync();
+        /// <summary>
+        /// The text selected in the focused editor, or null. Only Word offers "Create Snippet" (its ribbon), so only Word's
+        /// manager reads a selection.
+        /// </summary>
+        protected virtual Task<string> GetSelectedTextAsync() => Task.FromResult<string>(null);
 
         /// <summary>
         /// Registers a <see cref="SnippetShortcutHandler"/> for the user's start character while the user has the snippets

@@ -120,26 +120,6 @@ namespace BrideDor.InlineAssistant
         }
 
         /// <summary>
-        /// Gets the text selected in the focused element through its UI Automation text pattern, on the automation thread.
-        /// </summary>
-        protected override async Task<string> GetSelectedTextAsync()
-        {
-            await AutomationThread.Current.SwitchTo(DispatcherPriority.Send);
-
-            var automation = UIAHelper.CreateAutomation();
-            try
-            {
-                var textPattern = NativeUIAExtensions.GetCurrentPatternOrDefault<IUIAutomationTextPattern>(automation.GetFocusedElement(), UIA_PatternIds.UIA_TextPatternId);
-                var selection = textPattern?.GetSelection();
-                return selection is not null && selection.Length > 0 ? selection.GetElement(0).GetText(-1) : null;
-            }
-            finally
-            {
-                automation.Dispose();
-            }
-        }
-
-        /// <summary>
         /// Types text through the IA2 document when available, otherwise through simulated input.
         /// </summary>
         static void TypeText(IDocument doc, string content, EditorInfo editorInfo)
