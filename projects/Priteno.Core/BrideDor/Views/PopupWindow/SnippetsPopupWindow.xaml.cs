@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using System.Windows;
-using System.Windows.Interop;
 using BrideDor.InlineAssistant;
 using PRITENO.UI;
 
@@ -30,11 +28,7 @@ namespace BrideDor.Views.PopupWindow
 
             if (viewModel.IsOpen)
             {
-                // The caret is in screen pixels; the window's position in device-independent units.
-                var position = HwndSource.FromHwnd(new WindowInteropHelper(this).EnsureHandle()).CompositionTarget.TransformFromDevice
-                    .Transform(new Point(viewModel.Caret.Left, viewModel.Caret.Bottom));
-                Left = position.X;
-                Top = position.Y;
+                MoveTo(new System.Drawing.Point(viewModel.Caret.Left, viewModel.Caret.Bottom));
                 Show();
             }
             else
