@@ -47,21 +47,20 @@ namespace Squirrel
                 return;
             }
 
+            var exitCode = 0;
             try
             {
                 hook(new Version(args[1]));
-                if (!InUnitTestRunner())
-                {
-                    Environment.Exit(0);
-                }
             }
             catch (Exception)
             {
                 // Squirrel logs a failed hook and ends the process with -1 (the hooks log their own errors).
-                if (!InUnitTestRunner())
-                {
-                    Environment.Exit(-1);
-                }
+                exitCode = -1;
+            }
+
+            if (!InUnitTestRunner())
+            {
+                Environment.Exit(exitCode);
             }
         }
 
