@@ -70,9 +70,10 @@ namespace BrideDor.ApplicationShared
             if (!_panes.Remove(taskPane))
                 return;
             taskPane.Pane.VisibleChanged -= OnVisibleChanged;
-            GetContent(taskPane).DataContext = null;
-            GetContent(taskPane).Archive.Dispose();
-            GetContent(taskPane).Docked.Dispose();
+            var content = GetContent(taskPane);
+            content.DataContext = null;
+            content.Archive.Dispose();
+            content.Docked.Dispose();
             taskPane.Overlay.Dispose();
             _taskPanes.Remove(taskPane.Pane);
         }
