@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace PRITENO.UI
 {
-    public static class DelegateHelper
+    internal static class DelegateHelper
     {
         private const BindingFlags DefaultLookup = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public;
 
