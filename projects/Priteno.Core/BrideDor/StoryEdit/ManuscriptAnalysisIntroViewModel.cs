@@ -9,7 +9,7 @@ namespace BrideDor.StoryEdit
     /// The Manuscript Analysis intro, in the desktop's story-edit panel or in the Word add-in's popup
     /// (<paramref name="isDialog"/>). It reads the document (an empty one ends in EmptyDocument). The client has no
     /// manuscript-analysis or credit API (the SDK holds none), so it cannot ask for credits or start the analysis:
-    /// a document with text ends in ErrorToDismiss, never in HasCredits.
+    /// a document with text ends in ErrorToDismiss.
     /// </summary>
     public class ManuscriptAnalysisIntroViewModel : StoryEditIntroViewModel
     {

@@ -40,20 +40,12 @@ namespace BrideDor.StoryEdit
         private void UpdateState()
         {
             var state = _viewModel.State;
-            Busy.IsBusy = state == StoryEditIntroPopupState.Loading || state == StoryEditIntroPopupState.CheckingCredits || state == StoryEditIntroPopupState.CheckingDocument;
+            Busy.IsBusy = state == StoryEditIntroPopupState.Loading || state == StoryEditIntroPopupState.CheckingDocument;
             switch (state)
             {
                 case StoryEditIntroPopupState.EmptyDocument:
                     Message.Text = "The document is empty. Write or open your manuscript first.";
                     break;
-                case StoryEditIntroPopupState.HasCredits:
-                    Message.Text = "Manuscript Analysis reads your whole manuscript and gives feedback on it.";
-                    break;
-                case StoryEditIntroPopupState.NoCreditsFree:
-                case StoryEditIntroPopupState.NoCreditsPremium:
-                    Message.Text = "You have no Manuscript Analysis credits left.";
-                    break;
-                case StoryEditIntroPopupState.TryAgain:
                 case StoryEditIntroPopupState.ErrorToDismiss:
                     Message.Text = "Manuscript Analysis could not start. Please try again later.";
                     break;

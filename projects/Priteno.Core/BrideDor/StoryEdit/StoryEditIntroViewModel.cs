@@ -7,20 +7,15 @@ namespace BrideDor.StoryEdit
     public enum StoryEditIntroPopupState
     {
         Loading,
-        CheckingCredits,
         CheckingDocument,
-        HasCredits,
-        NoCreditsFree,
-        NoCreditsPremium,
-        TryAgain,
         ErrorToDismiss,
         EmptyDocument,
     }
 
     /// <summary>
-    /// The intro shown before a story-edit report runs on the server: it checks the document and the user's credits
-    /// (<see cref="State"/>), raises <see cref="GenerationStarted"/> once the report is asked for (the feedback history
-    /// then shows it) and <see cref="Dismissed"/> when the user goes back.
+    /// The intro shown before a story-edit report runs on the server: it checks the document (<see cref="State"/>) and
+    /// raises <see cref="Dismissed"/> when the user goes back. The views show the feedback history on
+    /// <see cref="GenerationStarted"/>, which nothing raises: the client has no API that starts a report.
     /// </summary>
     public abstract class StoryEditIntroViewModel : ViewModelBase
     {
@@ -35,8 +30,6 @@ namespace BrideDor.StoryEdit
         public event EventHandler GenerationStarted;
 
         public event EventHandler Dismissed;
-
-        protected void OnGenerationStarted() => GenerationStarted?.Invoke(this, EventArgs.Empty);
 
         protected void Dismiss() => Dismissed?.Invoke(this, EventArgs.Empty);
     }
