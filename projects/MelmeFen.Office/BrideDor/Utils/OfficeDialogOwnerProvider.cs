@@ -1,22 +1,14 @@
 using System;
-using Windows.Win32;
 
 namespace BrideDor.Utils
 {
     /// <summary>
-    /// Gives the Office window that owns the add-in's dialogs: the host's active window, or else its main window, found by
-    /// its window class.
+    /// The base of the add-ins' dialog-owner providers: the handle of the host's active window, and its main window's class.
     /// </summary>
-    public abstract class OfficeDialogOwnerProvider : IDialogOwnerProvider
+    public abstract class OfficeDialogOwnerProvider
     {
         protected abstract string MainWindowClassName { get; }
 
         protected abstract IntPtr GetActiveWindowHandle();
-
-        public IntPtr GetDialogOwner()
-        {
-            var hwnd = GetActiveWindowHandle();
-            return hwnd != IntPtr.Zero ? hwnd : (IntPtr)PInvoke.FindWindow(MainWindowClassName, null);
-        }
     }
 }
