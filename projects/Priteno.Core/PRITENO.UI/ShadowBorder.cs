@@ -4,7 +4,7 @@ using System.Windows.Media.Effects;
 
 namespace PRITENO.UI
 {
-	/// <summary>A border that casts a shadow; <see cref="ShadowPadding"/> is the room the shadow takes around it.</summary>
+	/// <summary>A border that casts a shadow; <see cref="ShadowPaddingProperty"/> is the room the shadow takes around it.</summary>
 	public class ShadowBorder : Border
 	{
 		public static readonly DependencyProperty ShadowPaddingProperty =
@@ -13,12 +13,6 @@ namespace PRITENO.UI
 		public ShadowBorder()
 		{
 			Effect = new DropShadowEffect { BlurRadius = 8, ShadowDepth = 0, Opacity = 0.3 };
-		}
-
-		public Thickness ShadowPadding
-		{
-			get { return (Thickness)GetValue(ShadowPaddingProperty); }
-			set { SetValue(ShadowPaddingProperty, value); }
 		}
 	}
 }

@@ -39,13 +39,12 @@ namespace BrideDor.Rephrase
                 throw new ArgumentNullException(nameof(window));
         }
 
-        /// <summary>For an Office application; <paramref name="mouseListenerFactory"/> defaults to the raw-input mouse listener.</summary>
+        /// <summary>For an Office application.</summary>
         public RephraseManager(IApplication application, AnalysisViewModelBase vm, HighlightOverlayBase overlay, IMouseListenerFactory mouseListenerFactory = null)
             : this(vm, overlay)
         {
             if (application == null)
                 throw new ArgumentNullException(nameof(application));
-            MouseListenerFactory = mouseListenerFactory ?? new MouseListenerFactory();
             // Scrolling Word's text hides the popups (HidePopup with Scroll): the toolbar goes with them.
             vm.Interactions.HidingPopup += (s, e) =>
             {
@@ -60,9 +59,6 @@ namespace BrideDor.Rephrase
             if (overlay != null)
                 WatchOverlay(overlay);
         }
-
-        /// <summary>Where the Office toolbar gets its mouse listener (null for the desktop editors).</summary>
-        protected IMouseListenerFactory MouseListenerFactory { get; }
 
         /// <summary>Rephrase is on in the settings and allowed in this editor.</summary>
         public bool IsEnabled => !_isDisposed && PritenoSettings.Instance.RephraseOn && _vm.AllowRephraseAndSparks;

@@ -53,7 +53,6 @@ namespace BrideDor.ViewModels
         private readonly string _documentName;
         private RealtimeApi _realtimeApi;
         private RealtimeGrammarChecker _checker;
-        private IEditorDirtyChecker _dirtyChecker;
         private WritingStyleShared _writingStyle;
         private DocumentTypeModel _documentType;
         private bool _selectionChangeTracking;
@@ -204,7 +203,6 @@ namespace BrideDor.ViewModels
             }
 
             StopRealtimeChecking();
-            _dirtyChecker = CreateEditorDirtyChecker(Window);
             _checker = new RealtimeGrammarChecker(wrapper, _documentName, TagCache, RealtimeApi);
             RealtimeVM.Attach(_checker);
             RealtimePaused = false;
@@ -243,7 +241,6 @@ namespace BrideDor.ViewModels
             _checker.Stop();
             _checker.Dispose();
             _checker = null;
-            _dirtyChecker = null;
             RealtimePaused = false;
             TagCache.Clear();
             RaisePropertyChanged(nameof(RealtimeEnabled));

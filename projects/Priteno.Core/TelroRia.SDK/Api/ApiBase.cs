@@ -33,15 +33,6 @@ namespace TelroRia.SDK.Api
         public ExceptionFactory ExceptionFactory { get; set; }
 
         /// <summary>
-        /// Gets the base path of the API client.
-        /// </summary>
-        /// <value>The base path</value>
-        public string GetBasePath()
-        {
-            return this.Configuration.BasePath;
-        }
-
-        /// <summary>
         /// Sends a request to <paramref name="path"/> and returns the body of the answer.
         /// </summary>
         protected async Task<T> CallAsync<T>(string methodName, string path, Method method, object body, IDictionary<string, string> pathParams = null)

@@ -12,12 +12,6 @@ namespace TelroRia.SDK.Client
         Configuration Configuration { get; set; }
 
         /// <summary>
-        /// Gets the base path of the API client.
-        /// </summary>
-        /// <value>The base path</value>
-        string GetBasePath();
-
-        /// <summary>
         /// Provides a factory method hook for the creation of exceptions.
         /// </summary>
         ExceptionFactory ExceptionFactory { get; set; }

@@ -17,15 +17,9 @@ namespace BrideDor.Views.Shared
         public static readonly DependencyProperty WithAcrylicProperty =
             DependencyProperty.RegisterAttached("WithAcrylic", typeof(bool), typeof(WindowsElement), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.Inherits));
 
-        public static bool GetOverlayEnabled(DependencyObject d) => (bool)d.GetValue(OverlayEnabledProperty);
-
         public static void SetOverlayEnabled(DependencyObject d, bool value) => d.SetValue(OverlayEnabledProperty, value);
 
-        public static bool GetShowAsMenu(DependencyObject d) => (bool)d.GetValue(ShowAsMenuProperty);
-
         public static void SetShowAsMenu(DependencyObject d, bool value) => d.SetValue(ShowAsMenuProperty, value);
-
-        public static bool GetWithAcrylic(DependencyObject d) => (bool)d.GetValue(WithAcrylicProperty);
 
         public static void SetWithAcrylic(DependencyObject d, bool value) => d.SetValue(WithAcrylicProperty, value);
     }
