@@ -1,13 +1,20 @@
+using System;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
+using BrideDor;
 using BrideDor.StoryEdit;
 using Xunit;
-using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
 
 namespace Priteno.Tests
 {
-    public class StoryEditTests
+    [Collection(TestDataFolder.SettingsFile)]
+    public class StoryEditTests : IDisposable
     {
+        private readonly string _apiOverride = PritenoSettings.Instance.ApiBasePathOverride;
+
+        public void Dispose() => PritenoSettings.Instance.ApiBasePathOverride = _apiOverride;
+
         [Fact]
         public void ATextOfMoreThan4000WordsIsTooLongForACritique()
         {
@@ -36,7 +43,9 @@ namespace Priteno.Tests
         {
             using (var server = new LocalApiServer((200, "{\"Html\": \"<p>Your chapter</p>\", \"TOC\": \"<ul/>\"}"), (200, "{}")))
             {
-                var loader = ReportHistoryItemLoader.Create(() => new PritenoApiFactory(server.BaseUrl).ReportHistoryApi());
+                PritenoSettings.Instance.ApiBasePathOverride = server.BaseUrl;
+                // Mono cannot bind the loader's constructors beside the one that takes WPF's Window; both are empty.
+                var loader = (ReportHistoryItemLoader)FormatterServices.GetUninitializedObject(typeof(ReportHistoryItemLoader));
                 var docked = 0;
                 var busyWhenDocked = false;
                 var back = 0;

@@ -5,7 +5,6 @@ using System.Windows;
 using BrideDor.PritenoService;
 using CalnoVex;
 using GalaSoft.MvvmLight.Command;
-using TelroRia.SDK.Api;
 using TelroRia.SDK.Model;
 
 namespace BrideDor.StoryEdit
@@ -17,26 +16,15 @@ namespace BrideDor.StoryEdit
     /// </summary>
     public class ReportHistoryItemLoader : IDisposable
     {
-        private readonly Func<ReportHistoryApi> _api;
         private CancellationTokenSource _cts;
 
         public ReportHistoryItemLoader(Window owner)
-            : this(() => PwaApiFactory.ReportHistoryApi())
         {
         }
 
         public ReportHistoryItemLoader(IntPtr ownerHwnd)
-            : this(() => PwaApiFactory.ReportHistoryApi())
         {
         }
-
-        private ReportHistoryItemLoader(Func<ReportHistoryApi> api)
-        {
-            _api = api ?? throw new ArgumentNullException(nameof(api));
-        }
-
-        /// <summary>A loader over the given API client: the tests' way in, as Mono cannot bind a constructor beside the one that takes WPF's Window.</summary>
-        internal static ReportHistoryItemLoader Create(Func<ReportHistoryApi> api) => new ReportHistoryItemLoader(api);
 
         /// <summary>The report last opened.</summary>
         public StoredReportViewModel Report { get; private set; }
@@ -61,7 +49,7 @@ namespace BrideDor.StoryEdit
             ReportDocked?.Invoke(this, EventArgs.Empty);
             try
             {
-                var response = await _api().GetReportAsync(new ReportHistoryItemRequest { BlobName = item.BlobName });
+                var response = await PwaApiFactory.ReportHistoryApi().GetReportAsync(new ReportHistoryItemRequest { BlobName = item.BlobName });
                 if (cts.IsCancellationRequested)
                 {
                     return;

@@ -51,8 +51,6 @@ namespace SyneDex
             CreateAnalysisManager(document);
         }
 
-        // Apart from TryCreateAnalysisManager and DestroyAnalysisManager, so that a window with no message to edit never loads the
-        // analysis's types (WPF's, which Mono, running the tests, lacks).
         private void CreateAnalysisManager(ManagedDocument document)
         {
             // The window owns the message's document until the analysis is destroyed, as Word's DocumentWindow owns its own: the
