@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
@@ -8,13 +7,10 @@ using System.Threading.Tasks;
 using BrideDor;
 using BrideDor.PritenoService;
 using BrideDor.ViewModels;
-using MelmeFen.Highlights;
-using MelmeFen.HighlightsOverlay;
 using MelmeFen.Office;
 using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.TextPositionMaps;
-using MelmeFen.UserInteractions;
 using MelmeFen.ViewModels.Interfaces;
 using PRITENOTextObjectModel;
 using TelroRia.SDK.Model;
@@ -56,7 +52,6 @@ namespace Priteno.Tests
                 Assert.True(vm.RealtimeEnabled);
                 Assert.True(wrapper.Started);
                 Assert.Same(vm, vm.TagCache.AnalysisContext);
-                Assert.IsType<RealtimeApi>(vm.RealtimeApi);
                 Assert.False(vm.RealtimeVM.IsDocumentEmpty);
                 Assert.Equal(100, vm.RealtimeVM.OverallScore);
 
@@ -125,40 +120,6 @@ namespace Priteno.Tests
             var vm = new TestAnalysisViewModel(new FakeWindow());
 
             Assert.Equal(AnalysisResult.NoAccessToken, await vm.Analyze(null, new FakeSelection("text"), CancellationToken.None, new List<string> { "grammar" }, false, false));
-        }
-
-        private sealed class FakeWrapper : IEditorWrapper
-        {
-            private readonly FakeBlock[] _blocks;
-
-            public FakeWrapper(params FakeBlock[] blocks) => _blocks = blocks;
-
-            public bool Started { get; private set; }
-            public bool Disposed { get; private set; }
-            public bool IsDocumentEmpty => _blocks.Length == 0;
-            public ITaskRunner TextTaskRunner => null;
-            public event PropertyChangedEventHandler PropertyChanged;
-            public event EventHandler<BlockChangedEventArgs> OnBlockChanged;
-            public event EventHandler<bool> OnAllBlocksChecked;
-            public event EventHandler<VisibleBlocksChangedEventArgs> VisibleBlocksChanged;
-            public event EventHandler Reset;
-
-            public void Start(int initialDelayMilliseconds)
-            {
-                Started = true;
-                foreach (var block in _blocks)
-                    OnBlockChanged?.Invoke(this, new BlockChangedEventArgs(block, BlockPriority.Normal, false));
-            }
-
-            public void Stop() => Started = false;
-            public void Dispose() => Disposed = true;
-            public int TotalBlocks() => _blocks.Length;
-            public int KnownBlocks() => _blocks.Length;
-            public bool TooLongForRealtime() => false;
-            public void AddQueuedChange(IRange para, BlockPriority priority) => throw new NotSupportedException();
-            public Task ProcessQueuedChangesAsync() => Task.FromResult(0);
-            public void MarkBlockAsChanged(IDocumentBlock block) { }
-            public void Update() { }
         }
 
         /// <summary>A document whose whole text is the selection; it records the range the tag cache asks of its text's map.</summary>

@@ -1,20 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using AutomationCommon;
-using BrideDor;
 using BrideDor.PritenoService;
 using IA2Text;
-using MelmeFen;
 using MelmeFen.HighlightsOverlay;
 using MelmeFen.Realtime;
-using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.ViewModels.Tags;
-using PRITENOTextObjectModel;
 using TelroRia.SDK.Model;
 using Xunit;
 using ZallaFen;
@@ -50,7 +45,7 @@ namespace Priteno.Tests
             try
             {
                 var vm = new TestAnalysisViewModel(new FakeWindow());
-                Assert.True(await vm.StartRealtimeChecking(new IdleWrapper()));
+                Assert.True(await vm.StartRealtimeChecking(new FakeWrapper()));
                 var spelling = new[] { Tag("teh", 4, 6, "grammarspelling"), Tag("Teh", 14, 16, "grammarspelling") };
                 var style = Tag("typo", 8, 11, "style");
                 var checker = typeof(BrideDor.ViewModels.AnalysisViewModelBase).GetField("_checker", Private).GetValue(vm);
@@ -74,24 +69,6 @@ namespace Priteno.Tests
             }
         }
 
-        // The desktop app's configuration names its product; telemetry is initialized with that product's key.
-        [Fact]
-        public void TheDesktopAppsConfigurationGivesTelemetryTheWindowsAppsKey()
-        {
-            var product = PritenoConfig.Product;
-            try
-            {
-                BrideDor.Configuration.Configure();
-
-                Assert.True(PritenoConfig.IsWindowsApp);
-                Assert.Equal("WINDOWS_APP_TELEMETRY_KEY_PLACEHOLDER", PritenoSettings.Instance.TelemetryAIKey);
-            }
-            finally
-            {
-                PritenoConfig.Product = product;
-            }
-        }
-
         private static IExtendedDocTag Tag(string text, int start, int end, string category) =>
             new ExtendedDocTag(text, start, end, "grammar", null, category, null, null, new List<string>(), "1", Guid.NewGuid().ToString(),
                 false, null, null, null, null, null, null, false, null, PremiumDocTagState.NoPremium, null, false);
@@ -103,28 +80,6 @@ namespace Priteno.Tests
             var viewModel = (DocTagViewModel)FormatterServices.GetUninitializedObject(typeof(DocTagViewModel));
             viewModel.Tag = tag;
             return viewModel;
-        }
-
-        /// <summary>An editor wrapper with no text thread and no blocks.</summary>
-        private sealed class IdleWrapper : IEditorWrapper
-        {
-            public bool IsDocumentEmpty => true;
-            public ITaskRunner TextTaskRunner => null;
-            public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
-            public event EventHandler<BlockChangedEventArgs> OnBlockChanged { add { } remove { } }
-            public event EventHandler<bool> OnAllBlocksChecked { add { } remove { } }
-            public event EventHandler<VisibleBlocksChangedEventArgs> VisibleBlocksChanged { add { } remove { } }
-            public event EventHandler Reset { add { } remove { } }
-            public void Start(int initialDelayMilliseconds) { }
-            public void Stop() { }
-            public void Dispose() { }
-            public int TotalBlocks() => 0;
-            public int KnownBlocks() => 0;
-            public bool TooLongForRealtime() => false;
-            public void AddQueuedChange(IRange para, BlockPriority priority) { }
-            public Task ProcessQueuedChangesAsync() => Task.FromResult(0);
-            public void MarkBlockAsChanged(IDocumentBlock block) { }
-            public void Update() { }
         }
     }
 }

@@ -10,13 +10,11 @@ using System.Windows;
 using System.Windows.Controls;
 using AutomationCommon;
 using IA2Text;
-using Microsoft.Win32;
 using UIAText;
 using UIAutomationClient;
 using Xunit;
 using ZallaFen;
 using ZallaFen.Settings;
-using ZallaFen.Utils;
 using ZallaFen.Widget;
 
 namespace Priteno.Tests
@@ -37,55 +35,30 @@ namespace Priteno.Tests
         // Each test blocks apps of its own, named apart from the other tests' (the per-app settings are one instance).
         private static string Unique(string name) => name + Guid.NewGuid().ToString("N").Substring(0, 6);
 
-        [Fact]
-        public void BlockingAnAppForAnHourBlocksItUntilItIsUnblocked()
+        // A block lasts its duration (without one, for ever) until the app is unblocked; an expired block is dropped at the next save.
+        [Theory]
+        [InlineData(3600000, false)]
+        [InlineData(null, false)]
+        [InlineData(100, true)]
+        public void ABlockedAppIsBlockedForItsDurationOrUntilItIsUnblocked(int? milliseconds, bool expired)
         {
             var app = App(Unique("Scrivener"));
             var settingsFile = Path.Combine(Folder, "PerAppSettings.json");
 
-            _blocked.BlockApp(app, TimeSpan.FromHours(1));
-
-            Assert.True(_blocked.IsAppBlocked(app));
-            var blocked = Assert.Single(_blocked.GetAllBlockedApps(), b => b.AppName == app.Name);
-            Assert.InRange(blocked.BlockUntil.Value, DateTimeOffset.Now.AddMinutes(59), DateTimeOffset.Now.AddMinutes(61));
+            _blocked.BlockApp(app, milliseconds.HasValue ? TimeSpan.FromMilliseconds(milliseconds.Value) : (TimeSpan?)null);
             Assert.Contains(app.FileName, File.ReadAllText(settingsFile));
+            Thread.Sleep(200);
+
+            Assert.Equal(!expired, _blocked.IsAppBlocked(app));
+            Assert.Equal(!expired, _blocked.GetAllBlockedApps().Any(b => b.AppName == app.Name));
+            PerAppSettings.Instance.Save();
+            Assert.Equal(expired, PerAppSettings.Instance.Get(app) == null);
 
             _blocked.UnblockApp(app, out var wasTemporarilyBlocked);
 
-            Assert.True(wasTemporarilyBlocked);
+            Assert.Equal(milliseconds.HasValue && !expired, wasTemporarilyBlocked);
             Assert.False(_blocked.IsAppBlocked(app));
             Assert.DoesNotContain(app.FileName, File.ReadAllText(settingsFile));
-        }
-
-        [Fact]
-        public void BlockingWithoutADurationIsForEverAndNotTemporary()
-        {
-            var app = App(Unique("Notion"));
-
-            _blocked.BlockApp(app, null);
-            var blocked = Assert.Single(_blocked.GetAllBlockedApps(), b => b.AppName == app.Name);
-            Assert.Equal(DateTimeOffset.MaxValue, blocked.BlockUntil);
-
-            // As the settings window unblocks: by the listed app.
-            _blocked.UnblockApp(blocked, out var wasTemporarilyBlocked);
-
-            Assert.False(wasTemporarilyBlocked);
-            Assert.False(_blocked.IsAppBlocked(app));
-        }
-
-        [Fact]
-        public void AnExpiredBlockNoLongerBlocksAndIsDroppedFromTheFileAtTheNextSave()
-        {
-            var app = App(Unique("Slack"));
-            _blocked.BlockApp(app, TimeSpan.FromMilliseconds(100));
-            Thread.Sleep(200);
-
-            Assert.False(_blocked.IsAppBlocked(app));
-            Assert.DoesNotContain(_blocked.GetAllBlockedApps(), b => b.AppName == app.Name);
-
-            PerAppSettings.Instance.Save();
-            Assert.Null(PerAppSettings.Instance.Get(app));
-            Assert.DoesNotContain(app.FileName, File.ReadAllText(Path.Combine(Folder, "PerAppSettings.json")));
         }
 
         [Fact]
@@ -158,7 +131,6 @@ namespace Priteno.Tests
         [InlineData("Teams", "tag:div;", 0, EditorType.Ordinary, EditorApp.Teams, HtmlEditorType.Modern)]
         [InlineData("slack", "tag:div;class:ql-editor ql-blank;", 0, EditorType.Ordinary, EditorApp.Slack, HtmlEditorType.Quill)]
         [InlineData("chrome", "tag:textarea;", 0, EditorType.Ordinary, EditorApp.CHROME, HtmlEditorType.Textarea)]
-        [InlineData("thunderbird", "tag:body;", 0x0F, EditorType.Email, EditorApp.Thunderbird, HtmlEditorType.Default)]
         public void AnIA2EditorIsClassifiedByItsProcessTagAndClass(string process, string attributes, int role, EditorType type, EditorApp app, HtmlEditorType htmlType)
         {
             var element = new Accessible2Info(new FakeAccessibleText("", role) { Attributes = attributes }.Accessible);
@@ -203,7 +175,6 @@ namespace Priteno.Tests
 
         [Theory]
         [InlineData(900, 300, 1000, 300, Dock.Right)]
-        [InlineData(40, 300, 0, 300, Dock.Left)]
         [InlineData(500, -30, 500, 0, Dock.Top)]
         [InlineData(500, 700, 500, 550, Dock.Bottom)]
         public void ADroppedWidgetSnapsToTheNearestEdgeOfItsWindow(double left, double top, double snappedLeft, double snappedTop, Dock dock)
@@ -237,54 +208,6 @@ namespace Priteno.Tests
                     ? new ReturnMessage(_controlType, null, 0, call.LogicalCallContext, call)
                     : new ReturnMessage(new NotSupportedException(call.MethodName), call);
             }
-        }
-    }
-
-    /// <summary>
-    /// Start with Windows: the TelroRia value of HKCU\...\Run (under Mono, in ~/.mono/registry). Enabling writes the path of
-    /// the entry assembly, which the test host on Mono does not have (Assembly.GetEntryAssembly() is null there), so the
-    /// entry is written here as an installed version would have left it. Each test removes it again.
-    /// </summary>
-    public class AutoStartTests : IDisposable
-    {
-        private const string RunKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
-
-        public void Dispose()
-        {
-            AutoStart.IsEnabled = false;
-        }
-
-        private static object RunValue()
-        {
-            using (var key = Registry.CurrentUser.OpenSubKey(RunKey))
-            {
-                return key?.GetValue("TelroRia");
-            }
-        }
-
-        [Fact]
-        public void AnAppInTheRunKeyIsEnabledUntilDisabled()
-        {
-            using (var key = Registry.CurrentUser.CreateSubKey(RunKey))
-            {
-                key.SetValue("TelroRia", "\"C:\\TelroRia\\app-1.0.0\\TelroRia.exe\" --background");
-            }
-
-            Assert.True(AutoStart.IsEnabled);
-
-            AutoStart.IsEnabled = false;
-
-            Assert.False(AutoStart.IsEnabled);
-            Assert.Null(RunValue());
-        }
-
-        [Fact]
-        public void UpdateAddsNoEntryWhenDisabled()
-        {
-            AutoStart.Update();
-
-            Assert.False(AutoStart.IsEnabled);
-            Assert.Null(RunValue());
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Threading.Tasks;
 using BrideDor;
 using BrideDor.PritenoService;
 using BrideDor.ViewModels;
@@ -61,5 +63,40 @@ namespace Priteno.Tests
             AppliedReport = (block, tags);
             return System.Threading.Tasks.Task.FromResult(0);
         }
+    }
+
+    /// <summary>An editor wrapper over the given blocks, with no text thread: it hands each block to the checker when started.</summary>
+    internal sealed class FakeWrapper : IEditorWrapper
+    {
+        private readonly FakeBlock[] _blocks;
+
+        public FakeWrapper(params FakeBlock[] blocks) => _blocks = blocks;
+
+        public bool Started { get; private set; }
+        public bool Disposed { get; private set; }
+        public bool IsDocumentEmpty => _blocks.Length == 0;
+        public ITaskRunner TextTaskRunner => null;
+        public event PropertyChangedEventHandler PropertyChanged;
+        public event EventHandler<BlockChangedEventArgs> OnBlockChanged;
+        public event EventHandler<bool> OnAllBlocksChecked;
+        public event EventHandler<VisibleBlocksChangedEventArgs> VisibleBlocksChanged;
+        public event EventHandler Reset;
+
+        public void Start(int initialDelayMilliseconds)
+        {
+            Started = true;
+            foreach (var block in _blocks)
+                OnBlockChanged?.Invoke(this, new BlockChangedEventArgs(block, BlockPriority.Normal, false));
+        }
+
+        public void Stop() => Started = false;
+        public void Dispose() => Disposed = true;
+        public int TotalBlocks() => _blocks.Length;
+        public int KnownBlocks() => _blocks.Length;
+        public bool TooLongForRealtime() => false;
+        public void AddQueuedChange(IRange para, BlockPriority priority) => throw new NotSupportedException();
+        public Task ProcessQueuedChangesAsync() => Task.FromResult(0);
+        public void MarkBlockAsChanged(IDocumentBlock block) { }
+        public void Update() { }
     }
 }
