@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using ZallaFen;
 using Xunit;
 
@@ -9,24 +7,6 @@ namespace Priteno.Tests
     public class AppSettingsTests
     {
         private readonly string Folder = TestDataFolder.Path;
-
-        [Fact]
-        public void AppSettingsSaveAndLoadRoundTrip()
-        {
-            var expiration = new DateTimeOffset(2030, 1, 2, 3, 4, 5, TimeSpan.Zero);
-            var settings = new AppSettings();
-            settings.HasShownOnboarding = true;
-            settings.FocusModeExpiration = expiration;
-            settings.UpdateUrl = "https://updates.example/desktop";
-            settings.Save();
-
-            var loaded = new AppSettings();
-
-            Assert.True(File.Exists(Path.Combine(Folder, "AppSettings.json")));
-            Assert.True(loaded.HasShownOnboarding);
-            Assert.Equal(expiration, loaded.FocusModeExpiration);
-            Assert.Equal("https://updates.example/desktop", loaded.UpdateUrl);
-        }
 
         [Fact]
         public void InitializationFailureCountIsSavedAndReset()

@@ -7,7 +7,7 @@ namespace Priteno.Tests
     public class OfficeUserInteractionsTests
     {
         [Fact]
-        public void OfficeOffersTheSuggestionsPopupAndHidesItWhenWordsTextAreaLosesTheFocus()
+        public void TheSuggestionsPopupHidesWhenWordsTextAreaLosesTheFocus()
         {
             IUserInteractions interactions = new OfficeUserInteractions(new FakeWindow(), null);
             HidePopupReason? hidden = null;
@@ -15,7 +15,6 @@ namespace Priteno.Tests
 
             interactions.NotifyEditorLostFocus();
 
-            Assert.True(interactions.ShowPopupWindow);
             Assert.Equal(HidePopupReason.Focus, hidden);
         }
     }

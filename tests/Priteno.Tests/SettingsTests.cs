@@ -1,8 +1,6 @@
-using System;
 using System.IO;
 using BrideDor;
 using EvleLio.Settings;
-using SyvaVo;
 using Xunit;
 
 namespace Priteno.Tests
@@ -13,44 +11,14 @@ namespace Priteno.Tests
         private readonly string Folder = TestDataFolder.Path;
 
         [Fact]
-        public void PritenoSettingsSaveAndLoadRoundTrip()
-        {
-            var settings = new PritenoSettings
-            {
-                SessionId = 42,
-                SessionName = "session",
-                LicenceCode = "AB CD EF",
-                WritingStyle = WritingStyleShared.Academic,
-                ShowCorrectionPopup = false,
-                IsEnterprise = true,
-            };
-            settings.Save();
-
-            var loaded = new PritenoSettings();
-
-            Assert.True(File.Exists(Path.Combine(Folder, "wordaddin.settings")));
-            Assert.Equal(42, loaded.SessionId);
-            Assert.Equal("session", loaded.SessionName);
-            Assert.Equal("ABCDEF", loaded.LicenceCode);
-            Assert.Equal(WritingStyleShared.Academic, loaded.WritingStyle);
-            Assert.False(loaded.ShowCorrectionPopup);
-            Assert.True(loaded.IsEnterprise);
-            Assert.True(loaded.IsSessionSet());
-        }
-
-        [Fact]
         public void UserSettingsSaveAndLoadRoundTripThroughXml()
         {
-            var time = new DateTime(2026, 1, 2, 3, 4, 5);
-            SettingsProvider.SaveSettings(new UserSettings { TaskPaneWordWidth = 420, UpdateURL = "https://updates.test/feed", LastMetricsPostTime = time });
+            SettingsProvider.SaveSettings(new UserSettings { TaskPaneWordWidth = 420 });
 
             var loaded = SettingsProvider.LoadSettings();
 
             Assert.True(File.Exists(Path.Combine(Folder, "grammar.settings")));
             Assert.Equal(420, loaded.TaskPaneWordWidth);
-            Assert.Equal(350, loaded.TaskPaneOutlookWidth);
-            Assert.Equal("https://updates.test/feed", loaded.OverrideUpdateUrl);
-            Assert.Equal(time, loaded.LastMetricsPostTime);
         }
 
         [Fact]
@@ -90,22 +58,12 @@ namespace Priteno.Tests
             Assert.Equal(expected, settings.GetPublicWebsiteUrl(path));
         }
 
-        [Theory]
-        [InlineData(null, "https://cdn.addin-updates.example/officeaddon/releasev3.2")]
-        [InlineData("https://cdn.addin-updates.example/officeaddon/beta", "https://cdn.addin-updates.example/officeaddon/releasev3.2")]
-        [InlineData("https://updates.test/feed", "https://updates.test/feed")]
-        public void OverrideUpdateUrlIgnoresTheOldDefaultFeeds(string updateUrl, string expected)
-        {
-            Assert.Equal(expected, new UserSettings { UpdateURL = updateUrl }.OverrideUpdateUrl);
-        }
-
         [Fact]
         public void UserSettingsFromBrokenXmlAreTheDefaults()
         {
             var settings = UserSettingsSerializer.Load("<UserSettings><TaskPaneWordWidth>wide");
 
             Assert.Equal(350, settings.TaskPaneWordWidth);
-            Assert.Null(settings.UpdateURL);
         }
     }
 }

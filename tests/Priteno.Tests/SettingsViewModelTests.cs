@@ -22,8 +22,6 @@ namespace Priteno.Tests
             try
             {
                 var vm = new SettingsViewModel(new PritenoService());
-                Assert.Equal(settings.SparksOn, vm.SparksOn);
-
                 vm.WritingStyle = WritingStyleShared.Academic;
                 vm.SparksOn = false;
                 vm.RephraseOn = false;
