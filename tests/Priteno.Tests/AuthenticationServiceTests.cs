@@ -39,7 +39,7 @@ namespace Priteno.Tests
                 Assert.Equal(42, saved.SessionId);
                 Assert.Equal("abc", saved.SessionName);
 
-                // A new start takes the saved session and fetches its user through AuthApi.
+                // A new start takes the saved session and fetches its user through AuthApi, in a signed request.
                 var restarted = new AuthenticationService(new PritenoSettings());
                 Assert.True(restarted.IsSignedIn);
                 Assert.Equal(7, restarted.User.Details.Id);
@@ -48,6 +48,7 @@ namespace Priteno.Tests
                 var request = Assert.Single(server.Requests);
                 Assert.Equal("/api/Auth/UserDetails", request.Path);
                 Assert.Contains("\"SessionId\":42", request.Body);
+                Assert.Equal("hQiM9wAKMpylTsGD4eA10xHVGiCXEDpkUHEKguzxNg4=", request.Headers["X-SIG"]);
 
                 service.SignOut();
 

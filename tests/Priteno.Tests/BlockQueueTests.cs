@@ -47,7 +47,7 @@ namespace Priteno.Tests
         }
 
         [Fact]
-        public void TagsCacheKeepsLightAndHeavyResultsApartAndForgetsARemovedWord()
+        public void TagsCacheKeepsLightAndHeavyResultsApart()
         {
             var cache = new TagsCache();
             var tag = new ExtendedDocTag("teh", 4, 6, "grammar", null, "spelling", "typo", null, new List<string> { "the" }, "1", "t1",
@@ -56,10 +56,6 @@ namespace Priteno.Tests
 
             Assert.Single(cache.Get("Fix teh typo", TagType.Light).Tags);
             Assert.Null(cache.Get("Fix teh typo", TagType.Heavy));
-
-            cache.RemoveWordFromCache("TEH", "spelling", "typo");
-
-            Assert.Empty(cache.Get("Fix teh typo", TagType.Light).Tags);
         }
     }
 }

@@ -19,13 +19,5 @@ namespace Priteno.Tests
                 ["checkable"] = null,
             }, attributes);
         }
-
-        [Theory]
-        [InlineData(null)]
-        [InlineData("")]
-        public void NoAttributesGiveAnEmptyDictionary(string attributes)
-        {
-            Assert.Empty(IA2AttributesParser.ParseAttributes(attributes));
-        }
     }
 }

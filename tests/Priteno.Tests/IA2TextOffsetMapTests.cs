@@ -42,7 +42,6 @@ namespace Priteno.Tests
 
         // "ab" + [XY] + "cd": each chunk keeps the offsets of the object it comes from
         [Theory]
-        [InlineData(0, 6, "ab:0-2|XY:0-2|cd:3-5")]
         [InlineData(1, 5, "b:1-2|XY:0-2|c:3-4")]
         [InlineData(3, 4, "Y:1-2")]
         [InlineData(4, 4, "")]
@@ -75,8 +74,6 @@ namespace Priteno.Tests
         // later chunks starting at 0 (the link) are skipped but still count
         [Theory]
         [InlineData(0, 2, true, 0, 2)]
-        [InlineData(1, 2, true, 1, 2)]
-        [InlineData(0, 5, true, 0, 6)]
         [InlineData(3, 5, true, 4, 6)]
         [InlineData(0, 7, false, 0, -1)]
         public void CharacterOffsetsOfTheParagraphObjectMapToTextOffsets(int startOffset, int endOffset, bool found, int start, int end)

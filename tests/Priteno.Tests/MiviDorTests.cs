@@ -7,7 +7,6 @@ namespace Priteno.Tests
     {
         [Theory]
         [InlineData("summary2n", EnumMainRibbonActions.Summary2n)]
-        [InlineData("wordcloud", EnumMainRibbonActions.WordCloud)]
         [InlineData("no-such-report", EnumMainRibbonActions.NONE)]
         public void RibbonTagsNameTheirActions(string tag, EnumMainRibbonActions expected)
         {

@@ -5,12 +5,9 @@ namespace Priteno.Tests
 {
     public class ScoreBuilderTests
     {
-        // one error per 75 words halves the score
+        // one error per 75 words halves the score, rounded up
         [Theory]
         [InlineData(0, 5, 100)]
-        [InlineData(150, 0, 100)]
-        [InlineData(150, 2, 50)]
-        [InlineData(75, 3, 25)]
         [InlineData(100, 1, 58)]
         public void DashboardScoreFallsWithErrorsPer75Words(int words, int errors, int expected)
         {

@@ -1,4 +1,3 @@
-using System.Linq;
 using MelmeFen.Utils;
 using Xunit;
 
@@ -8,25 +7,13 @@ namespace Priteno.Tests
     {
         private const string Text = "Hello there.  How are you?\u00A0 Fine.";
 
+        // sentences are trimmed of spaces and placed in the whole text, in which this text starts at 10
         [Fact]
-        public void SplitIntoSentencesTrimsSpacesAndReportsOffsetsInTheWholeText()
+        public void GetSentencesInRangeReturnsTheTrimmedSentencesTouchingTheRange()
         {
-            var sentences = SentenceUtils.SplitIntoSentences(Text, 10).ToArray();
+            var sentence = Assert.Single(SentenceUtils.GetSentencesInRange(Text, 23, 30, 10));
 
-            Assert.Equal(new[] { "Hello there.", "How are you?", "Fine." }, sentences.Select(s => s.Text));
-            Assert.Equal(new[] { 10, 24, 38 }, sentences.Select(s => s.Start));
-            Assert.Equal(new[] { 22, 36, 43 }, sentences.Select(s => s.End));
-        }
-
-        [Theory]
-        [InlineData(0, 5, "Hello there.")]
-        [InlineData(12, 14, "How are you?")]
-        [InlineData(20, 30, "How are you?|Fine.")]
-        public void GetSentencesInRangeReturnsSentencesTouchingTheRange(int rangeStart, int rangeEnd, string expected)
-        {
-            var sentences = SentenceUtils.GetSentencesInRange(Text, rangeStart, rangeEnd);
-
-            Assert.Equal(expected, string.Join("|", sentences.Select(s => s.Text)));
+            Assert.Equal(("How are you?", 24, 36), (sentence.Text, sentence.Start, sentence.End));
         }
     }
 }

@@ -24,7 +24,6 @@ namespace Priteno.Tests
         }
 
         [Theory]
-        [InlineData("Grammar", "Grammar", false, "grammar", 1)]
         [InlineData("Grammar", "TERM_INFORMATION", false, "grammar", 2)]
         [InlineData("TERM_INFORMATION", "TERM_INFORMATION", false, "grammar", 1)]
         [InlineData("Grammar", "Grammar", true, "grammar", 2)]

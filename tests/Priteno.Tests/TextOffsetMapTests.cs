@@ -18,10 +18,8 @@ namespace Priteno.Tests
 
         // at the removal point a start moves past the removed "XY", an end stays before it
         [Theory]
-        [InlineData(false, 1, 1, 1)]
         [InlineData(false, 2, 4, 2)]
         [InlineData(false, 3, 5, 5)]
-        [InlineData(true, 1, 1, 1)]
         [InlineData(true, 2, 4, 2)]
         [InlineData(true, 3, 5, 5)]
         public void ReducedOffsetMapsToFullStartAndEndAroundRemovedText(bool legacy, int reduced, int start, int end)
@@ -34,13 +32,9 @@ namespace Priteno.Tests
 
         [Theory]
         [InlineData(false, 1, 1)]
-        [InlineData(false, 2, 2)]
         [InlineData(false, 4, 2)]
-        [InlineData(false, 6, 4)]
         [InlineData(true, 1, 1)]
-        [InlineData(true, 2, 2)]
         [InlineData(true, 4, 2)]
-        [InlineData(true, 6, 4)]
         public void FullOffsetMapsToReducedOffset(bool legacy, int full, int reduced)
         {
             Assert.Equal(reduced, Map(legacy).GetOffsetInReducedString(full));

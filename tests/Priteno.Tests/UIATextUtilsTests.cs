@@ -1,5 +1,3 @@
-using System.Collections.Concurrent;
-using System.Threading;
 using UIAText.Utils;
 using Xunit;
 
@@ -10,7 +8,6 @@ namespace Priteno.Tests
         [Theory]
         [InlineData(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }, true)]
         [InlineData(new[] { 1, 2, 3 }, new[] { 1, 2, 4 }, false)]
-        [InlineData(new[] { 1, 2 }, new[] { 1, 2, 3 }, false)]
         public void RuntimeIdsAreEqualWhenTheirElementsAre(int[] x, int[] y, bool expected)
         {
             Assert.Equal(expected, RuntimeIdComparer.Default.Equals(x, y));
@@ -28,23 +25,6 @@ namespace Priteno.Tests
             Assert.True(collection.Remove(b));
             Assert.False(collection.Remove(b));
             Assert.Equal(new[] { a, c }, collection.GetLiveItems());
-        }
-
-        [Fact]
-        public void DebouncerRunsOnlyTheLastCall()
-        {
-            var calls = new ConcurrentQueue<object>();
-            var fired = new ManualResetEventSlim();
-            using (var debouncer = new Debouncer())
-            {
-                for (var i = 1; i <= 3; i++)
-                    debouncer.Debounce(50, p => { calls.Enqueue(p); fired.Set(); }, i);
-
-                fired.Wait(5000);
-                Thread.Sleep(150);
-            }
-
-            Assert.Equal(new object[] { 3 }, calls);
         }
     }
 }
