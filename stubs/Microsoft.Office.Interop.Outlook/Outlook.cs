@@ -103,9 +103,6 @@ namespace Microsoft.Office.Interop.Outlook
 
     public enum OlEditorType
     {
-        olEditorText = 1,
-        olEditorHTML = 2,
-        olEditorRTF = 3,
         olEditorWord = 4,
     }
 }

@@ -467,7 +467,6 @@ namespace Microsoft.Office.Interop.Word
 
     public enum WdGoToItem
     {
-        wdGoToPage = 1,
         wdGoToLine = 3,
     }
 
@@ -479,9 +478,6 @@ namespace Microsoft.Office.Interop.Word
 
     public enum WdInlineShapeType
     {
-        wdInlineShapeEmbeddedOLEObject = 1,
-        wdInlineShapeLinkedOLEObject = 2,
-        wdInlineShapePicture = 3,
     }
 
     public enum WdLanguageID
@@ -519,27 +515,20 @@ namespace Microsoft.Office.Interop.Word
 
     public enum WdMovementType
     {
-        wdMove = 0,
         wdExtend = 1,
     }
 
     public enum WdOMathType
     {
-        wdOMathDisplay = 0,
-        wdOMathInline = 1,
     }
 
     public enum WdOMathVertAlignType
     {
         wdOMathVertAlignCenter = 0,
-        wdOMathVertAlignTop = 1,
-        wdOMathVertAlignBottom = 2,
     }
 
     public enum WdRevisionType
     {
-        wdNoRevision = 0,
-        wdRevisionInsert = 1,
         wdRevisionDelete = 2,
     }
 
@@ -553,14 +542,11 @@ namespace Microsoft.Office.Interop.Word
     public enum WdRevisionsMode
     {
         wdBalloonRevisions = 0,
-        wdInLineRevisions = 1,
-        wdMixedRevisions = 2,
     }
 
     public enum WdRevisionsView
     {
         wdRevisionsViewFinal = 0,
-        wdRevisionsViewOriginal = 1,
     }
 
     public enum WdStoryType
@@ -576,9 +562,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdUnits
     {
         wdCharacter = 1,
-        wdWord = 2,
         wdSentence = 3,
         wdParagraph = 4,
-        wdStory = 6,
     }
 }

@@ -17,16 +17,5 @@ namespace Microsoft.Office.Tools
         {
             return null;
         }
-
-        // Called by the VSTO runtime once Office has loaded the add-in, and when Office unloads it.
-        protected virtual void OnStartup()
-        {
-            Startup?.Invoke(this, EventArgs.Empty);
-        }
-
-        protected virtual void OnShutdown()
-        {
-            Shutdown?.Invoke(this, EventArgs.Empty);
-        }
     }
 }

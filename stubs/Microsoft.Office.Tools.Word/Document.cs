@@ -1,9 +1,8 @@
 // Stand-in for the VSTO runtime's Microsoft.Office.Tools.Word (not served by any registry here): the host item over a Word
-// document (Globals.Factory.GetVstoObject), its save, deactivate, activate and shutdown events and their arguments, with the
+// document (Globals.Factory.GetVstoObject), its save, deactivate and shutdown events and their arguments, with the
 // members the code calls only. The VSTO runtime implements them inside Word; nothing here runs it.
 using System;
 using System.ComponentModel;
-using Window = Microsoft.Office.Interop.Word.Window;
 
 namespace Microsoft.Office.Tools.Word
 {
@@ -15,7 +14,6 @@ namespace Microsoft.Office.Tools.Word
         string FullName { get; }
 
         event SaveEventHandler BeforeSave;
-        event WindowEventHandler ActivateEvent;
         event WindowEventHandler Deactivate;
         event EventHandler Shutdown;
     }
@@ -32,22 +30,11 @@ namespace Microsoft.Office.Tools.Word
 
     public class SaveEventArgs : CancelEventArgs
     {
-        public SaveEventArgs(bool showSaveAsDialog, bool cancel) : base(cancel)
-        {
-            ShowSaveAsDialog = showSaveAsDialog;
-        }
-
         // Whether Word shows the Save As dialog for this save.
         public bool ShowSaveAsDialog { get; set; }
     }
 
     public class WindowEventArgs : EventArgs
     {
-        public WindowEventArgs(Window window)
-        {
-            Window = window;
-        }
-
-        public Window Window { get; }
     }
 }

@@ -49,7 +49,6 @@ namespace Microsoft.Office.Core
 
     public enum MsoControlType
     {
-        msoControlButton = 1,
     }
 
     // The Ribbon XML ribbon: Office asks the add-in's ribbon object for its XML, hands it the ribbon to invalidate in the

@@ -8,7 +8,6 @@ namespace Microsoft.Office.Core
     [AttributeUsage(AttributeTargets.Interface | AttributeTargets.Enum | AttributeTargets.Delegate | AttributeTargets.Struct)]
     internal sealed class TypeIdentifierAttribute : Attribute
     {
-        public TypeIdentifierAttribute() { }
         public TypeIdentifierAttribute(string scope, string identifier) { }
     }
 }

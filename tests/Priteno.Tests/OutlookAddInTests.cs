@@ -129,7 +129,7 @@ namespace Priteno.Tests
         {
             public string Caption => "Re: hello";
             public object CurrentItem => null;
-            public Outlook.OlEditorType EditorType => Outlook.OlEditorType.olEditorHTML;
+            public Outlook.OlEditorType EditorType => default;
             public object WordEditor => null;
             public bool IsWordMail() => false;
 
