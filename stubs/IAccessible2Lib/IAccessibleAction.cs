@@ -1,5 +1,6 @@
 // Stand-in for the IAccessible2 type library's interop (IAccessible2Lib): the two interfaces that 015's copies
-// derive from or call but do not hold. Declared as the IAccessible2 IDL lays them out, methods in vtable order.
+// derive from or call but do not hold. Declared as the IAccessible2 IDL lays them out, methods in vtable order
+// up to the last one the code calls (it calls none of IAccessibleAction's).
 namespace IAccessible2Lib
 {
     using System.Runtime.InteropServices;
@@ -10,20 +11,6 @@ namespace IAccessible2Lib
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAccessibleAction
     {
-        int nActions();
-
-        void doAction([In] int actionIndex);
-
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string get_description([In] int actionIndex);
-
-        void get_keyBinding([In] int actionIndex, [In] int nMaxBindings, out System.IntPtr keyBindings, out int nBindings);
-
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string get_name([In] int actionIndex);
-
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string get_localizedName([In] int actionIndex);
     }
 
     /// IID: {A59AA09A-7011-4B65-939D-32B1FB5547E3}
@@ -43,7 +30,5 @@ namespace IAccessible2Lib
         void pasteText([In] int offset);
 
         void replaceText([In] int startOffset, [In] int endOffset, [In, MarshalAs(UnmanagedType.BStr)] ref string text);
-
-        void setAttributes([In] int startOffset, [In] int endOffset, [In, MarshalAs(UnmanagedType.BStr)] ref string attributes);
     }
 }
