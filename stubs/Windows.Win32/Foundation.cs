@@ -7,57 +7,33 @@ namespace Windows.Win32.Foundation
 	/// <summary>The Win32 BOOL (a 32-bit integer; nonzero is true).</summary>
 	[DebuggerDisplay("{Value}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly struct BOOL : global::System.IEquatable<BOOL>
+	public readonly struct BOOL
 	{
 		public readonly int Value;
-
-		public BOOL(int value) => this.Value = value;
 
 		public BOOL(bool value) => this.Value = value ? 1 : 0;
 
 		public static implicit operator bool(BOOL value) => value.Value != 0;
 
 		public static implicit operator BOOL(bool value) => new BOOL(value);
-
-		public static explicit operator BOOL(int value) => new BOOL(value);
-
-		public static bool operator ==(BOOL left, BOOL right) => left.Value == right.Value;
-
-		public static bool operator !=(BOOL left, BOOL right) => !(left == right);
-
-		public bool Equals(BOOL other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is BOOL other && this.Equals(other);
-
-		public override int GetHashCode() => this.Value.GetHashCode();
 	}
 
 	[DebuggerDisplay("{Value}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly struct HANDLE : global::System.IEquatable<HANDLE>
+	public readonly struct HANDLE
 	{
 		public readonly nint Value;
 
 		public HANDLE(nint value) => this.Value = value;
 
-		public static HANDLE Null => default;
-
-		public bool IsNull => this.Value == 0;
-
 		public static implicit operator nint(HANDLE value) => value.Value;
 
 		public static explicit operator HANDLE(nint value) => new HANDLE(value);
-
-		public bool Equals(HANDLE other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is HANDLE other && this.Equals(other);
-
-		public override int GetHashCode() => this.Value.GetHashCode();
 	}
 
 	[DebuggerDisplay("{Value}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly struct HINSTANCE : global::System.IEquatable<HINSTANCE>
+	public readonly struct HINSTANCE
 	{
 		public readonly nint Value;
 
@@ -65,15 +41,7 @@ namespace Windows.Win32.Foundation
 
 		public static HINSTANCE Null => default;
 
-		public bool IsNull => this.Value == 0;
-
 		public static explicit operator HINSTANCE(nint value) => new HINSTANCE(value);
-
-		public bool Equals(HINSTANCE other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is HINSTANCE other && this.Equals(other);
-
-		public override int GetHashCode() => this.Value.GetHashCode();
 	}
 
 	[DebuggerDisplay("{Value}")]
@@ -111,10 +79,6 @@ namespace Windows.Win32.Foundation
 		public override int GetHashCode() => this.Value.GetHashCode();
 
 		public bool Succeeded => this.Value >= 0;
-
-		public bool Failed => this.Value < 0;
-
-		public override string ToString() => string.Format(global::System.Globalization.CultureInfo.InvariantCulture, "0x{0:X8}", this.Value);
 	}
 
 	[DebuggerDisplay("{Value}")]
@@ -149,7 +113,7 @@ namespace Windows.Win32.Foundation
 
 	[DebuggerDisplay("{Value}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly struct LPARAM : global::System.IEquatable<LPARAM>
+	public readonly struct LPARAM
 	{
 		public readonly nint Value;
 
@@ -158,92 +122,48 @@ namespace Windows.Win32.Foundation
 		public static implicit operator nint(LPARAM value) => value.Value;
 
 		public static implicit operator LPARAM(nint value) => new LPARAM(value);
-
-		public static bool operator ==(LPARAM left, LPARAM right) => left.Value == right.Value;
-
-		public static bool operator !=(LPARAM left, LPARAM right) => !(left == right);
-
-		public bool Equals(LPARAM other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is LPARAM other && this.Equals(other);
-
-		public override int GetHashCode() => this.Value.GetHashCode();
 	}
 
 	[DebuggerDisplay("{Value}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly struct LRESULT : global::System.IEquatable<LRESULT>
+	public readonly struct LRESULT
 	{
 		public readonly nint Value;
 
 		public LRESULT(nint value) => this.Value = value;
 
 		public static explicit operator LRESULT(nint value) => new LRESULT(value);
-
-		public bool Equals(LRESULT other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is LRESULT other && this.Equals(other);
-
-		public override int GetHashCode() => this.Value.GetHashCode();
 	}
 
 	[DebuggerDisplay("{Value}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly struct NTSTATUS : global::System.IEquatable<NTSTATUS>
+	public readonly struct NTSTATUS
 	{
 		public readonly int Value;
 
 		public static implicit operator int(NTSTATUS value) => value.Value;
-
-		public bool Equals(NTSTATUS other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is NTSTATUS other && this.Equals(other);
-
-		public override int GetHashCode() => this.Value.GetHashCode();
 	}
 
 	/// <summary>A pointer to a constant, null-terminated UTF-16 string.</summary>
-	[DebuggerDisplay("{" + nameof(DebuggerDisplay) + "}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly unsafe struct PCWSTR : global::System.IEquatable<PCWSTR>
+	public readonly unsafe struct PCWSTR
 	{
 		public readonly char* Value;
 
 		public PCWSTR(char* value) => this.Value = value;
 
 		public static implicit operator PCWSTR(char* value) => new PCWSTR(value);
-
-		public bool Equals(PCWSTR other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is PCWSTR other && this.Equals(other);
-
-		public override int GetHashCode() => unchecked((int)this.Value);
-
-		public override string ToString() => this.Value is null ? null : new string(this.Value);
-
-		private string DebuggerDisplay => this.ToString();
 	}
 
 	/// <summary>A pointer to a null-terminated UTF-16 string.</summary>
-	[DebuggerDisplay("{" + nameof(DebuggerDisplay) + "}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly unsafe struct PWSTR : global::System.IEquatable<PWSTR>
+	public readonly unsafe struct PWSTR
 	{
 		public readonly char* Value;
 
 		public PWSTR(char* value) => this.Value = value;
 
 		public static implicit operator PWSTR(char* value) => new PWSTR(value);
-
-		public bool Equals(PWSTR other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is PWSTR other && this.Equals(other);
-
-		public override int GetHashCode() => unchecked((int)this.Value);
-
-		public override string ToString() => this.Value is null ? null : new string(this.Value);
-
-		private string DebuggerDisplay => this.ToString();
 	}
 
 	/// <summary>POINTL: a point with 32-bit coordinates.</summary>
@@ -304,18 +224,12 @@ namespace Windows.Win32.Foundation
 
 	[DebuggerDisplay("{Value}")]
 	[GeneratedCode("Microsoft.Windows.CsWin32", "0.2.46-beta+0e9cbfc7b9")]
-	public readonly struct WPARAM : global::System.IEquatable<WPARAM>
+	public readonly struct WPARAM
 	{
 		public readonly nuint Value;
 
 		public WPARAM(nuint value) => this.Value = value;
 
 		public static implicit operator WPARAM(nuint value) => new WPARAM(value);
-
-		public bool Equals(WPARAM other) => this.Value == other.Value;
-
-		public override bool Equals(object obj) => obj is WPARAM other && this.Equals(other);
-
-		public override int GetHashCode() => this.Value.GetHashCode();
 	}
 }

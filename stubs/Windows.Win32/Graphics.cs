@@ -11,10 +11,6 @@ namespace Windows.Win32.Graphics.Gdi
 	{
 		public readonly nint Value;
 
-		public static HMONITOR Null => default;
-
-		public bool IsNull => this.Value == 0;
-
 		public static bool operator ==(HMONITOR left, HMONITOR right) => left.Value == right.Value;
 
 		public static bool operator !=(HMONITOR left, HMONITOR right) => !(left == right);

@@ -1,4 +1,5 @@
-// Stand-in for the Microsoft.Windows.CsWin32 generated code (the generator is not available here).
+// Stand-in for the Microsoft.Windows.CsWin32 generated code (the generator is not available here). A COM interface keeps
+// its methods, in vtable order, up to the last one the code calls.
 using global::System.CodeDom.Compiler;
 using global::System.Runtime.InteropServices;
 using global::Windows.Win32.Foundation;
@@ -89,8 +90,6 @@ namespace Windows.Win32.System.Com
 		void UnlockRegion(ulong libOffset, ulong cb, uint dwLockType);
 
 		unsafe void Stat(STATSTG* pstatstg, uint grfStatFlag);
-
-		void Clone(out IStream ppstm);
 	}
 
 	/// <summary>STATSTG (objidl.h).</summary>
@@ -232,16 +231,6 @@ namespace Windows.Win32.System.Com
 		unsafe void SetBindOptions(BIND_OPTS* pbindopts);
 
 		unsafe void GetBindOptions(BIND_OPTS* pbindopts);
-
-		void GetRunningObjectTable(out IRunningObjectTable pprot);
-
-		void RegisterObjectParam(PWSTR pszKey, [MarshalAs(UnmanagedType.IUnknown)] object punk);
-
-		void GetObjectParam(PWSTR pszKey, [MarshalAs(UnmanagedType.IUnknown)] out object ppunk);
-
-		void EnumObjectParam(out IEnumString ppenum);
-
-		void RevokeObjectParam(PWSTR pszKey);
 	}
 
 	/// <summary>BIND_OPTS (objidl.h).</summary>
@@ -277,8 +266,6 @@ namespace Windows.Win32.System.Com
 		unsafe void NoteChangeTime(uint dwRegister, FILETIME* pfiletime);
 
 		unsafe void GetTimeOfLastChange(IMoniker pmkObjectName, FILETIME* pfiletime);
-
-		void EnumRunning(out IEnumMoniker ppenumMoniker);
 	}
 
 	/// <summary>ROT_FLAGS (IRunningObjectTable.Register).</summary>
@@ -297,13 +284,6 @@ namespace Windows.Win32.System.Com
 	{
 		[PreserveSig]
 		unsafe HRESULT Next(uint celt, [Out] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] IMoniker[] rgelt, [Optional] uint* pceltFetched);
-
-		[PreserveSig]
-		HRESULT Skip(uint celt);
-
-		void Reset();
-
-		void Clone(out IEnumMoniker ppenum);
 	}
 
 	/// <summary>IEnumString (objidl.h).</summary>
@@ -315,13 +295,6 @@ namespace Windows.Win32.System.Com
 	{
 		[PreserveSig]
 		unsafe HRESULT Next(uint celt, PWSTR* rgelt, [Optional] uint* pceltFetched);
-
-		[PreserveSig]
-		HRESULT Skip(uint celt);
-
-		void Reset();
-
-		void Clone(out IEnumString ppenum);
 	}
 
 	/// <summary>FORMATETC (objidl.h).</summary>
@@ -422,10 +395,6 @@ namespace Windows.Win32.System.Com
 		void EnumFormatEtc(uint dwDirection, out IEnumFORMATETC ppenumFormatEtc);
 
 		unsafe void DAdvise(FORMATETC* pformatetc, uint advf, IAdviseSink pAdvSink, uint* pdwConnection);
-
-		void DUnadvise(uint dwConnection);
-
-		void EnumDAdvise(out IEnumSTATDATA ppenumAdvise);
 	}
 
 	/// <summary>IAdviseSink (objidl.h); its methods return void, not HRESULT.</summary>
@@ -437,18 +406,6 @@ namespace Windows.Win32.System.Com
 	{
 		[PreserveSig]
 		unsafe void OnDataChange(FORMATETC* pFormatetc, in STGMEDIUM pStgmed);
-
-		[PreserveSig]
-		void OnViewChange(uint dwAspect, int lindex);
-
-		[PreserveSig]
-		void OnRename(IMoniker pmk);
-
-		[PreserveSig]
-		void OnSave();
-
-		[PreserveSig]
-		void OnClose();
 	}
 
 	/// <summary>IEnumFORMATETC (objidl.h).</summary>
@@ -460,13 +417,6 @@ namespace Windows.Win32.System.Com
 	{
 		[PreserveSig]
 		unsafe HRESULT Next(uint celt, FORMATETC* rgelt, [Optional] uint* pceltFetched);
-
-		[PreserveSig]
-		HRESULT Skip(uint celt);
-
-		void Reset();
-
-		void Clone(out IEnumFORMATETC ppenum);
 	}
 
 	/// <summary>IEnumSTATDATA (objidl.h).</summary>
@@ -478,13 +428,6 @@ namespace Windows.Win32.System.Com
 	{
 		[PreserveSig]
 		unsafe HRESULT Next(uint celt, [Out] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] STATDATA[] rgelt, [Optional] uint* pceltFetched);
-
-		[PreserveSig]
-		HRESULT Skip(uint celt);
-
-		void Reset();
-
-		void Clone(out IEnumSTATDATA ppenum);
 	}
 
 	/// <summary>INTERFACEINFO (objidl.h), the incoming call of IMessageFilter.HandleInComingCall.</summary>
@@ -526,13 +469,6 @@ namespace Windows.Win32.System.Com.StructuredStorage
 	{
 		[PreserveSig]
 		unsafe HRESULT Next(uint celt, global::Windows.Win32.System.Com.STATSTG* rgelt, [Optional] uint* pceltFetched);
-
-		[PreserveSig]
-		HRESULT Skip(uint celt);
-
-		void Reset();
-
-		void Clone(out IEnumSTATSTG ppenum);
 	}
 
 	/// <summary>STGMOVE (IStorage.MoveElementTo).</summary>

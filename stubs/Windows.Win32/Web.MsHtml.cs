@@ -1,4 +1,5 @@
-// Stand-in for the Microsoft.Windows.CsWin32 generated code (the generator is not available here).
+// Stand-in for the Microsoft.Windows.CsWin32 generated code (the generator is not available here). A COM interface keeps
+// its methods, in vtable order, up to the last one the code calls.
 using global::System.CodeDom.Compiler;
 using global::System.Runtime.InteropServices;
 using global::Windows.Win32.Foundation;
@@ -56,9 +57,6 @@ namespace Windows.Win32.Web.MsHtml
 
 		[PreserveSig]
 		unsafe HRESULT TranslateUrl(uint dwTranslate, PWSTR pchURLIn, PWSTR* ppchURLOut);
-
-		[PreserveSig]
-		HRESULT FilterDataObject(IDataObject pDO, out IDataObject ppDORet);
 	}
 
 	/// <summary>DOCHOSTUIINFO (mshtmhst.h).</summary>
