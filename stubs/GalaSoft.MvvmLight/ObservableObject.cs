@@ -29,12 +29,7 @@ namespace GalaSoft.MvvmLight
         }
     }
 
-    public interface ICleanup
-    {
-        void Cleanup();
-    }
-
-    public abstract class ViewModelBase : ObservableObject, ICleanup
+    public abstract class ViewModelBase : ObservableObject
     {
         private IMessenger _messengerInstance;
 

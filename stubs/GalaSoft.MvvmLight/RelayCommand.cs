@@ -43,8 +43,6 @@ namespace GalaSoft.MvvmLight.Command
 
         public event EventHandler CanExecuteChanged;
 
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-
         public bool CanExecute(object parameter) => _canExecute == null || _canExecute(Cast(parameter));
 
         public void Execute(object parameter)

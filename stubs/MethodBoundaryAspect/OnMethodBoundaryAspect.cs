@@ -7,8 +7,7 @@ namespace MethodBoundaryAspect.Fody.Attributes
 {
     public enum FlowBehavior
     {
-        Default,
-        Return
+        Return = 1
     }
 
     // Which members of a marked class the aspect applies to.

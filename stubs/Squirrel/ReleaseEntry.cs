@@ -6,22 +6,16 @@ namespace Squirrel
 {
     public class ReleaseEntry
     {
-        public ReleaseEntry(string sha1, string filename, long filesize)
+        public ReleaseEntry(string filename)
         {
-            SHA1 = sha1;
             Filename = filename;
-            Filesize = filesize;
             // Squirrel names packages <id>-<version>[-full|-delta].nupkg.
             var match = Regex.Match(filename, @"-(\d+(\.\d+){1,3})(-full|-delta)?\.nupkg$", RegexOptions.IgnoreCase);
             Version = match.Success ? new Version(match.Groups[1].Value) : null;
             IsDelta = filename.EndsWith("-delta.nupkg", StringComparison.OrdinalIgnoreCase);
         }
 
-        public string SHA1 { get; }
-
         public string Filename { get; }
-
-        public long Filesize { get; }
 
         public Version Version { get; }
 
@@ -31,9 +25,7 @@ namespace Squirrel
         public static ReleaseEntry ParseReleaseEntry(string line)
         {
             var parts = (line ?? string.Empty).Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-            return parts.Length == 3 && long.TryParse(parts[2], out var size) ? new ReleaseEntry(parts[0], parts[1], size) : null;
+            return parts.Length == 3 && long.TryParse(parts[2], out _) ? new ReleaseEntry(parts[1]) : null;
         }
-
-        public override string ToString() => $"{SHA1} {Filename} {Filesize}";
     }
 }

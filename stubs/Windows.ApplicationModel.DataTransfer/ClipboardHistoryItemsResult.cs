@@ -21,7 +21,6 @@ namespace Windows.ApplicationModel.DataTransfer
     public enum ClipboardHistoryItemsResultStatus
     {
         Success = 0,
-        AccessDenied = 1,
         ClipboardHistoryDisabled = 2,
     }
 

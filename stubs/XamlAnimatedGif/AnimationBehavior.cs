@@ -17,8 +17,6 @@ namespace XamlAnimatedGif
         public static readonly DependencyProperty AutoStartProperty =
             DependencyProperty.RegisterAttached("AutoStart", typeof(bool), typeof(AnimationBehavior), new PropertyMetadata(true));
 
-        public static Uri GetSourceUri(Image image) => (Uri)image.GetValue(SourceUriProperty);
-
         public static void SetSourceUri(Image image, Uri value) => image.SetValue(SourceUriProperty, value);
 
         public static void SetAutoStart(DependencyObject obj, bool value) => obj.SetValue(AutoStartProperty, value);
