@@ -1,4 +1,7 @@
 using System;
+using System.Threading.Tasks;
+using BrideDor.StoryEdit;
+using CalnoVex;
 using ManagedOffice;
 using MelmeFen.Utils;
 using Microsoft.Office.Core;
@@ -11,8 +14,9 @@ namespace MiviDor
     // The add-in's entry class, which VSTO loads and 008 lacks (MethodInfos names its ThisAddIn_Startup and
     // ThisAddIn_Shutdown; Globals.ThisAddIn's Application and HasShutdownStarted are called). Written from what the code
     // expects at start and nothing else calls: the Office version, the current application, the theme watcher, the main
-    // thread's task runner and the Office services (MelmeFen.Configuration) set up; WordAddIn and DocumentWindowManager
-    // initialized over Word's events; the ribbon WordRibbon. ModuleInitializer has already run on loading the assembly.
+    // thread's task runner and the Office services (MelmeFen.Configuration) set up; telemetry started, as the desktop's App does;
+    // WordAddIn and DocumentWindowManager initialized over Word's events; the report-ready checks that WordRibbon follows turned
+    // on; the ribbon WordRibbon. ModuleInitializer has already run on loading the assembly.
     public sealed partial class ThisAddIn : AddInBase
     {
         // What VSTO's generated ThisAddIn.Designer.cs holds, from the host: Word's Application and the add-in's task panes.
@@ -44,9 +48,13 @@ namespace MiviDor
             OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
             OfficeContext.Initialize();
             MelmeFen.Configuration.Configure();
+            if (!PwaSettings.Instance.IsEnterprise)
+                Task.Run(() => AppInsights.Initialize(PwaSettings.Instance.TelemetryAIKey, PwaSettings.Instance.MetricsAIKey, MelmeFen.PritenoConfig.AppDataFolderPath));
 
             WordAddIn.Current.Initialize(CustomTaskPanes, Application);
             DocumentWindowManager.Current.Initialize(Application);
+            // From Word's message loop, where the service captures the context it raises the ribbon's report-ready events on.
+            TaskRunner.Instance.BeginInvoke(() => ReportNotificationService.Instance.AutoCheck = true, true);
         }
 
         private void ThisAddIn_Shutdown(object sender, EventArgs e)
@@ -54,6 +62,7 @@ namespace MiviDor
             HasShutdownStarted = true;
             DocumentWindowManager.Current.Dispose();
             WordAddIn.Current.Dispose();
+            AppInsights.Flush(true);
         }
 
         protected override IRibbonExtensibility CreateRibbonExtensibilityObject()

@@ -1,4 +1,6 @@
 using System;
+using System.Threading.Tasks;
+using CalnoVex;
 using ManagedOffice;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools;
@@ -46,6 +48,8 @@ namespace SyneDex
             OfficeEnvironment.MainThreadTaskRunner = TaskRunner.Instance;
             OfficeContext.Initialize();
             MelmeFen.Configuration.Configure();
+            if (!PwaSettings.Instance.IsEnterprise)
+                Task.Run(() => AppInsights.Initialize(PwaSettings.Instance.TelemetryAIKey, PwaSettings.Instance.MetricsAIKey, MelmeFen.PritenoConfig.AppDataFolderPath));
             OutlookAddIn.Current.Initialize(CustomTaskPanes);
             OutlookWindowManager.Current.Initialize(Application);
             Application.ItemSend += Application_ItemSend;
@@ -63,6 +67,7 @@ namespace SyneDex
             HasShutdownStarted = true;
             Application.ItemSend -= Application_ItemSend;
             OutlookAddIn.Current.Dispose();
+            AppInsights.Flush(true);
         }
     }
 }

@@ -15,8 +15,8 @@ namespace BrideDor.StoryEdit
     /// <summary>
     /// Tells the program when a report that runs on the server (e.g. a manuscript analysis) is ready: while
     /// <see cref="AutoCheck"/> is on it asks the report-history API now and then, and raises <see cref="ReportReady"/>
-    /// once for each completed report the user has not been told about, on the thread that turned AutoCheck on (its handlers
-    /// show WPF popups). A handler that shows the report sets Handled.
+    /// once for each completed report the user has not been told about, and changes <see cref="HasNotification"/>, on the thread
+    /// that turned AutoCheck on (its handlers show WPF popups and redraw the ribbon). A handler that shows the report sets Handled.
     /// </summary>
     public class ReportNotificationService : ObservableObject
     {
@@ -115,6 +115,7 @@ namespace BrideDor.StoryEdit
             }
 
             var newReports = new List<ReportHistoryNotificationItem>();
+            bool hasNotification;
             lock (_readyReports)
             {
                 foreach (var item in response?.Items ?? new List<ReportHistoryNotificationItem>())
@@ -126,19 +127,26 @@ namespace BrideDor.StoryEdit
                     }
                 }
 
-                HasNotification = _readyReports.Count > 0;
+                hasNotification = _readyReports.Count > 0;
             }
 
+            Post(() => HasNotification = hasNotification);
             foreach (var _ in newReports)
             {
-                if (_context == null)
-                {
-                    ReportReady?.Invoke(this, new HandledEventArgs());
-                }
-                else
-                {
-                    _context.Post(__ => ReportReady?.Invoke(this, new HandledEventArgs()), null);
-                }
+                Post(() => ReportReady?.Invoke(this, new HandledEventArgs()));
+            }
+        }
+
+        // On the thread that turned AutoCheck on, where the handlers are; inline when none did.
+        private void Post(Action action)
+        {
+            if (_context == null)
+            {
+                action();
+            }
+            else
+            {
+                _context.Post(_ => action(), null);
             }
         }
     }
