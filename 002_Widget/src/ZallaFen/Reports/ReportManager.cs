@@ -280,6 +280,7 @@ namespace ZallaFen.Reports
 						State = ReportState.DocumentEmpty;
 						break;
 					case AnalysisResult.NoAccessToken:
+					case AnalysisResult.Login:
 						State = ReportState.Error;
 						if (!IsDisposed)
 						{

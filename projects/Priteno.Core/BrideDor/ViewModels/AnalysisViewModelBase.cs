@@ -288,7 +288,6 @@ namespace BrideDor.ViewModels
                 catch (ApiException e) when (e.ErrorCode == 401)
                 {
                     AuthenticationService.Current.Session.IsInvalid = true;
-                    Messenger.Default.Send(new LoginRequestedMessage());
                     return AnalysisResult.Login;
                 }
                 catch (Exception e) when (!(e is OperationCanceledException))
