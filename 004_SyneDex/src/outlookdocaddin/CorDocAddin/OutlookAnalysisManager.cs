@@ -94,6 +94,7 @@ namespace SyneDex
 			_doc = document ?? throw new ArgumentNullException(nameof(document));
 			_taskPaneManager = taskPaneManager ?? throw new ArgumentNullException(nameof(taskPaneManager));
 			_wordApp = _doc.Application;
+			_wordApp.ManagedObject.WindowSelectionChange += OnWordWindowSelectionChange;
 
 			GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<FeatureStateChangedMessage>(this, OnFeatureStateChanged);
 			PwaSettings.Instance.PropertyChanged += OnSettingsChanged;
@@ -121,6 +122,7 @@ namespace SyneDex
 
 			_summary2nWin?.Close();
 			_winWordCloud?.Close();
+			_wordApp.ManagedObject.WindowSelectionChange -= OnWordWindowSelectionChange;
 			_wordApp?.Dispose();
 		}
 
@@ -351,6 +353,13 @@ namespace SyneDex
 					VM.SetCurrentPosition(new WordRange(range, true, ""), noScroll: false);
 				}
 			}
+		}
+
+		// Outlook's messages share one Word application, which tells of a selection change in any of them: this window's is the active one.
+		private void OnWordWindowSelectionChange(Selection Sel)
+		{
+			if (_window.Active)
+				OnWindowSelectionChange(Sel);
 		}
 
 		private void OnWindowSelectionChange(Selection Sel)

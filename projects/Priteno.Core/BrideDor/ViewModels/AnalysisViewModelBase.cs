@@ -47,7 +47,6 @@ namespace BrideDor.ViewModels
     /// </summary>
     public abstract class AnalysisViewModelBase : ViewModelBase, IAnalysisContext, IDocumentSettings, IDocTagParent, IDisposable
     {
-        private readonly PritenoSettings _settings;
         private readonly IPritenoService _pritenoService;
         private readonly Action _forceRedraw;
         private readonly string _documentName;
@@ -63,7 +62,8 @@ namespace BrideDor.ViewModels
             IOverlaidWindow window, bool canScrollIntoView, string documentName, string appName, bool adjustTagPositions,
             Func<AnalysisViewModelBase, IUserInteractions> userInteractionsFactory)
         {
-            _settings = settings ?? throw new ArgumentNullException(nameof(settings));
+            if (settings == null)
+                throw new ArgumentNullException(nameof(settings));
             _pritenoService = pritenoService;
             _forceRedraw = forceRedraw;
             _documentName = documentName;
@@ -94,7 +94,8 @@ namespace BrideDor.ViewModels
 
         public IOverlaidWindow Window { get; }
 
-        public bool AllowRephraseAndSparks => _settings.SparksOn && !IsEmail;
+        /// <summary>Rephrase and Spark are allowed in every editor, messages included: each has its own switch in the settings.</summary>
+        public bool AllowRephraseAndSparks => true;
 
         public HighlightTagCache TagCache { get; }
 
