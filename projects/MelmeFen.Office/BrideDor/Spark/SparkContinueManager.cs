@@ -1,19 +1,22 @@
 using System;
 using System.Windows;
+using BrideDor.Views.PopupWindow;
 using ManagedOffice;
 using MelmeFen;
+using MelmeFen.Utils;
 
 namespace BrideDor.Spark
 {
     /// <summary>
     /// Spark in a Word document (Word's windows and Outlook's Word editor): the button shows when, in the active window, the caret
-    /// rests with nothing selected at the end of a paragraph; Spark continues that paragraph's text before the caret.
+    /// rests with nothing selected at the end of a paragraph, and its click (OnHotKey) continues that paragraph's text before the caret.
     /// </summary>
     public class SparkContinueManager : SparkContinueManagerBase
     {
         private readonly ManagedDocument _doc;
         private readonly Func<ManagedSelection> _getSelection;
         private readonly Func<bool> _isWindowActive;
+        private RephraseToolbarWindow _button;
 
         public SparkContinueManager(ManagedDocument doc, IAnalysisContext analysisContext, Window highlightWindow,
             Func<ManagedSelection> getSelection, Func<bool> isWindowActive)
@@ -41,9 +44,27 @@ namespace BrideDor.Spark
             return GetTextBeforeCaret(atParagraphEndOnly: false);
         }
 
-        // No Spark button is drawn over Word: the add-ins have none.
+        protected override void DisposeCore()
+        {
+            base.DisposeCore();
+            UpdateButtonVisibility();
+        }
+
+        // The Spark button at the caret while it shows (a one-button toolbar, as rephrase's), on the UI thread; its click continues the text.
         protected override void UpdateButtonVisibility()
         {
+            TaskRunner.Instance.BeginInvoke(() =>
+            {
+                _button?.Close();
+                _button = null;
+                if (!IsButtonVisible)
+                    return;
+
+                var caret = AnalysisContext.Window.GetCaretPosition();
+                _button = new RephraseToolbarWindow(new System.Drawing.Point(caret.Right, caret.Bottom), "Spark");
+                _button.RephraseClicked += (s, e) => OnHotKey();
+                _button.Show();
+            });
         }
 
         // The caret's paragraph's text before the caret; null when text is selected or (atParagraphEndOnly) the caret is not

@@ -5,10 +5,13 @@ using PRITENO.UI;
 
 namespace BrideDor.Views.PopupWindow
 {
-    /// <summary>The rephrase toolbar: one Rephrase button by the selection, which asks for the rephrase popup. Clicks leave the editor active.</summary>
+    /// <summary>
+    /// The rephrase toolbar: one Rephrase button by the selection, which asks for the rephrase popup (the Office Spark button, by the
+    /// caret, is one too, with its own label). Clicks leave the editor active.
+    /// </summary>
     public class RephraseToolbarWindow : PwaWindow
     {
-        public RephraseToolbarWindow(System.Drawing.Point point)
+        public RephraseToolbarWindow(System.Drawing.Point point, string label = "Rephrase")
         {
             WindowStyle = WindowStyle.None;
             ResizeMode = ResizeMode.NoResize;
@@ -17,7 +20,7 @@ namespace BrideDor.Views.PopupWindow
             ShowActivated = false;
             Topmost = true;
             WindowStartupLocation = WindowStartupLocation.Manual;
-            var button = new PwaButton { Content = "Rephrase", Padding = new Thickness(8, 2, 8, 2) };
+            var button = new PwaButton { Content = label, Padding = new Thickness(8, 2, 8, 2) };
             button.Click += (s, e) => RephraseClicked?.Invoke(this, EventArgs.Empty);
             Content = button;
             SharedHelpers.DisableActivationOnClick(this);
