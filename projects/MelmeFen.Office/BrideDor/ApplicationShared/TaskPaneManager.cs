@@ -15,9 +15,9 @@ namespace BrideDor.ApplicationShared
 {
     /// <summary>
     /// The add-in's task panes, one for each document window, over the window's <see cref="AnalysisViewModel"/>: a
-    /// <see cref="RealtimeSidebar"/> (the realtime check's or a report's tags), or, while the feedback history is open, the
-    /// <see cref="ReportsArchiveView"/> or the docked report's <see cref="DockedReportView"/>. It keeps the panes' width in the
-    /// user's settings and tells when a pane is shown or hidden.
+    /// <see cref="RealtimeSidebar"/> (the realtime check's or a report's tags, the one at the caret selected), or, while the
+    /// feedback history is open, the <see cref="ReportsArchiveView"/> or the docked report's <see cref="DockedReportView"/>. It
+    /// keeps the panes' width in the user's settings and tells when a pane is shown or hidden.
     /// </summary>
     public class TaskPaneManager : IDisposable
     {
@@ -59,6 +59,8 @@ namespace BrideDor.ApplicationShared
             {
                 if (e.PropertyName == nameof(vm.IsFeedbackHistoryOpen) || e.PropertyName == nameof(vm.DockedReport))
                     content.Dispatcher.BeginInvoke(new Action(content.Update));
+                if (e.PropertyName == nameof(vm.CurrentTag))
+                    content.Dispatcher.BeginInvoke(new Action(() => content.Sidebar.ScrollIntoView(vm.CurrentTag)));
             };
             pane.VisibleChanged += OnVisibleChanged;
             _panes.Add(taskPane);

@@ -9,6 +9,7 @@ using BrideDor.StoryEdit;
 using BrideDor.ViewModels.Realtime;
 using CalnoVex;
 using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
@@ -77,6 +78,12 @@ namespace BrideDor.ViewModels
             TagCache.TagAdded += (s, tag) => tag.ParentViewModel = this;
             TagCache.StatsChanged += (s, e) => { if (PritenoConfig.IsOutlook) _ = GoalsVM.ToneGoal.UpdateAsync(TagCache.GetTextStats()); };
             RealtimeVM = new RealtimeViewModel(TagCache);
+            StartRealtimeCommand = new RelayCommand(() => RequestStartRealtime?.Invoke(this, EventArgs.Empty), () => RequestStartRealtime != null && _checker == null);
+            ClearAllHighlightsCommand = new RelayCommand(() => RequestClearAllHighlights?.Invoke(this, EventArgs.Empty), () => RequestClearAllHighlights != null);
+            RefreshReportCommand = new RelayCommand(() => RequestRefreshReport?.Invoke(this, EventArgs.Empty),
+                () => RequestRefreshReport != null && _checker == null && !string.IsNullOrEmpty(SidebarVM.ReportTitle));
+            ViewReportCommand = new RelayCommand<string>(report => RequestViewReport?.Invoke(this, new RequestViewReportEventArgs(report)),
+                report => !string.IsNullOrEmpty(report) && Interactions.AllowViewReportForGoal);
         }
 
         /// <summary>The editor program's name, or null when it is not known.</summary>
@@ -127,6 +134,19 @@ namespace BrideDor.ViewModels
         public event EventHandler<ReportHistoryItemInfo> OpenReportHistoryItemRequested;
 
         public event EventHandler RunCritiqueRequested;
+
+        /// <summary>
+        /// The sidebar's requests to the editor's host, each offered where the host handles it: start realtime while it is off,
+        /// clear the highlights, run the listed report again, and run a suggestion's report (its name the parameter; where the
+        /// interactions allow it).
+        /// </summary>
+        public RelayCommand StartRealtimeCommand { get; }
+
+        public RelayCommand ClearAllHighlightsCommand { get; }
+
+        public RelayCommand RefreshReportCommand { get; }
+
+        public RelayCommand<string> ViewReportCommand { get; }
 
         public WritingStyleShared WritingStyle
         {

@@ -8,7 +8,8 @@ namespace BrideDor.Views.Real_time
 {
     /// <summary>
     /// The realtime panel's list of suggestions: the tags of the DataContext's (an <see cref="AnalysisViewModelBase"/>) tag cache
-    /// in document order, renewed when its statistics change.
+    /// in document order, renewed when its statistics change; above it the view model's requests to its host (start realtime,
+    /// clear the highlights, refresh the report, view the selected suggestion's report), each shown while it can run.
     /// </summary>
     public partial class RealtimeSidebar
     {
@@ -20,16 +21,29 @@ namespace BrideDor.Views.Real_time
             DataContextChanged += OnDataContextChanged;
         }
 
-        public void ScrollIntoView(DocTagViewModel tag) => List.ScrollIntoView(tag);
+        /// <summary>Selects <paramref name="tag"/> (the suggestion at the caret) and scrolls the list to it.</summary>
+        public void ScrollIntoView(DocTagViewModel tag)
+        {
+            List.SelectedItem = tag;
+            List.ScrollIntoView(tag);
+        }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (_viewModel != null)
+            {
                 _viewModel.TagCache.StatsChanged -= TagCache_StatsChanged;
+                _viewModel.PropertyChanged -= UpdateRequests;
+                _viewModel.SidebarVM.PropertyChanged -= UpdateRequests;
+            }
 
             _viewModel = e.NewValue as AnalysisViewModelBase;
             if (_viewModel != null)
+            {
                 _viewModel.TagCache.StatsChanged += TagCache_StatsChanged;
+                _viewModel.PropertyChanged += UpdateRequests;
+                _viewModel.SidebarVM.PropertyChanged += UpdateRequests;
+            }
 
             List.ItemsSource = _viewModel?.TagCache.GetCurrentRanges();
         }
@@ -37,6 +51,18 @@ namespace BrideDor.Views.Real_time
         private void TagCache_StatsChanged(object sender, StatsChangedEventArgs e)
         {
             Dispatcher.BeginInvoke(new Action(() => List.ItemsSource = _viewModel?.TagCache.GetCurrentRanges()));
+        }
+
+        // Realtime started or stopped, a report came or another suggestion was selected: the requests' buttons ask their commands
+        // again, on the UI thread (realtime stops on the editor's text thread).
+        private void UpdateRequests(object sender, EventArgs e)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                _viewModel?.StartRealtimeCommand.RaiseCanExecuteChanged();
+                _viewModel?.RefreshReportCommand.RaiseCanExecuteChanged();
+                _viewModel?.ViewReportCommand.RaiseCanExecuteChanged();
+            }));
         }
     }
 }
