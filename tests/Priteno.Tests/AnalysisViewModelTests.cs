@@ -127,7 +127,7 @@ namespace Priteno.Tests
             Assert.Equal(AnalysisResult.NoAccessToken, await vm.Analyze(null, new FakeSelection("text"), CancellationToken.None, new List<string> { "grammar" }, false, false));
         }
 
-        private sealed class FakeWrapper : IEditorWrapper
+        internal sealed class FakeWrapper : IEditorWrapper
         {
             private readonly FakeBlock[] _blocks;
 
@@ -162,7 +162,7 @@ namespace Priteno.Tests
         }
 
         /// <summary>A document whose whole text is the selection; it records the range the tag cache asks of its text's map.</summary>
-        private sealed class FakeSelection : ISelectionWrapper, ITextPositionMap
+        internal sealed class FakeSelection : ISelectionWrapper, ITextPositionMap
         {
             public FakeSelection(string text) => Text = text;
             public (ISelectionWrapper, int, int, string) RangeAsked { get; private set; }
