@@ -123,7 +123,7 @@ namespace Priteno.Tests
         }
 
         /// <summary>A document whose whole text is the selection; it records the range the tag cache asks of its text's map.</summary>
-        private sealed class FakeSelection : ISelectionWrapper, ITextPositionMap
+        internal sealed class FakeSelection : ISelectionWrapper, ITextPositionMap
         {
             public FakeSelection(string text) => Text = text;
             public (ISelectionWrapper, int, int, string) RangeAsked { get; private set; }

@@ -9,6 +9,7 @@ using BrideDor.StoryEdit;
 using BrideDor.ViewModels.Realtime;
 using CalnoVex;
 using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
@@ -47,7 +48,6 @@ namespace BrideDor.ViewModels
     /// </summary>
     public abstract class AnalysisViewModelBase : ViewModelBase, IAnalysisContext, IDocumentSettings, IDocTagParent, IDisposable
     {
-        private readonly PritenoSettings _settings;
         private readonly IPritenoService _pritenoService;
         private readonly Action _forceRedraw;
         private readonly string _documentName;
@@ -62,7 +62,8 @@ namespace BrideDor.ViewModels
             IOverlaidWindow window, bool canScrollIntoView, string documentName, string appName, bool adjustTagPositions,
             Func<AnalysisViewModelBase, IUserInteractions> userInteractionsFactory)
         {
-            _settings = settings ?? throw new ArgumentNullException(nameof(settings));
+            if (settings == null)
+                throw new ArgumentNullException(nameof(settings));
             _pritenoService = pritenoService;
             _forceRedraw = forceRedraw;
             _documentName = documentName;
@@ -76,6 +77,12 @@ namespace BrideDor.ViewModels
             TagCache.TagAdded += (s, tag) => tag.ParentViewModel = this;
             TagCache.StatsChanged += (s, e) => { if (PritenoConfig.IsOutlook) _ = GoalsVM.ToneGoal.UpdateAsync(TagCache.GetTextStats()); };
             RealtimeVM = new RealtimeViewModel(TagCache);
+            StartRealtimeCommand = new RelayCommand(() => RequestStartRealtime?.Invoke(this, EventArgs.Empty), () => RequestStartRealtime != null && _checker == null);
+            ClearAllHighlightsCommand = new RelayCommand(() => RequestClearAllHighlights?.Invoke(this, EventArgs.Empty), () => RequestClearAllHighlights != null);
+            RefreshReportCommand = new RelayCommand(() => RequestRefreshReport?.Invoke(this, EventArgs.Empty),
+                () => RequestRefreshReport != null && _checker == null && !string.IsNullOrEmpty(SidebarVM.ReportTitle));
+            ViewReportCommand = new RelayCommand<string>(report => RequestViewReport?.Invoke(this, new RequestViewReportEventArgs(report)),
+                report => !string.IsNullOrEmpty(report) && Interactions.AllowViewReportForGoal);
         }
 
         /// <summary>The editor program's name, or null when it is not known.</summary>
@@ -93,7 +100,8 @@ namespace BrideDor.ViewModels
 
         public IOverlaidWindow Window { get; }
 
-        public bool AllowRephraseAndSparks => _settings.SparksOn && !IsEmail;
+        /// <summary>Rephrase and Spark are allowed in every editor, messages included: each has its own switch in the settings.</summary>
+        public bool AllowRephraseAndSparks => true;
 
         public HighlightTagCache TagCache { get; }
 
@@ -125,6 +133,19 @@ namespace BrideDor.ViewModels
         public event EventHandler<ReportHistoryItemInfo> OpenReportHistoryItemRequested;
 
         public event EventHandler RunCritiqueRequested;
+
+        /// <summary>
+        /// The sidebar's requests to the editor's host, each offered where the host handles it: start realtime while it is off,
+        /// clear the highlights, run the listed report again, and run a suggestion's report (its name the parameter; where the
+        /// interactions allow it).
+        /// </summary>
+        public RelayCommand StartRealtimeCommand { get; }
+
+        public RelayCommand ClearAllHighlightsCommand { get; }
+
+        public RelayCommand RefreshReportCommand { get; }
+
+        public RelayCommand<string> ViewReportCommand { get; }
 
         public WritingStyleShared WritingStyle
         {
@@ -285,7 +306,6 @@ namespace BrideDor.ViewModels
                 catch (ApiException e) when (e.ErrorCode == 401)
                 {
                     AuthenticationService.Current.Session.IsInvalid = true;
-                    Messenger.Default.Send(new LoginRequestedMessage());
                     return AnalysisResult.Login;
                 }
                 catch (Exception e) when (!(e is OperationCanceledException))
