@@ -25,6 +25,7 @@ namespace UIAutomationClient
         public const int UIA_IsValuePatternAvailablePropertyId = 30043;
         public const int UIA_ValueIsReadOnlyPropertyId = 30046;
         public const int UIA_RangeValueValuePropertyId = 30047;
+        public const int UIA_ScrollVerticalScrollPercentPropertyId = 30055;
         public const int UIA_IsLegacyIAccessiblePatternAvailablePropertyId = 30090;
         public const int UIA_ProviderDescriptionPropertyId = 30107;
     }
