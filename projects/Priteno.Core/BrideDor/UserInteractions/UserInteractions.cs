@@ -29,6 +29,7 @@ namespace BrideDor.UserInteractions
     {
         private readonly IOverlaidWindow _window;
         private bool _popupIsVisible;
+        private volatile bool _popupWindowIsVisible;
         private IOfficeRange _rephraseTarget;
         private CancellationTokenSource _rephrasePopupCts;
 
@@ -78,7 +79,11 @@ namespace BrideDor.UserInteractions
 
         public void ShowSuggestionsPopup(DocTagViewModel docTagViewModel, Point point = default)
         {
-            PopupWindow ??= new SuggestionsPopupWindow();
+            if (PopupWindow == null)
+            {
+                PopupWindow = new SuggestionsPopupWindow();
+                PopupWindow.IsVisibleChanged += OnPopupWindowIsVisibleChanged;
+            }
             _popupIsVisible = true;
             ShowSuggestionsPopupCore(docTagViewModel, ToScreen(point), _window, PopupWindow);
         }
@@ -167,6 +172,16 @@ namespace BrideDor.UserInteractions
             }
             PInvoke.ClientToScreen(hwnd, ref point);
             return point;
+        }
+
+        /// <summary>
+        /// The popup showed or hid itself (a click on it, losing the focus): <see cref="PopupIsVisible"/> follows it on the editor's
+        /// text thread, after the work that a click on the popup queued there (which still sees the popup open).
+        /// </summary>
+        private void OnPopupWindowIsVisibleChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
+        {
+            _popupWindowIsVisible = (bool)e.NewValue;
+            _window.TextTaskRunner.BeginInvoke(() => _popupIsVisible = _popupWindowIsVisible);
         }
 
         private bool ShowDialog(ContentDialog dialog)

@@ -12,5 +12,7 @@ namespace BrideDor.Views.PopupWindow
         void Hide();
 
         bool IsMouseOver { get; }
+
+        event DependencyPropertyChangedEventHandler IsVisibleChanged;
     }
 }

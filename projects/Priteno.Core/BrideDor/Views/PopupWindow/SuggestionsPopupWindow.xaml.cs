@@ -18,7 +18,8 @@ namespace BrideDor.Views.PopupWindow
         public SuggestionsPopupWindow()
         {
             InitializeComponent();
-            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((s, e) => Hide()));
+            // Hidden once the button's command has run (it queues its work on the editor's text thread, where the popup is still open).
+            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((s, e) => Dispatcher.BeginInvoke(new System.Action(Hide))));
             Deactivated += (s, e) => Hide();
             SharedHelpers.DisableActivationOnClick(this);
         }
