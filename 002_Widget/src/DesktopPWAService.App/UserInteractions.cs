@@ -60,7 +60,16 @@ namespace ZallaFen
         {
             try
             {
-                // The point is on the screen, in device pixels: the popup places itself in its own units.
+                var textEditor = (IAutomationTextEditor)window.TextEditor;
+
+                // If editor can handle high DPI natively, for example, Word always return the font size by point,
+                // then the overlay position needs to be zoomed to meet the document view
+                if (textEditor.EditorInfo.Type == EditorType.Word && !textEditor.UsingSystemDpi)
+                {
+                    var dpi = window.GetScale().X;
+                    point = new Point((int)(point.X / dpi), (int)(point.Y / dpi));
+                }
+
                 popup.ShowPopup(docTagViewModel, point);
             }
             catch (System.Exception ex)
