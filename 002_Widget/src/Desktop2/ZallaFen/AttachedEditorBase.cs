@@ -373,13 +373,18 @@ namespace ZallaFen
             _rephraseManager?.CloseRephraseToolbarOnScroll();
         }
 
-        /// <summary>The editor's selection moved: a rephrasable selection gets the rephrase toolbar once it rests.</summary>
+        /// <summary>
+        /// The editor's selection moved: a rephrasable selection gets the rephrase toolbar once it rests, and the realtime panel
+        /// scrolls to the edit the selection is on.
+        /// </summary>
         protected void OnSelectionChanged()
         {
             TextTaskRunner.BeginInvoke(() =>
             {
-                if (!IgnoreEvents)
-                    _rephraseManager?.HandleSelectionChange(IsSelectionRephrasable ? GetSelection() : null);
+                if (IgnoreEvents)
+                    return;
+                _rephraseManager?.HandleSelectionChange(IsSelectionRephrasable ? GetSelection() : null);
+                _vm?.RaiseSelectionChanged();
             });
         }
 

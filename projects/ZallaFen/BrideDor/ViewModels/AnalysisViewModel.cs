@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using MelmeFen.ViewModels.Tags;
 
 namespace BrideDor.ViewModels
@@ -9,10 +10,20 @@ namespace BrideDor.ViewModels
     /// </summary>
     public partial class AnalysisViewModel
     {
-#pragma warning disable CS0067 // nothing in the desktop app tracks the editor's selection onto an edit yet
         /// <summary>The edit the user's selection is on (the realtime panel scrolls it into view).</summary>
         public event EventHandler<DocTagViewModel> OnSelectionChanged;
-#pragma warning restore CS0067
+
+        /// <summary>
+        /// The editor's selection moved (on its text thread): raises <see cref="OnSelectionChanged"/> with the edit whose range holds
+        /// the selection, if one does.
+        /// </summary>
+        public void RaiseSelectionChanged()
+        {
+            var handler = OnSelectionChanged;
+            var tag = handler == null ? null : TagCache.GetCurrentRanges().FirstOrDefault(t => t.Range?.HasSelection() == true);
+            if (tag != null)
+                handler(this, tag);
+        }
 
         /// <summary>Takes the marks off the ranges of the current tags.</summary>
         public void UnMarkCurrentTags()
