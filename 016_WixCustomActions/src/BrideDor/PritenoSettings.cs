@@ -51,9 +51,22 @@ namespace BrideDor
         [DefaultValue(true)]
         public bool RephraseOn { get; set; } = true;
 
+        private bool _sparksOn = true;
+
         [DefaultValue(true)]
         [JsonProperty("SparkContinueOn")]
-        public bool SparksOn { get; set; } = true;
+        public bool SparksOn
+        {
+            get => _sparksOn;
+            set
+            {
+                if (_sparksOn != value)
+                {
+                    _sparksOn = value;
+                    RaisePropertyChanged(nameof(SparksOn));
+                }
+            }
+        }
         
         [DefaultValue(true)]
         public bool ShowReportsPanelMessage { get; set; } = true;
