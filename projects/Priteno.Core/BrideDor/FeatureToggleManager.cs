@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using BrideDor.Messages;
 using BrideDor.PritenoService;
 using GalaSoft.MvvmLight.Messaging;
@@ -12,7 +13,8 @@ namespace BrideDor
     /// The feature toggles of the signed-in user: the features the server lists in the user's details
     /// (<see cref="AppUserDetails.Features"/>), overridden by <see cref="PritenoSettings.FeatureOverrides"/>.
     /// After <see cref="Start"/> the toggles are loaded again whenever the details change, and a
-    /// <see cref="FeatureStateChangedMessage"/> is sent for each toggle that was switched.
+    /// <see cref="FeatureStateChangedMessage"/> is sent for each toggle that was switched, on the thread that called
+    /// <see cref="Start"/> (the app's UI thread: the recipients set WPF properties).
     /// </summary>
     public class FeatureToggleManager
     {
@@ -23,6 +25,7 @@ namespace BrideDor
         private readonly PritenoSettings _settings;
         private volatile Dictionary<string, bool> _features = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
         private bool _started;
+        private SynchronizationContext _context;
 
         public FeatureToggleManager(AuthenticationService authService, PritenoSettings settings)
         {
@@ -41,6 +44,7 @@ namespace BrideDor
             }
 
             _started = true;
+            _context = SynchronizationContext.Current;
             _authService.User.DetailsChanged += (s, e) => Load();
             Load();
         }
@@ -70,7 +74,15 @@ namespace BrideDor
             {
                 if (IsEnabled(null, old, name) != IsEnabled(null, features, name))
                 {
-                    Messenger.Default.Send(new FeatureStateChangedMessage(name));
+                    var message = new FeatureStateChangedMessage(name);
+                    if (_context == null)
+                    {
+                        Messenger.Default.Send(message);
+                    }
+                    else
+                    {
+                        _context.Post(_ => Messenger.Default.Send(message), null);
+                    }
                 }
             }
         }
