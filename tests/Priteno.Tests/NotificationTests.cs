@@ -37,21 +37,27 @@ namespace Priteno.Tests
             }
         }
 
+        // A message the widget declines (the user is typing, no app window is active) comes back at the next check; once the
+        // widget has shown it (TryShowMessageAsync marks it), it does not.
         [Fact]
-        public async Task InAppManagerShowsAMessageOnce()
+        public async Task InAppManagerRaisesAMessageUntilItIsShown()
         {
             const string message = "{\"Id\": \"m1\", \"Title\": \"New\", \"Content\": \"Try the critique\"}";
-            using (var server = new LocalApiServer((200, message), (200, message), (200, "{\"Id\": \"m2\"}")))
+            using (var server = new LocalApiServer((200, message), (200, message), (200, message), (200, "{\"Id\": \"m2\"}")))
             {
                 var manager = new InAppManager(() => new PritenoApiFactory(server.BaseUrl).InAppApi());
-                var shown = new List<string>();
-                manager.RequestShowMessage += (s, e) => shown.Add(e.Message.Id + " " + e.Message.Title);
+                var raised = new List<string>();
+                manager.RequestShowMessage += (s, e) =>
+                {
+                    raised.Add(e.Message.Id + " " + e.Message.Title);
+                    if (raised.Count > 1)
+                        manager.MarkShown(e.Message);
+                };
 
-                await manager.CheckAsync();
-                await manager.CheckAsync();
-                await manager.CheckAsync();
+                for (int i = 0; i < 4; i++)
+                    await manager.CheckAsync();
 
-                Assert.Equal(new[] { "m1 New", "m2 " }, shown);
+                Assert.Equal(new[] { "m1 New", "m1 New", "m2 " }, raised);
             }
         }
     }

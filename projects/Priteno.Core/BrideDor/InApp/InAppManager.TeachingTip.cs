@@ -42,6 +42,7 @@ namespace BrideDor.InApp
             // The token may be cancelled on any thread: the tip is closed on the context that shows it.
             using (cancellationToken.Register(() => tip.IsOpen = false, true))
             {
+                MarkShown(message);
                 tip.IsOpen = true;
                 return await closed.Task;
             }

@@ -11,14 +11,14 @@ namespace BrideDor.InApp
 {
     /// <summary>
     /// The in-app messages of the TelroRia server: after <see cref="Initialize"/> it asks the server for the signed-in
-    /// user's next message now and then, and raises <see cref="RequestShowMessage"/> once for each message, on the thread
-    /// that called <see cref="Initialize"/> (its handlers show WPF windows).
+    /// user's next message now and then, and raises <see cref="RequestShowMessage"/> for each message until one is shown
+    /// (<see cref="TryShowMessageAsync"/>), on the thread that called <see cref="Initialize"/> (its handlers show WPF windows).
     /// </summary>
     public partial class InAppManager
     {
         private static readonly TimeSpan CheckInterval = TimeSpan.FromMinutes(30);
         private readonly Func<InAppApi> _api;
-        private readonly HashSet<string> _requested = new HashSet<string>();
+        private readonly HashSet<string> _shown = new HashSet<string>();
         private string _packageName;
         private Timer _timer;
         private SynchronizationContext _context;
@@ -30,7 +30,7 @@ namespace BrideDor.InApp
 
         public static InAppManager Current { get; } = new InAppManager(() => PwaApiFactory.InAppApi());
 
-        /// <summary>Raised, once per message, when a message should be shown.</summary>
+        /// <summary>Raised when a message should be shown, until it is.</summary>
         public event EventHandler<RequestShowMessageEventArgs> RequestShowMessage;
 
         /// <summary>Starts asking for the messages of the given package (e.g. "EverywhereWindows").</summary>
@@ -58,9 +58,9 @@ namespace BrideDor.InApp
                     return;
                 }
 
-                lock (_requested)
+                lock (_shown)
                 {
-                    if (!_requested.Add(message.Id))
+                    if (_shown.Contains(message.Id))
                     {
                         return;
                     }
@@ -79,6 +79,15 @@ namespace BrideDor.InApp
             catch (Exception e)
             {
                 _ = GlobalExceptionHandler.LogError(e);
+            }
+        }
+
+        /// <summary>Remembers that the message was shown: it is not raised again.</summary>
+        internal void MarkShown(InAppMessageInfo message)
+        {
+            lock (_shown)
+            {
+                _shown.Add(message.Id);
             }
         }
     }
