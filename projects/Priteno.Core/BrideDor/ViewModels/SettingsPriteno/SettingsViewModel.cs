@@ -15,7 +15,6 @@ namespace BrideDor.ViewModels.SettingsPriteno
         private readonly PritenoService.PritenoService _pritenoService;
 
         private WritingStyleShared _writingStyle;
-        private bool _showCorrectionPopup;
         private bool _rephraseOn;
         private bool _sparksOn;
 
@@ -32,12 +31,6 @@ namespace BrideDor.ViewModels.SettingsPriteno
         {
             get => _writingStyle;
             set => Set(ref _writingStyle, value);
-        }
-
-        public bool ShowCorrectionPopup
-        {
-            get => _showCorrectionPopup;
-            set => Set(ref _showCorrectionPopup, value);
         }
 
         public bool RephraseOn
@@ -62,7 +55,6 @@ namespace BrideDor.ViewModels.SettingsPriteno
         protected virtual void LoadCurrentSettings()
         {
             WritingStyle = _settings.WritingStyle;
-            ShowCorrectionPopup = _settings.ShowCorrectionPopup;
             RephraseOn = _settings.RephraseOn;
             SparksOn = _settings.SparksOn;
         }
@@ -75,7 +67,6 @@ namespace BrideDor.ViewModels.SettingsPriteno
         protected void SavePritenoSettings()
         {
             _settings.WritingStyle = WritingStyle;
-            _settings.ShowCorrectionPopup = ShowCorrectionPopup;
             _settings.RephraseOn = RephraseOn;
             _settings.SparksOn = SparksOn;
             _settings.Save();
