@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using BrideDor;
 using BrideDor.Messages;
 using BrideDor.PritenoService;
@@ -89,6 +90,8 @@ namespace Priteno.Tests
                 service.SignIn(1, "s", new AppUserDetails(Features: new List<string> { "CritiqueAI" }));
                 Assert.False(toggles.IsFeatureEnabled("CritiqueAI"));
 
+                // Started where no synchronization context runs: the messages are sent at once.
+                SynchronizationContext.SetSynchronizationContext(null);
                 toggles.Start();
 
                 Assert.True(toggles.IsFeatureEnabled("CritiqueAI"));

@@ -92,13 +92,13 @@ namespace Priteno.Tests
             }
         }
 
-        private static IExtendedDocTag Tag(string text, int start, int end, string category) =>
+        internal static IExtendedDocTag Tag(string text, int start, int end, string category) =>
             new ExtendedDocTag(text, start, end, "grammar", null, category, null, null, new List<string>(), "1", Guid.NewGuid().ToString(),
                 false, null, null, null, null, null, null, false, null, PremiumDocTagState.NoPremium, null, false);
 
         // DocTagViewModel's constructor raises PropertyChanged through TaskRunner, which Mono cannot load (it names WindowsBase's
         // DispatcherPriorityAwaitable): the tag is made without it, with only its tag.
-        private static DocTagViewModel TagViewModel(IExtendedDocTag tag)
+        internal static DocTagViewModel TagViewModel(IExtendedDocTag tag)
         {
             var viewModel = (DocTagViewModel)FormatterServices.GetUninitializedObject(typeof(DocTagViewModel));
             viewModel.Tag = tag;

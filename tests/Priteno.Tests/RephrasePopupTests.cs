@@ -113,7 +113,7 @@ namespace Priteno.Tests
             public void TypeText(string text, bool moveCaretToStart, bool prependSpace) => Typed = (prependSpace ? " " : "") + text;
         }
 
-        private sealed class FakeOfficeRange : IOfficeRange
+        internal sealed class FakeOfficeRange : IOfficeRange
         {
             public string Text { get; private set; } = "This read bad.";
             public event EventHandler SetUnMarked { add { } remove { } }
@@ -160,7 +160,8 @@ namespace Priteno.Tests
             public void MarkStrong() { }
             public void MarkNotStrong() { }
             public void NotifyClicked(object sender, Point point, IOverlaidWindow window) { }
-            public bool HasSelection() => false;
+            public bool Selected { get; set; }
+            public bool HasSelection() => Selected;
             public void Dispose() { }
         }
     }

@@ -20,7 +20,7 @@ namespace Priteno.Tests
         private readonly string Folder = TestDataFolder.Path;
 
         /// <summary>A thread that runs what is posted to its synchronization context, as a UI thread's dispatcher does.</summary>
-        private sealed class LoopThread : SynchronizationContext, IDisposable
+        internal sealed class LoopThread : SynchronizationContext, IDisposable
         {
             private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
             private readonly Thread _thread;
