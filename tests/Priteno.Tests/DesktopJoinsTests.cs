@@ -106,6 +106,7 @@ namespace Priteno.Tests
             Messenger.Default.Register<FeatureStateChangedMessage>(recipient, m => sentOn.TrySetResult(Thread.CurrentThread.ManagedThreadId));
             try
             {
+                service.SignIn(1, "s", new AppUserDetails(Features: new List<string>()));
                 using (var ui = new UiThreadEventsTests.LoopThread())
                 {
                     await ui.RunAsync(toggles.Start);
