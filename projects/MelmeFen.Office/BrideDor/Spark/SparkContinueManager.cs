@@ -3,6 +3,7 @@ using System.Windows;
 using BrideDor.Views.PopupWindow;
 using ManagedOffice;
 using MelmeFen;
+using MelmeFen.UserInteractions;
 using MelmeFen.Utils;
 
 namespace BrideDor.Spark
@@ -25,6 +26,7 @@ namespace BrideDor.Spark
             _doc = doc ?? throw new ArgumentNullException(nameof(doc));
             _getSelection = getSelection ?? throw new ArgumentNullException(nameof(getSelection));
             _isWindowActive = isWindowActive ?? throw new ArgumentNullException(nameof(isWindowActive));
+            analysisContext.Interactions.HidingPopup += OnHidingPopup;
         }
 
         /// <summary>Word's selection moved: the button hides until the selection rests again.</summary>
@@ -46,8 +48,16 @@ namespace BrideDor.Spark
 
         protected override void DisposeCore()
         {
+            AnalysisContext.Interactions.HidingPopup -= OnHidingPopup;
             base.DisposeCore();
             UpdateButtonVisibility();
+        }
+
+        // Scrolling Word's text hides the popups (HidePopup with Scroll): the button goes with them, as the rephrase toolbar does.
+        private void OnHidingPopup(object sender, HidePopupEventArgs e)
+        {
+            if (e.Reason == HidePopupReason.Scroll)
+                SetButtonVisibility(false);
         }
 
         // The Spark button at the caret while it shows (a one-button toolbar, as rephrase's), on the UI thread; its click continues the text.
