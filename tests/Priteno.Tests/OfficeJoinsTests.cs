@@ -82,7 +82,7 @@ namespace Priteno.Tests
         }
 
         [Fact]
-        public void RephraseAndSparkAreAllowedInAnOutlookMessageWithSparksOff()
+        public void RephraseIsAllowedInAnOutlookMessageWithSparksOff()
         {
             var settings = PritenoSettings.Instance;
             var before = (settings.RephraseOn, settings.SparksOn);
@@ -93,7 +93,6 @@ namespace Priteno.Tests
                 var vm = new AnalysisViewModel(settings, new PritenoService(), null, window, false, isOutlook: true, "message", "Microsoft Outlook");
 
                 Assert.True(new RephraseManager(window, vm, null).IsEnabled);
-                Assert.True(vm.AllowRephraseAndSparks);
             }
             finally
             {

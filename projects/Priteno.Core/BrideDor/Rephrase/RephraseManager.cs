@@ -60,8 +60,8 @@ namespace BrideDor.Rephrase
                 WatchOverlay(overlay);
         }
 
-        /// <summary>Rephrase is on in the settings and allowed in this editor.</summary>
-        public bool IsEnabled => !_isDisposed && PritenoSettings.Instance.RephraseOn && _vm.AllowRephraseAndSparks;
+        /// <summary>Rephrase is on in the settings.</summary>
+        public bool IsEnabled => !_isDisposed && PritenoSettings.Instance.RephraseOn;
 
         /// <summary>Opens the rephrase popup on <paramref name="selection"/>; the popup owns the range from here on.</summary>
         public async Task ShowRephrasePopupAsync(IRange selection, CancellationToken cancellationToken = default)

@@ -66,7 +66,7 @@ namespace BrideDor.Spark
 
         protected bool ShouldNotShowButton()
         {
-            return _isDisposed || !IsFeatureEnabled || !AnalysisContext.AllowRephraseAndSparks || AnalysisContext.Interactions.PopupIsVisible();
+            return _isDisposed || !IsFeatureEnabled || AnalysisContext.Interactions.PopupIsVisible();
         }
 
         protected static bool ShouldShowButtonForText(string text)
