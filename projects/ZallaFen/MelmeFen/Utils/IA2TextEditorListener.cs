@@ -3,6 +3,7 @@ namespace MelmeFen.Utils
     using System;
     using System.Drawing;
     using System.Linq;
+    using AutomationCommon;
     using MelmeFen.HighlightsOverlay;
     using Windows.Win32;
     using Windows.Win32.Foundation;
@@ -52,6 +53,7 @@ namespace MelmeFen.Utils
         public void Dispose()
         {
             Array.ForEach(_hooks, x => x.Dispose());
+            WinEventHelper.DelayGC(_winEventProc);
             RawInputManager.Current.MouseLeftButtonDown -= OnMouseLeftButtonDown;
             RawInputManager.Current.MouseLeftButtonUp -= OnMouseLeftButtonUp;
         }
