@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using BrideDor.ExtensionMethods;
 using BrideDor.Messages;
 using BrideDor.PritenoService;
 using GalaSoft.MvvmLight.Messaging;
@@ -75,14 +76,7 @@ namespace BrideDor
                 if (IsEnabled(null, old, name) != IsEnabled(null, features, name))
                 {
                     var message = new FeatureStateChangedMessage(name);
-                    if (_context == null)
-                    {
-                        Messenger.Default.Send(message);
-                    }
-                    else
-                    {
-                        _context.Post(_ => Messenger.Default.Send(message), null);
-                    }
+                    _context.PostOrRun(() => Messenger.Default.Send(message));
                 }
             }
         }

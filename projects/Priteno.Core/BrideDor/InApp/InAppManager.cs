@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using BrideDor.ExtensionMethods;
 using BrideDor.PritenoService;
 using CalnoVex;
 using Newtonsoft.Json.Linq;
@@ -67,14 +68,7 @@ namespace BrideDor.InApp
                 }
 
                 var args = new RequestShowMessageEventArgs(message);
-                if (_context == null)
-                {
-                    RequestShowMessage?.Invoke(this, args);
-                }
-                else
-                {
-                    _context.Post(_ => RequestShowMessage?.Invoke(this, args), null);
-                }
+                _context.PostOrRun(() => RequestShowMessage?.Invoke(this, args));
             }
             catch (Exception e)
             {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using BrideDor.ExtensionMethods;
 using BrideDor.PritenoService;
 using CalnoVex;
 using GalaSoft.MvvmLight;
@@ -130,23 +131,11 @@ namespace BrideDor.StoryEdit
                 hasNotification = _readyReports.Count > 0;
             }
 
-            Post(() => HasNotification = hasNotification);
+            // On the thread that turned AutoCheck on, where the handlers are; inline when none did.
+            _context.PostOrRun(() => HasNotification = hasNotification);
             foreach (var _ in newReports)
             {
-                Post(() => ReportReady?.Invoke(this, new HandledEventArgs()));
-            }
-        }
-
-        // On the thread that turned AutoCheck on, where the handlers are; inline when none did.
-        private void Post(Action action)
-        {
-            if (_context == null)
-            {
-                action();
-            }
-            else
-            {
-                _context.Post(_ => action(), null);
+                _context.PostOrRun(() => ReportReady?.Invoke(this, new HandledEventArgs()));
             }
         }
     }
