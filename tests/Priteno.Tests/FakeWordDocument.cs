@@ -7,14 +7,15 @@ using Microsoft.Office.Interop.Word;
 namespace Priteno.Tests
 {
     /// <summary>
-    /// A made-up Word document, for the tests of the Office text rules: its text (paragraphs end in '\r', as in Word). The Word
-    /// stand-in's Document is a COM interface, so the document and its ranges are transparent proxies that answer the calls the
-    /// code makes by name. Other calls throw.
+    /// A made-up Word document, for the tests of the Office text rules: its text (paragraphs end in '\r', as in Word), which a
+    /// test may change. The Word stand-in's Document is a COM interface, so the document and its ranges are transparent proxies
+    /// that answer the calls the code makes by name: a range's text, ends and document, and as its paragraphs the one paragraph
+    /// its start is in. Other calls throw.
     /// </summary>
     internal class FakeWordDocument : RealProxy, System.Runtime.Remoting.IRemotingTypeInfo
     {
         private readonly FakeWordDocument _doc;
-        private readonly string _text;
+        private string _text;
         private readonly int _start, _end;
 
         public FakeWordDocument(string text) : this(null, 0, text.Length)
@@ -31,6 +32,8 @@ namespace Priteno.Tests
 
         public ManagedDocument Document => new ManagedDocument((Document)GetTransparentProxy());
 
+        public string Text { set => _text = value; }
+
         public string TypeName { get; set; }
 
         public bool CanCastTo(Type fromType, object o) => fromType.Namespace == "Microsoft.Office.Interop.Word";
@@ -44,7 +47,30 @@ namespace Priteno.Tests
             switch (call.MethodName)
             {
                 case "Range":
-                    result = new FakeWordDocument(Doc, (int)call.Args[0], (int)call.Args[1]).GetTransparentProxy();
+                    result = call.Args[0] is int start
+                        ? new FakeWordDocument(Doc, start, (int)call.Args[1]).GetTransparentProxy()
+                        : new FakeWordDocument(Doc, 0, Doc._text.Length).GetTransparentProxy();
+                    break;
+                case "get_Document":
+                    result = Doc.GetTransparentProxy();
+                    break;
+                case "get_Start":
+                    result = _start;
+                    break;
+                case "get_End":
+                    result = _end;
+                    break;
+                case "get_Paragraphs":
+                    var paragraphEnd = Doc._text.IndexOf('\r', _start);
+                    result = new FakeWordDocument(Doc, _start == 0 ? 0 : Doc._text.LastIndexOf('\r', _start - 1) + 1,
+                        paragraphEnd < 0 ? Doc._text.Length : paragraphEnd + 1).GetTransparentProxy();
+                    break;
+                case "get_Count":
+                    result = 1;
+                    break;
+                case "get_First":
+                case "get_Range":
+                    result = GetTransparentProxy();
                     break;
                 case "get_Text":
                     result = Doc._text.Substring(_start, _end - _start);

@@ -9,6 +9,7 @@ using BrideDor.Rephrase;
 using BrideDor.StoryEdit;
 using BrideDor.ViewModels;
 using GalaSoft.MvvmLight.Messaging;
+using MelmeFen.WordHighlights;
 using TelroRia.SDK.Model;
 using Xunit;
 using AnalysisViewModel = office::BrideDor.ViewModels.AnalysisViewModel;
@@ -16,7 +17,10 @@ using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
 
 namespace Priteno.Tests
 {
-    /// <summary>The rules under the Word and Outlook add-ins' joins: sign-in on a 401, report-ready, rephrase in a message, the sidebar's requests.</summary>
+    /// <summary>
+    /// The rules under the Word and Outlook add-ins' joins: sign-in on a 401, report-ready, rephrase in a message, the sidebar's
+    /// requests, the underlines redrawn when the text at the caret changed.
+    /// </summary>
     [Collection(TestDataFolder.SettingsFile)]
     public class OfficeJoinsTests
     {
@@ -127,6 +131,47 @@ namespace Priteno.Tests
                 Assert.True(await vm.StartRealtimeChecking(new FakeWrapper()));
                 Assert.False(vm.StartRealtimeCommand.CanExecute(null) || vm.RefreshReportCommand.CanExecute(null));
                 vm.StopRealtimeChecking();
+            }
+            finally
+            {
+                AuthenticationService.Current.SignOut();
+            }
+        }
+
+        [Fact]
+        public async Task ACaretMoveRedrawsTheUnderlinesWhenTheTextThereChangedWhileRealtimeRuns()
+        {
+            var redraws = 0;
+            var vm = new AnalysisViewModel(new PritenoSettings(), new PritenoService(), () => redraws++, new FakeWindow(), false, false, "doc", "Microsoft Word");
+            var doc = new FakeWordDocument("First line.\rSecond line.\r");
+            void MoveCaretTo(int position) => vm.SetCurrentPosition(new WordRange(doc.Document.Range(position, position), true, ""), false);
+
+            MoveCaretTo(15);
+            Assert.Equal(0, redraws);
+
+            AuthenticationService.Current.SignIn(42, "abc", new AppUserDetails(Id: 7));
+            try
+            {
+                Assert.True(await vm.StartRealtimeChecking(new FakeWrapper()));
+                MoveCaretTo(15);
+                MoveCaretTo(16);
+                MoveCaretTo(17);
+                Assert.Equal(1, redraws);
+
+                doc.Text = "First line.\rSecond lime.\r";
+                MoveCaretTo(18);
+                Assert.Equal(2, redraws);
+                MoveCaretTo(2);
+                Assert.Equal(2, redraws);
+
+                doc.Text = "First line, longer.\rSecond lime.\r";
+                MoveCaretTo(3);
+                Assert.Equal(3, redraws);
+
+                vm.StopRealtimeChecking();
+                doc.Text = "First line.\rSecond lime.\r";
+                MoveCaretTo(3);
+                Assert.Equal(3, redraws);
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using BrideDor;
 using BrideDor.StoryEdit;
 using CalnoVex;
 using ManagedOffice;
@@ -55,6 +56,8 @@ namespace MiviDor
             DocumentWindowManager.Current.Initialize(Application);
             // From Word's message loop, where the service captures the context it raises the ribbon's report-ready events on.
             TaskRunner.Instance.BeginInvoke(() => ReportNotificationService.Instance.AutoCheck = true, true);
+            // The feature toggles the ribbon and the analysis read, whose changes come back on Word's message loop.
+            TaskRunner.Instance.BeginInvoke(() => FeatureToggleManager.Instance.Start(), true);
         }
 
         private void ThisAddIn_Shutdown(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using BrideDor;
 using CalnoVex;
 using ManagedOffice;
 using Microsoft.Office.Core;
@@ -53,6 +54,8 @@ namespace SyneDex
             OutlookAddIn.Current.Initialize(CustomTaskPanes);
             OutlookWindowManager.Current.Initialize(Application);
             Application.ItemSend += Application_ItemSend;
+            // The feature toggles the ribbon and the analysis read, started from Outlook's message loop, where their changes come back.
+            TaskRunner.Instance.BeginInvoke(() => FeatureToggleManager.Instance.Start(), true);
         }
 
         // The anger alert: a message whose tone AngryWordChecker finds angry is not sent unless the user says so.

@@ -374,8 +374,8 @@ namespace ZallaFen
         }
 
         /// <summary>
-        /// The editor's selection moved: a rephrasable selection gets the rephrase toolbar once it rests, and the realtime panel
-        /// scrolls to the edit the selection is on.
+        /// The editor's selection moved: a rephrasable selection gets the rephrase toolbar once it rests, the realtime panel
+        /// scrolls to the edit the selection is on, and the underlines are redrawn at once when the text at the selection changed.
         /// </summary>
         protected void OnSelectionChanged()
         {
@@ -385,6 +385,10 @@ namespace ZallaFen
                     return;
                 _rephraseManager?.HandleSelectionChange(IsSelectionRephrasable ? GetSelection() : null);
                 _vm?.RaiseSelectionChanged();
+                var selection = _vm == null ? null : GetSelection();
+                if (selection != null)
+                    using (var range = MelmeFen.WordHighlights.RangeWrapper.Create(selection, string.Empty))
+                        _vm.RedrawIfDirty(range);
             });
         }
 

@@ -56,9 +56,13 @@ namespace BrideDor.ViewModels
             set => Set(ref _dockedReport, value);
         }
 
-        /// <summary>Makes the tag at <paramref name="position"/> (the caret) the current one; null when no tag is there.</summary>
+        /// <summary>
+        /// Makes the tag at <paramref name="position"/> (the caret) the current one; null when no tag is there. The underlines are
+        /// redrawn at once when the text at the caret changed.
+        /// </summary>
         public DocTagViewModel SetCurrentPosition(IOfficeRange position, bool noScroll)
         {
+            RedrawIfDirty(position);
             int pos = position.GetStart();
             CurrentTag = TagCache.GetCurrentRanges().FirstOrDefault(t => t.Range != null && t.Range.GetStart() <= pos && pos <= t.Range.GetEnd());
             return CurrentTag;

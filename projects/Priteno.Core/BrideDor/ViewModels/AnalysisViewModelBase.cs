@@ -13,6 +13,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using MelmeFen;
 using MelmeFen.HighlightsOverlay;
+using MelmeFen.Office;
 using MelmeFen.Realtime;
 using MelmeFen.Realtime.ApiClasses;
 using MelmeFen.UserInteractions;
@@ -53,6 +54,7 @@ namespace BrideDor.ViewModels
         private readonly string _documentName;
         private RealtimeApi _realtimeApi;
         private RealtimeGrammarChecker _checker;
+        private IEditorDirtyChecker _dirtyChecker;
         private WritingStyleShared _writingStyle;
         private DocumentTypeModel _documentType;
         private bool _selectionChangeTracking;
@@ -74,7 +76,11 @@ namespace BrideDor.ViewModels
             Interactions = userInteractionsFactory?.Invoke(this);
             TagCache = CreateTagCache(canScrollIntoView, adjustTagPositions, User);
             TagCache.VisibleTagsUpdated += (s, e) => _forceRedraw?.Invoke();
-            TagCache.TagAdded += (s, tag) => tag.ParentViewModel = this;
+            TagCache.TagAdded += (s, tag) =>
+            {
+                tag.ParentViewModel = this;
+                tag.Opened += OnTagOpened;
+            };
             TagCache.StatsChanged += (s, e) => { if (PritenoConfig.IsOutlook) _ = GoalsVM.ToneGoal.UpdateAsync(TagCache.GetTextStats()); };
             RealtimeVM = new RealtimeViewModel(TagCache);
             StartRealtimeCommand = new RelayCommand(() => RequestStartRealtime?.Invoke(this, EventArgs.Empty), () => RequestStartRealtime != null && _checker == null);
@@ -224,6 +230,7 @@ namespace BrideDor.ViewModels
             }
 
             StopRealtimeChecking();
+            _dirtyChecker = CreateEditorDirtyChecker(Window);
             _checker = new RealtimeGrammarChecker(wrapper, _documentName, TagCache, RealtimeApi);
             RealtimeVM.Attach(_checker);
             RealtimePaused = false;
@@ -234,6 +241,16 @@ namespace BrideDor.ViewModels
                 await wrapper.TextTaskRunner.InvokeAsync(checker.Start);
             RaisePropertyChanged(nameof(RealtimeEnabled));
             return true;
+        }
+
+        /// <summary>
+        /// The selection moved (on the editor's text thread): the underlines are redrawn at once when the text at
+        /// <paramref name="selection"/> changed since the last move (the checker made when realtime checking started answers).
+        /// </summary>
+        public void RedrawIfDirty(IOfficeRange selection)
+        {
+            if (_dirtyChecker?.IsDirty(selection) == true)
+                _forceRedraw?.Invoke();
         }
 
         public void PauseRealtimeChecking()
@@ -262,6 +279,7 @@ namespace BrideDor.ViewModels
             _checker.Stop();
             _checker.Dispose();
             _checker = null;
+            _dirtyChecker = null;
             RealtimePaused = false;
             TagCache.Clear();
             RaisePropertyChanged(nameof(RealtimeEnabled));
@@ -391,6 +409,14 @@ namespace BrideDor.ViewModels
         private static void OpenNext(DocTagViewModel next, bool popupOpen)
         {
             next?.Open(new DocTagViewModelOpenOptions { OpenPopup = popupOpen });
+        }
+
+        // A tag opened with its popup (the next one after an "… & next" taken in the popup) shows the suggestions popup for it,
+        // queued on the UI thread: after the popup hides itself from the click that moved on.
+        private void OnTagOpened(object sender, DocTagViewModelOpenedEventArgs e)
+        {
+            if (e.OpenPopup)
+                TaskRunner.Instance.BeginInvoke(() => Interactions.ShowSuggestionsPopup((DocTagViewModel)sender), true);
         }
 
         public void Dispose()
