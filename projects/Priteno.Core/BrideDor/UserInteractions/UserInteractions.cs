@@ -139,10 +139,10 @@ namespace BrideDor.UserInteractions
             }
         }
 
-        /// <summary>The client has no API to report a suggestion as wrong: the suggestion is ignored.</summary>
+        /// <summary>The client has no API to report a suggestion as wrong: the suggestion is ignored, on the editor's text thread.</summary>
         public void ReportIncorrectSuggestion(DocTagViewModel tag, bool moveNext)
         {
-            tag.Ignore(moveNext);
+            tag.TextTaskRunner.BeginInvoke(() => tag.Ignore(moveNext));
         }
 
         public virtual void NotifyEditorLostFocus()
