@@ -9,9 +9,11 @@ using MelmeFen.ViewModels.Tags;
 namespace BrideDor.Views.PopupWindow
 {
     /// <summary>
-    /// The suggestions popup: a tag's hint, its suggestions (a click accepts one) and Ignore, Add to dictionary, Disable rule
-    /// and Help, at the point it was asked for. It shows without taking the focus from the editor (a click on it does not take it
-    /// either) and hides after a click, when it is asked to (HidePopup), when it loses the focus or when it is closed.
+    /// The suggestions popup: a tag's hint, its suggestions (a click accepts one), its links, the style guide's Accept all,
+    /// Ignore, Add to dictionary, Disable rule and Report incorrect (each also "… &amp; next", which moves on to the next
+    /// suggestion), Rephrase and Help, at the point it was asked for. It shows without taking the focus from the editor (a click
+    /// on it does not take it either) and hides after a click, when it is asked to (HidePopup), when it loses the focus or when
+    /// it is closed.
     /// </summary>
     public partial class SuggestionsPopupWindow : IPopupWindow
     {
