@@ -6,6 +6,7 @@ namespace IAccessible2Lib
     /// IID: {01C20F2B-3DD2-400F-949F-AD00BDAB1D41}
     [ComImport]
     [Guid("01C20F2B-3DD2-400F-949F-AD00BDAB1D41")]
+    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAccessibleHyperlink : IAccessibleAction
     {

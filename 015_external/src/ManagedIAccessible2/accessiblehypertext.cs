@@ -6,6 +6,7 @@ namespace IAccessible2Lib
     /// IID: {6B4F8BBF-F1F2-418A-B35E-A195BC4103B9}
     [ComImport]
     [Guid("6B4F8BBF-F1F2-418A-B35E-A195BC4103B9")]
+    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAccessibleHypertext : IAccessibleText
     {

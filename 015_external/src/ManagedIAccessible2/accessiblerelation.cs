@@ -6,6 +6,7 @@ namespace IAccessible2Lib
     /// IID: {7CDF86EE-C3DA-496A-BDA4-281B336E1FDC}
     [ComImport]
     [Guid("7CDF86EE-C3DA-496A-BDA4-281B336E1FDC")]
+    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAccessibleRelation
     {

@@ -6,6 +6,7 @@ namespace IAccessible2Lib
     /// IID: {24FD2FFB-3AAD-4A08-8335-A3AD89C0FB4B}
     [ComImport]
     [Guid("24FD2FFB-3AAD-4A08-8335-A3AD89C0FB4B")]
+    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IAccessibleText
     {

@@ -7,7 +7,7 @@ namespace MelmeFen.Utils;
 /// Custom WindowAutomationPeer. Returns the given name to accessibility clients instead of the window name,
 /// so that screen readers can see the popup dialog.
 /// </summary>
-public class WindowAutomationPeerEx : WindowAutomationPeer
+internal class WindowAutomationPeerEx : WindowAutomationPeer
     {
         private readonly string _name;
 

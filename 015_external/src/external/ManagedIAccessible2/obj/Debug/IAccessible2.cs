@@ -4,12 +4,14 @@ using System.Runtime.InteropServices;
 
 namespace IAccessible2Lib;
 
+[TypeIdentifier("CE3F726E-D1D3-44FE-B995-FF1DB3B48B2B", "IAccessible2Lib.IA2CoordinateType")]
 public enum IA2CoordinateType
 {
     IA2_COORDTYPE_SCREEN_RELATIVE,
     IA2_COORDTYPE_PARENT_RELATIVE
 }
 
+[TypeIdentifier("CE3F726E-D1D3-44FE-B995-FF1DB3B48B2B", "IAccessible2Lib.IA2ScrollType")]
 public enum IA2ScrollType
 {
     IA2_SCROLL_TYPE_TOP_LEFT,
@@ -21,6 +23,7 @@ public enum IA2ScrollType
     IA2_SCROLL_TYPE_ANYWHERE
 }
 
+[TypeIdentifier("CE3F726E-D1D3-44FE-B995-FF1DB3B48B2B", "IAccessible2Lib.IA2States")]
 public enum IA2States
 {
     IA2_STATE_ACTIVE = 0x1,
@@ -45,6 +48,7 @@ public enum IA2States
     IA2_STATE_PINNED = 0x80000
 }
 
+[TypeIdentifier("CE3F726E-D1D3-44FE-B995-FF1DB3B48B2B", "IAccessible2Lib.IA2TextBoundaryType")]
 public enum IA2TextBoundaryType
 {
     IA2_TEXT_BOUNDARY_CHAR,
@@ -56,6 +60,7 @@ public enum IA2TextBoundaryType
 }
 
 [StructLayout(LayoutKind.Sequential, Pack = 4)]
+[TypeIdentifier("CE3F726E-D1D3-44FE-B995-FF1DB3B48B2B", "IAccessible2Lib.IA2TextSegment")]
 public struct IA2TextSegment
 {
     [MarshalAs(UnmanagedType.BStr)]
@@ -65,6 +70,7 @@ public struct IA2TextSegment
 }
 
 [ComImport]
+[TypeIdentifier]
 [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 [Guid("D49DED83-5B25-43F4-9B95-93B44595979E")]
 public interface IAccessibleApplication
@@ -104,6 +110,7 @@ public interface IAccessibleApplication
 }
 
 [ComImport]
+[TypeIdentifier]
 [Guid("E89F726E-C4F4-4C19-BB19-B647D7FA8478")]
 public interface IAccessible2 : Accessibility.IAccessible
 {
@@ -168,6 +175,7 @@ public interface IAccessible2 : Accessibility.IAccessible
 
 [ComImport]
 [Guid("6C9430E9-299D-4E6F-BD01-A82A1E88D3FF")]
+[TypeIdentifier]
 public interface IAccessible2_2 : IAccessible2, Accessibility.IAccessible
 {
     [MethodImpl(MethodImplOptions.InternalCall)]
