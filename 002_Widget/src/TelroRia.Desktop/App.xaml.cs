@@ -71,8 +71,7 @@ namespace ZallaFen
 			}
 			
 			AppSettings.Instance.ResetInitializationFailureCount();
-			// Hung is raised on a pool thread: the recovery (a restart shuts the app down) runs on the app's dispatcher.
-			AutomationThread.Current.Hung += (s, args) => Dispatcher.BeginInvoke(new Action(() => OnAutomationThreadHung(s, args)));
+			AutomationThread.Current.Hung += OnAutomationThreadHung;
 
 			// get product user details and pass it to automation thread asap
 			//

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Threading;
 
 using log4net;
+using MelmeFen.Utils;
 
 namespace AutomationCommon
 {
@@ -20,7 +21,7 @@ namespace AutomationCommon
         public static AutomationThread Current => _Current.Value;
 
         /// <summary>
-        /// Occurs, on a thread-pool thread, when the automation thread has not answered for
+        /// Occurs, on the app's UI thread (through <see cref="TaskRunner"/>), when the automation thread has not answered for
         /// <see cref="HangTimeout"/> (a work item or a blocking call on it has been running that long).
         /// While the thread stays hung the event is raised again after each further <see cref="HangTimeout"/>.
         /// The sender is the <see cref="AutomationThread"/>.
@@ -132,15 +133,17 @@ namespace AutomationCommon
         {
             _Log.Error($"{ThreadName} (managed thread {ManagedThreadIdOrDefault}) has not answered for {HangTimeout.TotalSeconds:0} s");
 
-            try
+            TaskRunner.Instance.BeginInvoke(() =>
             {
-                Hung?.Invoke(this, EventArgs.Empty);
-            }
-            catch (Exception e)
-            {
-                // The handler runs on a thread-pool thread, where an exception would end the process.
-                _Log.Error($"A {nameof(Hung)} handler failed", e);
-            }
+                try
+                {
+                    Hung?.Invoke(this, EventArgs.Empty);
+                }
+                catch (Exception e)
+                {
+                    _Log.Error($"A {nameof(Hung)} handler failed", e);
+                }
+            });
         }
 
         private int ManagedThreadIdOrDefault
