@@ -23,7 +23,6 @@ namespace SyvaVo
         Word = 18,
         Outlook = 19,
         PowerPoint = 20,
-        /// <summary>The desktop app, as 018's BrideDor.Configuration names it: the Windows app.</summary>
         OfficeAddin = WindowsApp,
     }
 }
