@@ -1,2 +1,2 @@
-// The Pwa* spelling of Priteno.Core's text object model namespace (see PLAN.md, "One thing under two names").
+// The Pwa* spelling of Priteno.Core's text object model namespace.
 global using PWATextObjectModel = PRITENOTextObjectModel;

@@ -1,4 +1,4 @@
-// The Pwa* names that the code uses for classes that stand under Priteno* names (see PLAN.md, "One thing under two names").
+// The Pwa* names that the code uses for classes that stand under Priteno* names.
 global using PWAProduct = SyvaVo.PRITENOProduct;
 global using PwaApiFactory = BrideDor.PritenoService.PritenoApiFactory;
 global using PWATextObjectModel = PRITENOTextObjectModel;

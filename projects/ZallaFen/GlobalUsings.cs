@@ -1,4 +1,4 @@
-// The Pwa* names that 002 uses for classes that stand under Priteno* names (see PLAN.md, "One thing under two names").
+// The Pwa* names that the desktop app's code uses for classes that stand under Priteno* names.
 global using PwaApiFactory = BrideDor.PritenoService.PritenoApiFactory;
 global using PwaConfig = MelmeFen.PritenoConfig;
 global using PwaService = BrideDor.PritenoService.PritenoService;

@@ -1,4 +1,4 @@
-// The members that 019's partial text-position classes use but whose other halves are not in the tree.
+// The ranges of the partial text-position classes.
 using ManagedOffice;
 
 namespace MelmeFen.TextPositionMaps

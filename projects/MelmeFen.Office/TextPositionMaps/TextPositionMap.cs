@@ -1,4 +1,4 @@
-// The members that 019's partial TextPositionMap.PositionMapItem and ParagraphContext use but whose other half is not in the tree.
+// The ranges of the partial TextPositionMap.PositionMapItem and ParagraphContext.
 using ManagedOffice;
 
 namespace MelmeFen.TextPositionMaps

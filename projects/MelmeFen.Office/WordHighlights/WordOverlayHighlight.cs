@@ -5,7 +5,7 @@ using MelmeFen.Office;
 namespace MelmeFen.WordHighlights
 {
     /// <summary>
-    /// A highlighted Word range drawn by the overlay (019's callers name it; it is defined nowhere in the tree): a <see cref="WordRange"/>
+    /// A highlighted Word range drawn by the overlay: a <see cref="WordRange"/>
     /// with the colour and the underline and background styles to draw it with.
     /// </summary>
     public class WordOverlayHighlight : WordRange

@@ -1,4 +1,4 @@
-// The fields that 019's partial WordRange uses but whose other half is not in the tree.
+// The fields of the partial WordRange.
 using ManagedOffice;
 
 namespace MelmeFen.WordHighlights

@@ -1,6 +1,6 @@
 namespace MiviDor
 {
-    // The half of the partial DocumentWindow (008 MiviDor/DocumentWindow.cs) that 008 lacks: the fields its constructor sets.
+    // The fields of the partial DocumentWindow, which its constructor sets.
     internal partial class DocumentWindow
     {
         private readonly ManagedOffice.ManagedDocument _document;

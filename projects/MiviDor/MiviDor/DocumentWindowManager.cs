@@ -2,7 +2,7 @@ using Microsoft.Office.Interop.Word;
 
 namespace MiviDor
 {
-    // The half of DocumentWindowManager (008 MiviDor/DocumentWindowManager.cs) that 008 lacks: Initialize, which ThisAddIn's
+    // DocumentWindowManager's Initialize, which ThisAddIn's
     // startup calls to subscribe Word's document and window events to the manager's handlers for them and to register the
     // active document's window; the ribbon finds windows only once IsInitialized is set.
     internal partial class DocumentWindowManager

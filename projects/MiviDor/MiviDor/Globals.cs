@@ -1,6 +1,6 @@
 namespace MiviDor
 {
-    // The add-in's Globals, which VSTO generates (normally into ThisAddIn.Designer.cs) and 008 lacks: the members the code
+    // The add-in's Globals, which VSTO generates (normally into ThisAddIn.Designer.cs): the members the code
     // calls, Factory (DocumentWindow: Globals.Factory.GetVstoObject) and ThisAddIn (WordRibbon: HasShutdownStarted), both
     // set by ThisAddIn's constructor.
     internal sealed partial class Globals

@@ -11,8 +11,8 @@ using Application = Microsoft.Office.Interop.Word.Application;
 
 namespace MiviDor
 {
-    // The add-in's entry class, which VSTO loads and 008 lacks (MethodInfos names its ThisAddIn_Startup and
-    // ThisAddIn_Shutdown; Globals.ThisAddIn's Application and HasShutdownStarted are called). Written from what the code
+    // The add-in's entry class, which VSTO loads (MethodInfos names its ThisAddIn_Startup and
+    // ThisAddIn_Shutdown; Globals.ThisAddIn's Application and HasShutdownStarted are called). Its start-up does what the code
     // expects at start and nothing else calls: the Office version, the current application, the theme watcher, the main
     // thread's task runner and the Office services (MelmeFen.Configuration) set up; telemetry started, as the desktop's App does;
     // WordAddIn and DocumentWindowManager initialized over Word's events; the report-ready checks that WordRibbon follows turned

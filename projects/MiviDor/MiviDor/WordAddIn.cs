@@ -7,8 +7,8 @@ using Microsoft.Office.Tools;
 
 namespace MiviDor
 {
-    // The half of WordAddIn (008 DorreTo.GaldeMex_Source/Source/MiviDor/WordAddIn.cs) that 008 lacks: Initialize, which
-    // ThisAddIn's startup calls, as 004's OutlookAddIn.Initialize does for Outlook: the task pane manager, the 500 ms
+    // WordAddIn's Initialize, which
+    // ThisAddIn's startup calls, as OutlookAddIn.Initialize does for Outlook: the task pane manager, the 500 ms
     // selection timer (SelectionChangedTimer_Tick) and the sign-in request message (OnLoginRequested, which Dispose
     // unregisters); and here Word's WindowSelectionChange, whose handler is this class's OnWindowSelectionChange, and
     // InitializeInternal (the inline assistant).

@@ -1,6 +1,6 @@
 namespace MiviDor
 {
-    // The half of the partial WordSaveHandler (008 GaldeMex.OfficeAddin/WordOfficeDocumentWrapper.cs) that 008 lacks: the
+    // The fields of the partial WordSaveHandler: the
     // watched VSTO document and the AfterSave event's delegate, which is raised with the Word document
     // (DocumentWindow.WordSaveHandler_AfterSave(Document)).
     public partial class WordSaveHandler

@@ -1,6 +1,6 @@
 namespace MiviDor
 {
-    // The half of the partial WordSelectionWrapper (008 GaldeMex.OfficeAddin/WordSelectionWrapper.cs) that 008 lacks: the
+    // The field of the partial WordSelectionWrapper: the
     // document window whose selection or text it reads, set by its constructor.
     public partial class WordSelectionWrapper
     {

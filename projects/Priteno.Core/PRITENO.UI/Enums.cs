@@ -1,6 +1,6 @@
 namespace PRITENO.UI
 {
-	// The enums 005's controls name, with the values their defaults and callers use.
+	// The enums the PRITENO.UI controls name, with the values their defaults and callers use.
 
 	public enum Symbol
 	{

@@ -1,6 +1,6 @@
 namespace SyneDex
 {
-    // The add-in's Globals, which VSTO generates (normally into ThisAddIn.Designer.cs) and 004 lacks: only the member the code
+    // The add-in's Globals, which VSTO generates (normally into ThisAddIn.Designer.cs): only the member the code
     // calls, ThisAddIn (OutlookRibbon: Globals.ThisAddIn.HasShutdownStarted), set when ThisAddIn is created.
     internal sealed partial class Globals
     {

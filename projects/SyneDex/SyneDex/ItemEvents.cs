@@ -2,7 +2,7 @@ using ManagedOffice;
 
 namespace SyneDex
 {
-    // The half of the partial legacy InspectorEvents (SyneDex/ItemEvents.cs) that 004 lacks: the inspector's Word document and
+    // The fields of the partial legacy InspectorEvents: the inspector's Word document and
     // Word's application, which it fills in when the inspector activates or closes and disposes.
     public partial class InspectorEvents
     {

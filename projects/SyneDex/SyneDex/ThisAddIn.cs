@@ -12,7 +12,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace SyneDex
 {
     /// <summary>
-    /// The add-in's entry class, which VSTO's designer generates and 004 lacks (written from its callers: Globals.ThisAddIn,
+    /// The add-in's entry class, which VSTO's designer generates (its callers: Globals.ThisAddIn,
     /// OutlookRibbon, OutlookAddIn.Initialize): the VSTO runtime creates it inside Outlook with Outlook's application and the
     /// add-in's task panes, asks it for the ribbon and raises Startup and Shutdown.
     /// </summary>

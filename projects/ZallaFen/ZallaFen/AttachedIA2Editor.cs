@@ -20,7 +20,7 @@ namespace ZallaFen
 {
     /// <summary>
     /// An editor read through IAccessible2 (Chrome, Gecko, LibreOffice): its <see cref="IA2Application"/> (made by
-    /// <see cref="IA2Application.Create"/> for the element's framework), the 013 <see cref="IA2TextEditor"/> over it, and, for
+    /// <see cref="IA2Application.Create"/> for the element's framework), the <see cref="IA2TextEditor"/> over it, and, for
     /// realtime checking, an <see cref="IA2DocumentWrapper"/>. The desktop AnalysisViewModel gives it the IA2 tag cache (it is
     /// an <see cref="IIA2Editor"/>) and the IA2 dirty checker (its document is an <see cref="IA2Document"/>).
     /// </summary>

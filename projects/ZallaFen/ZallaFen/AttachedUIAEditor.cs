@@ -19,7 +19,7 @@ namespace ZallaFen
 {
     /// <summary>
     /// An editor read through UI Automation: its <see cref="UIAApplication"/> (made by <see cref="UIAApplication.Create"/> for
-    /// the kind of editor), the 013 text editor over it, and, for realtime checking, a <see cref="UIADocumentWrapper"/>. The
+    /// the kind of editor), the <see cref="UIATextEditor"/> over it, and, for realtime checking, a <see cref="UIADocumentWrapper"/>. The
     /// desktop AnalysisViewModel gives it the UIA tag cache (it is an <see cref="IUIAEditor"/>) and the UIA dirty checker
     /// (its document is a <see cref="UIADocument"/>).
     /// </summary>

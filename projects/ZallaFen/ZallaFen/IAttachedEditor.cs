@@ -10,7 +10,7 @@ using ZallaFen.Reports;
 namespace ZallaFen
 {
     /// <summary>
-    /// An editor of another app that the desktop app is attached to (002's AttachedEditorBase): its text, its analysis
+    /// An editor of another app that the desktop app is attached to (AttachedEditorBase): its text, its analysis
     /// and the side panels shown beside it.
     /// </summary>
     public interface IAttachedEditor : BrideDor.IDocumentProvider, IDisposable

@@ -8,8 +8,8 @@ using MelmeFen.Utils;
 namespace BrideDor.InlineAssistant
 {
     /// <summary>
-    /// The inline assistant in Word, which the Word add-in calls (WordAddIn, WordRibbon's "Create Snippet"): the twin of 018's
-    /// desktop InlineAssistantManager (compiled into ZallaFen), which reads other programs' editors through UI Automation. Here
+    /// The inline assistant in Word, which the Word add-in calls (WordAddIn, WordRibbon's "Create Snippet"): the twin of the
+    /// desktop InlineAssistantManager (in ZallaFen), which reads other programs' editors through UI Automation. Here
     /// Word's selection is read and replaced through Word's object model, on Word's main thread (<see cref="TaskRunner"/>).
     /// </summary>
     public class InlineAssistantManager : InlineAssistantManagerBase

@@ -12,7 +12,7 @@ using PRITENOTextObjectModel;
 namespace BrideDor.UserInteractions
 {
     /// <summary>
-    /// The Word and Outlook add-ins' <see cref="UserInteractions"/>, which no Office file holds (019's highlight overlay and the
+    /// The Word and Outlook add-ins' <see cref="UserInteractions"/> (the highlight overlay and the
     /// tags call them: the editor losing the focus, a click on a highlight): a click on a highlight shows the suggestions popup,
     /// where a suggestion is accepted, and Word's text area losing the focus hides it (unless the mouse is over it, being
     /// clicked); the text to rephrase is a Word range; the sidebar offers a suggestion's report, which Word and Outlook run.

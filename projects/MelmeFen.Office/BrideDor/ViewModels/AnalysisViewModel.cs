@@ -18,7 +18,7 @@ using TelroRia.SDK.Model;
 namespace BrideDor.ViewModels
 {
     /// <summary>
-    /// The analysis of one Word document or Outlook message: the Office twin of the desktop's AnalysisViewModel, over 019's
+    /// The analysis of one Word document or Outlook message: the Office twin of the desktop's AnalysisViewModel, over Word's
     /// <see cref="EditorDirtyChecker"/>. Its document type is kept in the document, in a document variable.
     /// </summary>
     public class AnalysisViewModel : AnalysisViewModelBase

@@ -4,9 +4,8 @@ using Microsoft.Office.Core;
 
 namespace MiviDor.MainRibbons
 {
-    // The half of the partial WordRibbon (008 PWABackground/PWA_SDK/MiviDorCS/MainRibbons/WordRibbon.cs) that 008 lacks: the
-    // fields it uses. CritiqueItemLabel is the story-edit menu's label, which the report-ready popup also looks for by name
-    // in the ribbon; its text is not in the tree, so it is named after the feature (FeatureToggle "StoryEditingProduction").
+    // The fields of the partial WordRibbon. CritiqueItemLabel is the story-edit menu's label, which the report-ready popup
+    // also looks for by name in the ribbon; it is named after the feature (FeatureToggle "StoryEditingProduction").
     public partial class WordRibbon
     {
         private const string CritiqueItemLabel = "Story Editing";

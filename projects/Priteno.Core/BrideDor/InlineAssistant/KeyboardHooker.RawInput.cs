@@ -6,7 +6,7 @@ using MelmeFen.Utils;
 
 namespace BrideDor.InlineAssistant
 {
-    // The other half of 018's BrideDor/InlineAssistant/KeyboardHooker.cs: a key pressed in a document editor that a handler
+    // KeyboardHooker's raw input: a key pressed in a document editor that a handler
     // takes makes that handler active and installs the keyboard hook, which stays until the handler ends.
     public static partial class KeyboardHooker
     {

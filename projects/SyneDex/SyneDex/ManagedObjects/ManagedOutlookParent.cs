@@ -2,8 +2,8 @@ using ManagedOffice;
 
 namespace SyneDex.ManagedObjects
 {
-    // The base of 004's Outlook wrappers (SyneDex/ManagedObjects.cs), which 004 calls but does not define: the wrapped COM
-    // object, typed, over 011's ManagedObject (which releases it on Dispose when it may).
+    // The base of the Outlook wrappers (SyneDex/ManagedObjects.cs): the wrapped COM
+    // object, typed, over ManagedObject (which releases it on Dispose when it may).
     public abstract class ManagedOutlookParent<T> : ManagedObject where T : class
     {
         protected ManagedOutlookParent(T comObject, bool canDispose) : base(comObject, canDispose)
@@ -13,7 +13,7 @@ namespace SyneDex.ManagedObjects
         public T ManagedObject => InnerObject as T;
     }
 
-    // The halves of the partial ManagedExplorer and ManagedInspector that 004 lacks: their constructors, which hand the window's
+    // The partial ManagedExplorer's and ManagedInspector's constructors, which hand the window's
     // Close event to the wrapper's OnClose (its Close event), and Dispose, which lets go of it. (Through the events interface:
     // Close names a method too in Outlook's interop.)
     public partial class ManagedExplorer

@@ -4,8 +4,7 @@ using MelmeFen.Utils;
 
 namespace SyneDex
 {
-    // The halves of the partial overlay windows (SyneDex/NativeWindow.Outlook.cs, SyneDex/NativeWindows/OutlookNativeWindowBase.cs)
-    // that 004 lacks: their fields.
+    // The fields of the partial overlay windows.
     internal abstract partial class OutlookNativeWindowBase
     {
         private readonly ManagedDocument _document;
@@ -23,7 +22,7 @@ namespace SyneDex
         private readonly IntPtr _hwnd;
     }
 
-    // The window-handle extensions OutlookNativeWindowBase calls, over 012's WindowsApi.
+    // The window-handle extensions OutlookNativeWindowBase calls, over WindowsApi.
     internal static class WindowHandleExtensions
     {
         public static IntPtr FindChildWindowByClassName(this IntPtr hwndParent, string className, bool findVisibleOnly)

@@ -2,7 +2,7 @@ using Microsoft.Office.Core;
 
 namespace SyneDex.Ribbons
 {
-    // The half of the partial OutlookRibbon (SyneDex/Ribbons) that 004 lacks: its fields.
+    // The fields of the partial OutlookRibbon.
     public partial class OutlookRibbon
     {
         private readonly CustomUIBuilder _customUIBuilder;

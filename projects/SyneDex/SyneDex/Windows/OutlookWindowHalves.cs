@@ -2,7 +2,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace SyneDex
 {
-    // The halves of the partial ExplorerWindow and InspectorWindow (Source/SyneDex/ManagedObjects) that 004 lacks: SubscribeEvents,
+    // The partial ExplorerWindow's and InspectorWindow's SubscribeEvents,
     // which hands the window's Activate, Deactivate and Close to OutlookWindowBase, and an explorer's inline reply opening and
     // closing to OnInlineResponse and OnInlineResponseClose.
     internal partial class ExplorerWindow

@@ -1,7 +1,7 @@
 namespace BrideDor.Utils
 {
     /// <summary>
-    /// The document-type service BrideDor.Configuration registers. Nothing in the tree resolves it yet, so it has no members;
+    /// The document-type service BrideDor.Configuration registers. Nothing resolves it yet, so it has no members;
     /// the desktop's AnalysisViewModel keeps no per-document type data (its Load/SaveDocumentTypeData do nothing).
     /// </summary>
     public interface IDocumentTypeService

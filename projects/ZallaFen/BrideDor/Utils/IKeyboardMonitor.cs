@@ -2,7 +2,7 @@ namespace BrideDor.Utils
 {
     /// <summary>
     /// Watches the keyboard for <see cref="KeyboardHook"/>s. The desktop app registers a monitor that does nothing
-    /// (BrideDor.Configuration's NoOpKeyboardMonitor); nothing in the tree asks for one or adds a hook.
+    /// (BrideDor.Configuration's NoOpKeyboardMonitor); nothing asks for one or adds a hook.
     /// </summary>
     public interface IKeyboardMonitor
     {
@@ -11,7 +11,7 @@ namespace BrideDor.Utils
         void RemoveHook(KeyboardHook hook);
     }
 
-    /// <summary>A hook added to an <see cref="IKeyboardMonitor"/>. Nothing in the tree creates one, so it has no members yet.</summary>
+    /// <summary>A hook added to an <see cref="IKeyboardMonitor"/>. Nothing creates one, so it has no members yet.</summary>
     public sealed class KeyboardHook
     {
     }

@@ -5,7 +5,7 @@ using MelmeFen.ViewModels.Tags;
 namespace BrideDor.ViewModels
 {
     /// <summary>
-    /// The desktop AnalysisViewModel's members that 002 calls (the other half is 018's): clearing the highlights before a
+    /// The desktop AnalysisViewModel's members that the app calls: clearing the highlights before a
     /// report, and the edit to scroll to in the realtime panel.
     /// </summary>
     public partial class AnalysisViewModel
