@@ -1,5 +1,5 @@
-// Stand-in for the IAccessible2 type library's interop (IAccessible2Lib): the two interfaces that 015's copies
-// derive from or call but do not hold. Declared as the IAccessible2 IDL lays them out, methods in vtable order
+// Stand-in for the IAccessible2 type library's interop (IAccessible2Lib): the two interfaces that Priteno.Core's IA2
+// interop derives from or calls. Declared as the IAccessible2 IDL lays them out, methods in vtable order
 // up to the last one the code calls (it calls none of IAccessibleAction's).
 namespace IAccessible2Lib
 {

@@ -9,7 +9,7 @@ namespace UIAutomationClient
     {
     }
 
-    // The same coclass under the class name the type library importer gives it (008's ribbon: new CUIAutomation8Class()).
+    // The same coclass under the class name the type library importer gives it (the Word ribbon: new CUIAutomation8Class()).
     [ComImport, Guid("E22AD333-B25F-460C-83D0-0581107395C9"), ClassInterface(ClassInterfaceType.None)]
     public class CUIAutomation8Class
     {

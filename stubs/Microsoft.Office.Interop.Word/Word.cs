@@ -61,7 +61,7 @@ namespace Microsoft.Office.Interop.Word
         string Author { get; set; }
     }
 
-    // 004's decompiled WordInterop/Comments.cs holds Count; Add is the other member the code calls.
+    // The decompiled WordInterop/Comments.cs compiled in holds Count; Add is the other member the code calls.
     public partial interface Comments
     {
         Comment Add(Range Range, object Text = null);
@@ -98,7 +98,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     // DocumentEvents2's event delegates take no arguments (as DocumentEvents2_NewEventHandler, _OpenEventHandler,
-    // _CloseEventHandler); 008 names this one in a using alias.
+    // _CloseEventHandler); the Word add-in names this one in a using alias.
     public delegate void DocumentEvents2_SaveEventHandler();
 
     public interface Documents : IEnumerable
