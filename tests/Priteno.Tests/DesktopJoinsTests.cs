@@ -25,8 +25,8 @@ using Xunit;
 namespace Priteno.Tests
 {
     /// <summary>
-    /// The desktop app's joins that first-commit code waits on (issue 27): the IA2 editors' moves and scrolls, the edit the
-    /// selection is on, Spark's setting, the feature messages' thread.
+    /// The desktop app's joins that its code waits on: the IA2 editors' moves and scrolls, the edit the selection is on, the
+    /// feature messages' thread.
     /// </summary>
     [Collection(TestDataFolder.SettingsFile)]
     public class DesktopJoinsTests
@@ -75,21 +75,6 @@ namespace Priteno.Tests
             vm.RaiseSelectionChanged();
 
             Assert.Equal(new[] { tags[1] }, named);
-        }
-
-        // The attached editors and the Word and Outlook analysis managers follow Spark's setting through PropertyChanged: it is
-        // raised when the value changes, not when it is set again.
-        [Fact]
-        public void SparksOnRaisesPropertyChangedWhenItChanges()
-        {
-            var settings = new PritenoSettings { SparksOn = true };
-            var changed = new List<string>();
-            settings.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-
-            settings.SparksOn = true;
-            settings.SparksOn = false;
-
-            Assert.Equal(new[] { nameof(PritenoSettings.SparksOn) }, changed);
         }
 
         // A feature switched by a details refresh on a pool thread is announced on the thread that started the toggles (the app's

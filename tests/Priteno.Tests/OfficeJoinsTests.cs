@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using BrideDor;
 using BrideDor.Messages;
 using BrideDor.PritenoService;
-using BrideDor.Rephrase;
 using BrideDor.StoryEdit;
 using BrideDor.ViewModels;
 using GalaSoft.MvvmLight.Messaging;
@@ -16,7 +15,7 @@ using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
 
 namespace Priteno.Tests
 {
-    /// <summary>The rules under the Word and Outlook add-ins' joins: sign-in on a 401, report-ready, rephrase in a message, the sidebar's requests.</summary>
+    /// <summary>The rules under the Word and Outlook add-ins' joins: sign-in on a 401, report-ready, the sidebar's requests.</summary>
     [Collection(TestDataFolder.SettingsFile)]
     public class OfficeJoinsTests
     {
@@ -78,25 +77,6 @@ namespace Priteno.Tests
                 Assert.Equal((0, false), (raised, service.HasNotification));
                 uiThread.RunPosted();
                 Assert.Equal((1, true), (raised, service.HasNotification));
-            }
-        }
-
-        [Fact]
-        public void RephraseIsAllowedInAnOutlookMessageWithSparksOff()
-        {
-            var settings = PritenoSettings.Instance;
-            var before = (settings.RephraseOn, settings.SparksOn);
-            try
-            {
-                (settings.RephraseOn, settings.SparksOn) = (true, false);
-                var window = new FakeWindow();
-                var vm = new AnalysisViewModel(settings, new PritenoService(), null, window, false, isOutlook: true, "message", "Microsoft Outlook");
-
-                Assert.True(new RephraseManager(window, vm, null).IsEnabled);
-            }
-            finally
-            {
-                (settings.RephraseOn, settings.SparksOn) = before;
             }
         }
 

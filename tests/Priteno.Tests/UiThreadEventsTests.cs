@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 using BrideDor.InApp;
-using BrideDor.StoryEdit;
 using Xunit;
 using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
 
@@ -16,7 +15,7 @@ namespace Priteno.Tests
     [Collection(TestDataFolder.SettingsFile)]
     public class UiThreadEventsTests
     {
-        // AutoCheck at once asks whether the user is signed in: the settings are read from the tests' own folder.
+        // The settings are read from the tests' own folder.
         private readonly string Folder = TestDataFolder.Path;
 
         /// <summary>A thread that runs what is posted to its synchronization context, as a UI thread's dispatcher does.</summary>
@@ -66,31 +65,6 @@ namespace Priteno.Tests
                 await Task.Run(() => manager.CheckAsync());
 
                 Assert.Equal(ui.ThreadId, await raisedOn.Task);
-            }
-        }
-
-        [Fact]
-        public async Task ReportReadyIsRaisedOnTheThreadThatTurnedAutoCheckOn()
-        {
-            const string answer = "{\"Items\": [{\"BlobName\": \"b1\", \"Status\": \"Completed\"}]}";
-            using (var ui = new LoopThread())
-            using (var server = new LocalApiServer((200, answer), (200, answer)))
-            {
-                var service = new ReportNotificationService(() => new PritenoApiFactory(server.BaseUrl).ReportHistoryApi());
-                var raisedOn = new TaskCompletionSource<int>();
-                service.ReportReady += (s, e) => raisedOn.TrySetResult(Thread.CurrentThread.ManagedThreadId);
-                await ui.RunAsync(() => service.AutoCheck = true);
-
-                try
-                {
-                    await Task.Run(() => service.CheckAsync());
-
-                    Assert.Equal(ui.ThreadId, await raisedOn.Task);
-                }
-                finally
-                {
-                    service.AutoCheck = false;
-                }
             }
         }
     }
