@@ -31,6 +31,13 @@ namespace Priteno.Tests
         [Fact]
         public void UninstallAllUsersRunsEachPackagesUninstallerAtNextLogon()
         {
+            using (var lm32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+            using (var run = lm32.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run"))
+            {
+                run.DeleteValue("TelroRiaOfficeAddInUninstaller", false);
+                run.DeleteValue("TelroRiaDesktopIntegrationUninstaller", false);
+            }
+
             Assert.Equal(ActionResult.Success, CustomActions.UninstallAllUsers(new Session(new StringWriter())));
 
             using (var lm32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
