@@ -97,7 +97,7 @@ namespace Priteno.Tests
 
                     await Task.Run(() => service.SignIn(1, "s", new AppUserDetails(Features: new List<string> { "CritiqueAI" })));
 
-                    Assert.Equal(ui.ThreadId, await sentOn.Task);
+                    Assert.Equal(ui.ThreadId, await UiThreadEventsTests.LoopThread.Within(sentOn.Task));
                 }
             }
             finally

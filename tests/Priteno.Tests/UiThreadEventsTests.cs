@@ -45,7 +45,14 @@ namespace Priteno.Tests
             {
                 var done = new TaskCompletionSource<bool>();
                 Post(_ => { action(); done.SetResult(true); }, null);
-                return done.Task;
+                return Within(done.Task);
+            }
+
+            /// <summary>The task's result; the test fails, rather than hangs, when a broken join leaves it waiting 10 s.</summary>
+            public static async Task<T> Within<T>(Task<T> task)
+            {
+                Assert.True(await Task.WhenAny(task, Task.Delay(TimeSpan.FromSeconds(10))) == task, "no answer within 10 s");
+                return await task;
             }
 
             public void Dispose() => _queue.CompleteAdding();
@@ -64,7 +71,7 @@ namespace Priteno.Tests
 
                 await Task.Run(() => manager.CheckAsync());
 
-                Assert.Equal(ui.ThreadId, await raisedOn.Task);
+                Assert.Equal(ui.ThreadId, await LoopThread.Within(raisedOn.Task));
             }
         }
     }
