@@ -114,7 +114,7 @@ namespace Priteno.Tests
         }
 
         [Fact]
-        public async Task AnalyzeOfASignedOutUserAsksForTheSignIn()
+        public async Task AnalyzeOfASignedOutUserAnswersNoAccessToken()
         {
             AuthenticationService.Current.SignOut();
             var vm = new TestAnalysisViewModel(new FakeWindow());

@@ -16,7 +16,7 @@ using ZallaFen;
 
 namespace Priteno.Tests
 {
-    /// <summary>The desktop app's start-up, telemetry and realtime checking (issue 18), beneath its screens.</summary>
+    /// <summary>The desktop app beneath its screens: the application made for an IA2 editor, and a disabled rule's tags leaving the caches.</summary>
     [Collection(TestDataFolder.SettingsFile)]
     public class DesktopAppRunTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Priteno.Tests
 {
-    public class MiviDorTests
+    public class MenuActionsManagerTests
     {
         [Theory]
         [InlineData("summary2n", EnumMainRibbonActions.Summary2n)]
