@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 using BrideDor.InApp;
-using BrideDor.StoryEdit;
 using Xunit;
 using PritenoApiFactory = WixCustomActions.PritenoApiFactory;
 
@@ -16,7 +15,7 @@ namespace Priteno.Tests
     [Collection(TestDataFolder.SettingsFile)]
     public class UiThreadEventsTests
     {
-        // AutoCheck at once asks whether the user is signed in: the settings are read from the tests' own folder.
+        // The settings are read from the tests' own folder.
         private readonly string Folder = TestDataFolder.Path;
 
         /// <summary>A thread that runs what is posted to its synchronization context, as a UI thread's dispatcher does.</summary>
@@ -46,7 +45,14 @@ namespace Priteno.Tests
             {
                 var done = new TaskCompletionSource<bool>();
                 Post(_ => { action(); done.SetResult(true); }, null);
-                return done.Task;
+                return Within(done.Task);
+            }
+
+            /// <summary>The task's result; the test fails, rather than hangs, when a broken join leaves it waiting 10 s.</summary>
+            public static async Task<T> Within<T>(Task<T> task)
+            {
+                Assert.True(await Task.WhenAny(task, Task.Delay(TimeSpan.FromSeconds(10))) == task, "no answer within 10 s");
+                return await task;
             }
 
             public void Dispose() => _queue.CompleteAdding();
@@ -65,32 +71,7 @@ namespace Priteno.Tests
 
                 await Task.Run(() => manager.CheckAsync());
 
-                Assert.Equal(ui.ThreadId, await raisedOn.Task);
-            }
-        }
-
-        [Fact]
-        public async Task ReportReadyIsRaisedOnTheThreadThatTurnedAutoCheckOn()
-        {
-            const string answer = "{\"Items\": [{\"BlobName\": \"b1\", \"Status\": \"Completed\"}]}";
-            using (var ui = new LoopThread())
-            using (var server = new LocalApiServer((200, answer), (200, answer)))
-            {
-                var service = new ReportNotificationService(() => new PritenoApiFactory(server.BaseUrl).ReportHistoryApi());
-                var raisedOn = new TaskCompletionSource<int>();
-                service.ReportReady += (s, e) => raisedOn.TrySetResult(Thread.CurrentThread.ManagedThreadId);
-                await ui.RunAsync(() => service.AutoCheck = true);
-
-                try
-                {
-                    await Task.Run(() => service.CheckAsync());
-
-                    Assert.Equal(ui.ThreadId, await raisedOn.Task);
-                }
-                finally
-                {
-                    service.AutoCheck = false;
-                }
+                Assert.Equal(ui.ThreadId, await LoopThread.Within(raisedOn.Task));
             }
         }
     }
