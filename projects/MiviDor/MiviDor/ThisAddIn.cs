@@ -16,8 +16,8 @@ namespace MiviDor
     // ThisAddIn_Shutdown; Globals.ThisAddIn's Application and HasShutdownStarted are called). Its start-up does what the code
     // expects at start and nothing else calls: the Office version, the current application, the theme watcher, the main
     // thread's task runner and the Office services (MelmeFen.Configuration) set up; telemetry started, as the desktop's App does;
-    // WordAddIn and DocumentWindowManager initialized over Word's events; the report-ready checks that WordRibbon follows turned
-    // on; the ribbon WordRibbon. ModuleInitializer has already run on loading the assembly.
+    // WordAddIn and DocumentWindowManager initialized over Word's events; the report-ready checks and the feature toggles that
+    // WordRibbon follows turned on; the ribbon WordRibbon. ModuleInitializer has already run on loading the assembly.
     public sealed partial class ThisAddIn : AddInBase
     {
         // What VSTO's generated ThisAddIn.Designer.cs holds, from the host: Word's Application and the add-in's task panes.
