@@ -385,7 +385,7 @@ namespace ZallaFen
                     return;
                 _rephraseManager?.HandleSelectionChange(IsSelectionRephrasable ? GetSelection() : null);
                 _vm?.RaiseSelectionChanged();
-                var selection = _vm == null ? null : GetSelection();
+                var selection = _vm?.RealtimeEnabled == true ? GetSelection() : null;
                 if (selection != null)
                     using (var range = MelmeFen.WordHighlights.RangeWrapper.Create(selection, string.Empty))
                         _vm.RedrawIfDirty(range);
