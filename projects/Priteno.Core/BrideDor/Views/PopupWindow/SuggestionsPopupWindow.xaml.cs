@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Threading;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using MelmeFen.Rephrase;
 using PRITENO.UI;
@@ -9,11 +10,11 @@ using MelmeFen.ViewModels.Tags;
 namespace BrideDor.Views.PopupWindow
 {
     /// <summary>
-    /// The suggestions popup: a tag's hint, its suggestions (a click accepts one), its links, the style guide's Accept all,
-    /// Ignore, Add to dictionary, Disable rule and Report incorrect (each also "… &amp; next", which moves on to the next
-    /// suggestion), Rephrase and Help, at the point it was asked for. It shows without taking the focus from the editor (a click
-    /// on it does not take it either) and hides after a click, when it is asked to (HidePopup), when it loses the focus or when
-    /// it is closed.
+    /// The suggestions popup: a tag's hint, its example, its suggestions (a click accepts one) and links, or for a consistency
+    /// tag its group's variants and Correct all, the style guide's Accept all, Ignore, Add to dictionary, Disable rule and
+    /// Report incorrect (each also "… &amp; next", which moves on to the next suggestion), Rephrase and Help, at the point it
+    /// was asked for. It shows without taking the focus from the editor (a click on it does not take it either) and hides after
+    /// a click, when it is asked to (HidePopup), when it loses the focus or when it is closed.
     /// </summary>
     public partial class SuggestionsPopupWindow : IPopupWindow
     {
@@ -31,6 +32,19 @@ namespace BrideDor.Views.PopupWindow
             DataContext = docTagViewModel;
             MoveTo(point);
             Show();
+        }
+
+        // A variant the user picks in a consistency tag's list is used at the tag, on the tag's text thread, where its range is
+        // written and read back. The list also changes its selection when the popup moves to another tag (it drops the pick as
+        // its items go, then takes the tag's variant from the binding): those are not picks, and a two-way binding would hand
+        // them to the tag the list was showing.
+        private void OnVariantSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var list = (ListBox)sender;
+            var index = list.SelectedIndex;
+            if (list.DataContext is ConsistencyTagViewModel tag && list.ItemsSource == tag.ConsistencySuggestions
+                && index >= 0 && index != tag.CurrentConsistencyIndex)
+                tag.TextTaskRunner.BeginInvoke(() => tag.CurrentConsistencyIndex = index);
         }
 
         // A tag that can be rephrased: the rephrase popup on the tag's text, with the tag's rephrase model and context.
