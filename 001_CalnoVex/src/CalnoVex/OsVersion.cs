@@ -18,10 +18,12 @@ namespace CalnoVex
         {
             var osvi = new RTL_OSVERSIONINFOEX();
             osvi.dwOSVersionInfoSize = (uint)Marshal.SizeOf(osvi);
-            RtlGetVersion(out osvi);
+            if (RtlGetVersion(out osvi) != 0)
+                return Environment.OSVersion.Version;
             return new Version((int)osvi.dwMajorVersion, (int)osvi.dwMinorVersion, (int)osvi.dwBuildNumber);
         }
 
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         private struct RTL_OSVERSIONINFOEX
         {
             internal uint dwOSVersionInfoSize;
