@@ -48,7 +48,8 @@ namespace ZallaFen
         {
             if (IsFocusModeOn)
             {
-                _settings.FocusModeExpiration = DateTimeOffset.MaxValue;
+                if (!_settings.FocusModeExpiration.HasValue)
+                    _settings.FocusModeExpiration = DateTimeOffset.MaxValue;
                 _settings.Save();
             }
             else
