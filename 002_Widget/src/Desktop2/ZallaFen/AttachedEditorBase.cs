@@ -294,8 +294,7 @@ namespace ZallaFen
                 }
                 else
                 {
-                    await StartRealtimeChecking();
-                    return true;
+                    return await StartRealtimeChecking();
                 }
             }
         }
