@@ -546,6 +546,7 @@ namespace ZallaFen.Widget
         /// <param name="e">Provides data for the event.</param>
         private void ExpandTimer_Tick(object sender, EventArgs e)
         {
+            _expandTimer.Stop();
             Expand();
         }
 
