@@ -102,7 +102,7 @@ namespace ZallaFen.Widget
                 return;
             }
 
-            MarkerDock = snapPlacement.Dock.Value;
+            MarkerDock = snapPlacement.Dock ?? Dock.Top;
 
             var renderRect = new Rect(RenderSize);
             var borderThickness = BorderThickness.Left;
