@@ -196,12 +196,15 @@ public class WidgetManager : ObservableObject
         return IntegrationOptions.Default.IsIgnored(hwnd);
     }
 
-    private void OnRequestShowInAppMessage(object sender, RequestShowMessageEventArgs e)
+    private async void OnRequestShowInAppMessage(object sender, RequestShowMessageEventArgs e)
     {
-        var appWindow = _appWindows.Values.FirstOrDefault(x => x.IsActive);
-        if (appWindow is not null)
+        using (await _lock.LockAsync())
         {
-            GetOrCreateAppWindowOverlay(appWindow)?.ShowInAppMessageAsync(e.Message);
+            var appWindow = _appWindows.Values.FirstOrDefault(x => x.IsActive);
+            if (appWindow is not null)
+            {
+                GetOrCreateAppWindowOverlay(appWindow)?.ShowInAppMessageAsync(e.Message);
+            }
         }
     }
 
