@@ -130,16 +130,16 @@ namespace ZallaFen.Reports
 			ThrowIfDisposed();
 			await ThreadSwitcher.ResumeForeground(DispatcherPriority.Normal);
 
+			// Save parameters, if any. If _reports are null, then no report is open.
+			var reports = _reports;
+			var reportName = ReportName;
+
 			// Cancel previous report if running. Releasing the stateLock for current run.
 			CancelRunningReport();
 
 			// This lock may wait for current report to close before executing
 			using (await _stateLock.LockAsync())
 			{
-				// Save parameters, if any. If _reports are null, then no report is open.
-				var reports = _reports;
-				var reportName = ReportName;
-
 				if (reports == null || reportName == null)
 				{
 					throw new InvalidOperationException("Cannot refresh report when no report is loaded.");
