@@ -134,7 +134,7 @@ namespace ZallaFen.Update
 
 		private void OnSessionSwitch(object sender, SessionSwitchEventArgs e)
 		{
-			if (e.Reason == SessionSwitchReason.SessionUnlock)
+			if (e.Reason == SessionSwitchReason.SessionLock)
 			{
 				#pragma warning disable 4014 // Because this call is not awaited, execution of the current method continues before the call is completed
 				RestartAppAsync();
