@@ -51,7 +51,7 @@ namespace SyneDex
         private void ApplyEnterpriseChanges()
         {
             if (!PritenoSettings.Instance.IsEnterprise) return;
-            mainTab.Label += " Enterprise";
+            if (!mainTab.Label.EndsWith(" Enterprise")) mainTab.Label += " Enterprise";
             mainPRITENOGroup.Items.OfType<RibbonButton>()
            .Single(i => i.Label == "Word Cloud").Visible = false;
             mainPRITENOGroup.Items.OfType<RibbonButton>()

@@ -119,7 +119,10 @@ namespace SyneDex
 					return;
 				}
 
-				this.mainTab.Label = $"{this.mainTab.Label} Enterprise";
+				if (!this.mainTab.Label.EndsWith(" Enterprise"))
+				{
+					this.mainTab.Label = $"{this.mainTab.Label} Enterprise";
+				}
 				this.mainPRITENOGroup.Items.OfType<RibbonButton>().Single(i => i.Label == "Word Cloud").Visible = false;
 				this.mainPRITENOGroup.Items.OfType<RibbonButton>().Single(i => i.Label == "Feedback").Visible = false;
 			}
