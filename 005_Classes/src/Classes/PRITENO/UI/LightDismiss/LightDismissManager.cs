@@ -116,8 +116,9 @@ namespace PRITENO.UI
 			{
 				var mousePos = new Point(cursorPos.X, cursorPos.Y);
 
-				var topLeft = element.PointToScreen(new Point(0, 0));
-				var bottomRight = element.PointToScreen((Point)element.RenderSize);
+				var boundsElement = (element as Popup)?.Child ?? element;
+				var topLeft = boundsElement.PointToScreen(new Point(0, 0));
+				var bottomRight = boundsElement.PointToScreen((Point)boundsElement.RenderSize);
 
 				var elementBounds = new Rect(topLeft, bottomRight);
 
