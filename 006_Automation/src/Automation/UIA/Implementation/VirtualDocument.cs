@@ -47,7 +47,7 @@ namespace UIAText
         public bool TryGetText(int start, int end, out string text)
         {
             if (Text != null &&
-                start >= 0 && end < Text.Length &&
+                start >= 0 && end <= Text.Length &&
                 end >= start)
             {
                 text = Text.Substring(start, end - start);
