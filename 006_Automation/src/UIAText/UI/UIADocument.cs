@@ -35,7 +35,7 @@ namespace UIAText
 			_editor = editor;
 			Application = application;
 
-			_shouldTrackRanges = Application.ShouldTrackRanges;
+			_shouldTrackRanges = Application.ShouldTrackRanges && Application.EditorType != EditorType.RemoteDocumentOnlyText;
 			_docRange = CreateDocumentRange();
 			if (Application.EditorType != EditorType.RemoteDocumentOnlyText && Application.ShouldTrackRanges)
 			{
@@ -295,7 +295,16 @@ namespace UIAText
 			string oldText = _vDoc.Text;
 			if (_vDoc.TryRefresh(out bool changed) == false)
 			{
-				AT.Dispatcher.BeginInvoke(new Action(UpdateTrackedRanges));
+				AT.Dispatcher.BeginInvoke(new Action(() =>
+				{
+					if (IsDisposed)
+					{
+						return;
+					}
+
+					NeedsUpdateTrackedRanges = true;
+					UpdateTrackedRanges();
+				}));
 				return;
 			}
 
