@@ -8,13 +8,13 @@ namespace Windows.Win32
     {
         [DllImport("ntdll.dll")]
         [SuppressUnmanagedCodeSecurity]
-        private static extern int RtlGetVersion(out RTL_OSVERSIONINFOEX lpVersionInformation);
+        private static extern int RtlGetVersion(ref RTL_OSVERSIONINFOEX lpVersionInformation);
 
         private static Version InitVersion()
         {
             var info = new RTL_OSVERSIONINFOEX();
             info.dwOSVersionInfoSize = (uint)Marshal.SizeOf(info);
-            RtlGetVersion(out info);
+            RtlGetVersion(ref info);
             return new Version(
                 (int)info.dwMajorVersion,
                 (int)info.dwMinorVersion,
@@ -31,6 +31,7 @@ namespace Windows.Win32
         public static bool IsWindows11OrGreater { get; }
             = _version >= new Version(10, 0, 22000);
 
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         private struct RTL_OSVERSIONINFOEX
         {
             internal uint dwOSVersionInfoSize;
