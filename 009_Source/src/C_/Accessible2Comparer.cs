@@ -30,8 +30,8 @@ namespace IA2Text
             int next = 0;
             for (int i = 0, count = Math.Max(pathx.Length, pathy.Length); i < count && next == 0; i++)
             {
-                int ix = pathx.ElementAtOrDefault(i);
-                int iy = pathy.ElementAtOrDefault(i);
+                int ix = i < pathx.Length ? pathx[i] : -1;
+                int iy = i < pathy.Length ? pathy[i] : -1;
                 next = ix.CompareTo(iy);
             }
 

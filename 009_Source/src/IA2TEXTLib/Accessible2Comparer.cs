@@ -34,8 +34,8 @@ internal partial class Accessible2Comparer : Comparer<ManagedIAccessible2.Access
         var result = 0;
         for (var max = Math.Max(xChildren.Length, yChildren.Length); index < max && result == 0; index++)
         {
-            var left = xChildren.ElementAtOrDefault(index);
-            var right = yChildren.ElementAtOrDefault(index);
+            var left = index < xChildren.Length ? xChildren[index] : -1;
+            var right = index < yChildren.Length ? yChildren[index] : -1;
             result = left.CompareTo(right);
         }
         return result;
