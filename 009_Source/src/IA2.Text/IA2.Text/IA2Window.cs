@@ -59,7 +59,7 @@ namespace IA2Text
 				{
 					if (!(pgui.hwndFocus == (Windows.Win32.Foundation.HWND)hwnd))
 					{
-						return Windows.Win32.PInvoke.IsChild(pgui.hwndFocus, (Windows.Win32.Foundation.HWND)hwnd);
+						return Windows.Win32.PInvoke.IsChild((Windows.Win32.Foundation.HWND)hwnd, pgui.hwndFocus);
 					}
 					return true;
 				}
