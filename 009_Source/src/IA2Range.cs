@@ -155,7 +155,9 @@ namespace IA2Text
         {
             int result;
 
-            var accComparison = Document.AccessibleComparer.Compare(StartObject, targetRange.StartObject);
+            var accComparison = Document.AccessibleComparer.Compare(
+                (srcEndPoint == RangeEndpoint.Start) ? StartObject : EndObject,
+                (targetEndPoint == RangeEndpoint.Start) ? targetRange.StartObject : targetRange.EndObject);
             if (accComparison != 0)
                 result = accComparison;
             else
