@@ -19,6 +19,7 @@ namespace Priteno.Tests
             var map = new TextOffsetMap(Para("ab" + Embed + "cd" + Embed + "ef", Text("XY"), Para("1" + Embed + "23", Text("Z"))).Paragraph());
 
             Assert.Equal("abXYcd1Z23ef", map.Text);
+            Assert.Equal("aXYb", new TextOffsetMap(Para("a" + Embed + "b", Text("XY")).Paragraph()).Text);
         }
 
         [Fact]
@@ -63,11 +64,12 @@ namespace Priteno.Tests
         }
 
         [Fact]
-        public void VSCodeParagraphOfWhitespaceHasNoChunks()
+        public void VSCodeParagraphOfWhitespaceAndEmptyParagraphHaveNoChunks()
         {
             var map = new TextOffsetMap(Para("  ").Paragraph(app: EditorApp.VSCode));
 
             Assert.Empty(map.GetTextChunks(0, 2));
+            Assert.Empty(new TextOffsetMap(Para("").Paragraph()).GetTextChunks(0, 0));
         }
 
         // "ab" + [XY] + "cd", chunks ab(0-2), XY(0-2), cd(3-5): offsets in the first chunk's object map into the paragraph text;

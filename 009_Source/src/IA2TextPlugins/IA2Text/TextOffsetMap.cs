@@ -180,7 +180,7 @@ namespace IA2Text
 						last = toffset + 1;
 					}
 
-					if (last < text.Length - 1)
+					if (last < text.Length)
 					{
 						int end = text.Length;
 						var substring = text.Substring(last, end - last);
@@ -215,6 +215,12 @@ namespace IA2Text
 
 		void TextElementOffsetsToCharOffsets(ref int start, ref int end)
 		{
+			if (Text.Length == 0)
+			{
+				start = 0;
+				end = 0;
+				return;
+			}
 			start = TextInfo.SubstringByTextElements(0, start).Length;
 			end = TextInfo.SubstringByTextElements(0, end).Length;
 		}
