@@ -58,7 +58,7 @@ namespace IA2Text
                 };
                 return PInvoke.GetGUIThreadInfo(ThreadId, ref txi)
                     && (txi.hwndFocus == hwnd
-                        || PInvoke.IsChild(txi.hwndFocus, hwnd));
+                        || PInvoke.IsChild(hwnd, txi.hwndFocus));
             }
         }
 

@@ -158,7 +158,7 @@ namespace ManagedIAccessible2
             };
 
             var threadResult = (bool)PInvoke.GetGUIThreadInfo(PInvoke.GetWindowThreadProcessId(hwnd, out _), ref info);
-            return threadResult && (info.hwndFocus == hwnd || PInvoke.IsChild(info.hwndFocus, hwnd));
+            return threadResult && (info.hwndFocus == hwnd || PInvoke.IsChild(hwnd, info.hwndFocus));
         }
     }
 }
