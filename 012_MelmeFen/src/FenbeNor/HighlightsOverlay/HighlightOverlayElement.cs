@@ -662,6 +662,10 @@ namespace MelmeFen.HighlightsOverlay
                         return;
                     }
                     var range = currentRanges[i];
+                    if (range.Range == null)
+                    {
+                        continue;
+                    }
 
                     if (consecutiveInvisible > 3) //we check up to 3 previous tags
                     {
