@@ -73,6 +73,7 @@ namespace MelmeFen.ViewModels.Tags
                 }
 
                 UpdateHasInconsistencies(null);
+                UpdateMatchCounts(null);
             }
         }
 
@@ -173,6 +174,7 @@ namespace MelmeFen.ViewModels.Tags
                     case CollectionChangeAction.Remove:
                         if (!HasInconsistencies)
                         {
+                            _commonConsistencyIndexes = null;
                             return;
                         }
 
