@@ -194,7 +194,8 @@ namespace MelmeFen.HighlightsOverlay
 					OnTagAdded(cachedTag);
 
 					await AnalysisContext.TextTaskRunner.Yield();
-					ct.ThrowIfCancellationRequested();
+					if (ct.IsCancellationRequested)
+						break;
 				}
 			}
 
@@ -206,6 +207,8 @@ namespace MelmeFen.HighlightsOverlay
 				.ToList());
 
 			RaiseStatsChangedDebounced();
+
+			ct.ThrowIfCancellationRequested();
 
 			return tagsToAdd;
 		}
