@@ -24,12 +24,12 @@ public static class WindowsApi
 {
     public static int GetXFromLParam(long lParam)
     {
-        return (int)(lParam & 0xFFFF);
+        return (int)(short)(lParam & 0xFFFF);
     }
 
     public static int GetYFromLParam(long lParam)
     {
-        return (int)((lParam & 0xFFFF0000)>>16);
+        return (int)(short)((lParam & 0xFFFF0000)>>16);
     }
 
     /// <summary>
@@ -220,6 +220,7 @@ public static class WindowsApi
             int size = System.Runtime.InteropServices.Marshal.SizeOf(typeof(RECT));
             RECT rect = new RECT();
             var res = PInvoke.DwmGetWindowAttribute(new HWND(handle), DWMWINDOWATTRIBUTE.DWMWA_EXTENDED_FRAME_BOUNDS, &rect, (uint)size);
+            bounds = rect;
             if (bounds.Width == 0)
             {
                 PInvoke.GetWindowRect(new HWND(handle), out rect);
@@ -458,7 +459,7 @@ public static class WindowsApi
     /// <returns></returns>
     public static PointF GetScalingFactorF()
     {
-        var currGraphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
+        using var currGraphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
 
         var hdc = (HDC)currGraphics.GetHdc();
 
@@ -468,7 +469,9 @@ public static class WindowsApi
 
         var logicalWidth = PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.HORZRES);
 
-        return new PointF((float)PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.DESKTOPHORZRES) / logicalWidth, scaling);
+        var result = new PointF((float)PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.DESKTOPHORZRES) / logicalWidth, scaling);
+        currGraphics.ReleaseHdc();
+        return result;
     }
 
     public static PointF GetScalingFactorF(Graphics g)
@@ -482,7 +485,9 @@ public static class WindowsApi
 
         var logicalWidth = PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.HORZRES);
 
-        return new PointF((float)PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.DESKTOPHORZRES) / logicalWidth, scaling);
+        var result = new PointF((float)PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.DESKTOPHORZRES) / logicalWidth, scaling);
+        g.ReleaseHdc();
+        return result;
     }
 
     /// <summary>
@@ -492,7 +497,7 @@ public static class WindowsApi
     /// <returns></returns>
     public static PointF GetScalingFactorF(IntPtr hwnd)
     {
-        var currGraphics = System.Drawing.Graphics.FromHwnd(hwnd);
+        using var currGraphics = System.Drawing.Graphics.FromHwnd(hwnd);
 
         var hdc = (HDC)currGraphics.GetHdc();
 
@@ -502,7 +507,9 @@ public static class WindowsApi
 
         var logicalWidth = PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.HORZRES);
 
-        return new PointF((float)PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.DESKTOPHORZRES) / logicalWidth, scaling);
+        var result = new PointF((float)PInvoke.GetDeviceCaps(hdc, GET_DEVICE_CAPS_INDEX.DESKTOPHORZRES) / logicalWidth, scaling);
+        currGraphics.ReleaseHdc();
+        return result;
     }
 
     #endregion
