@@ -89,7 +89,7 @@ namespace MelmeFen.Utils
             }
 
             // we still have to bump it up if it was kept exceptionally low by FixDueTime call
-            if (!(_timer is WinFormsTimer) && _timer.Interval != _interval)
+            if ((!IsCallbackAsync || !(_timer is WinFormsTimer)) && _timer.Interval != _interval)
             {
                 _timer.Interval = _interval;
             }
