@@ -750,8 +750,9 @@ namespace MelmeFen
                                 {
                                     using (var shorterRange = uiaRange.Clone())
                                     {
-                                        skippedLength = shorterRange.MoveEndpointByUnit(RangeEndpoint.Start, TextUnit.TextUnit_Format, 1);
+                                        shorterRange.MoveEndpointByUnit(RangeEndpoint.Start, TextUnit.TextUnit_Format, 1);
                                         trimmedText = shorterRange.Text;
+                                        skippedLength = shorterRange.GetStartRelativeTo(uiaRange);
                                     }
                                     return;
                                 }
