@@ -116,7 +116,7 @@ namespace MelmeFen.Text
                 if (index + text.Length > positionInDoc)
                 {
                     int relOffset = positionInDoc - index;
-                    int offset = relOffset + startOffset;
+                    int offset = relOffset + (i == 0 ? startOffset : 0);
                     return (i, offset);
                 }
                 index += text.Length;
