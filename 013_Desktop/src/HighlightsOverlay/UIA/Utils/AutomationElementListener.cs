@@ -44,6 +44,7 @@ namespace MelmeFen.Utils
                 this,
                 new[] { BoundingRectanglePropertyId });
 
+            RawInputManager.Current.MouseLeftButtonDown += this.OnMouseLeftButtonDown;
             RawInputManager.Current.MouseLeftButtonUp += this.OnMouseLeftButtonUp;
         }
 
@@ -144,6 +145,7 @@ namespace MelmeFen.Utils
         {
             RawInputManager.Current.MouseLeftButtonDown -= this.OnMouseLeftButtonDown;
             RawInputManager.Current.MouseLeftButtonUp -= this.OnMouseLeftButtonUp;
+            UIA.TryRemovePropertyChangedEventHandler(Element, this);
         }
 
         private void HandleBoundingRectangleChanged(object newValue)
