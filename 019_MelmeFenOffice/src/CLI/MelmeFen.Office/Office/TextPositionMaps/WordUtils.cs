@@ -861,7 +861,7 @@ namespace MelmeFen.TextPositionMaps
                                     // first click at the end of the word we will replace
                                     //ReSharper disable once PossibleInvalidComObjectException
                                     try { range.Select();}
-                                    catch (COMException COME) { /* The requested value(s) exceed the dimensions of the document or the specification coordinates are out of range. Unable to Set Select property of the Selection class. */ }
+                                    catch (COMException COME) { /* The requested value(s) exceed the dimensions of the document or the specification coordinates are out of range. Unable to Set Select property of the Selection class. */ return; }
                                     using (var sel = app.Selection)
                                     {
                                         // then insert A, i.e. with same formatting. No need to undo this because it's enclosed in the swap indicator
