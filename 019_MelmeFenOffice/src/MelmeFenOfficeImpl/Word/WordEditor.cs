@@ -69,7 +69,7 @@ public class WordEditor : ITextEditor
                     {
                         using (var managedRange = selection.Range)
                         {
-                            managedRange.StartOf(Microsoft.Office.Interop.Word.WdUnits.wdCharacter, Microsoft.Office.Interop.Word.WdMovementType.wdExtend);
+                            managedRange.MoveStart(Microsoft.Office.Interop.Word.WdUnits.wdCharacter, -1);
                             var charactersBeforeSelection = managedRange.Text;
                             if (charactersBeforeSelection != " " && charactersBeforeSelection != "\r")
                             {
