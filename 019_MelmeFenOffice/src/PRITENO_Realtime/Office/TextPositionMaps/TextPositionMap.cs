@@ -269,8 +269,6 @@ namespace MelmeFen.TextPositionMaps
         double topOfRow = cells.Where(x => x.Start < tableRow.Start).Sum(x => GetHeight(x))/(float)totalHeight;
         double heightOfRow = GetHeight(tableRow) / (float)totalHeight;
 
-        var text = _extraFormatting[tableCell].Text;
-
         // Compute width and horizontal offset of item of interest
         var definitions = _formatting.Where(x => x.FormattingType == ApiTextFormatting.FormattingTypeEnum.TableCell && x.Start >= tableRow.Start && x.End <= tableRow.End).ToArray();
 
