@@ -243,6 +243,7 @@ namespace MelmeFen.Realtime
             for (int i = 1, n = lists.Count; i <= n; i++)
             {
                 var childStack = new Stack<WordDocumentList>();
+                var levelStack = new Stack<int>();
                 using (ManagedList list = lists[i])
                 using (ManagedListParagraphs listParagraphs = list.ListParagraphs)
                 {
@@ -273,11 +274,23 @@ namespace MelmeFen.Realtime
                         {
                             currentListLevel = listLevelNum;
                             childStack.Push(new WordDocumentList());
+                            levelStack.Push(listLevelNum);
                         }
                         else if (listLevelNum < currentListLevel)
                         {
-                            WordDocumentList completePara = childStack.Pop();
-                            result.Add(completePara);
+                            while (levelStack.Count > 0 && levelStack.Peek() > listLevelNum)
+                            {
+                                levelStack.Pop();
+                                WordDocumentList completePara = childStack.Pop();
+                                result.Add(completePara);
+                            }
+
+                            if (levelStack.Count == 0 || levelStack.Peek() < listLevelNum)
+                            {
+                                childStack.Push(new WordDocumentList());
+                                levelStack.Push(listLevelNum);
+                            }
+
                             currentListLevel = listLevelNum;
                         }
 
