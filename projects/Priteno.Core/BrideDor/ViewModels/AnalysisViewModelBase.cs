@@ -348,7 +348,8 @@ namespace BrideDor.ViewModels
         /// </summary>
         protected virtual async Task ApplyReportTagsAsync(IDocumentRange block, IExtendedDocTag[] tags, string text, CancellationToken ct)
         {
-            await TextTaskRunner.SwitchTo();
+            if (TextTaskRunner != null)
+                await TextTaskRunner.SwitchTo();
             TagCache.Clear();
             await TagCache.ApplyHighlightsAsync(block, tags, text, false, null, t => { }, RealtimeApi, realtime: false, ct: ct);
         }
