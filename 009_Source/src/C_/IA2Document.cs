@@ -96,6 +96,7 @@ namespace IA2Text
         {
             _winEventHandles.ForEach(x => x.Dispose());
             _winEventHandles.Clear();
+            WinEventHelper.DelayGC(_winEventProc);
 
             base.DisposeCore();
         }

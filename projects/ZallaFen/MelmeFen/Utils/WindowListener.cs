@@ -1,6 +1,7 @@
 namespace MelmeFen.Utils
 {
     using System;
+    using AutomationCommon;
     using Windows.Win32;
     using Windows.Win32.Foundation;
     using Windows.Win32.UI.Accessibility;
@@ -38,6 +39,7 @@ namespace MelmeFen.Utils
         public void Dispose()
         {
             _hook.Dispose();
+            WinEventHelper.DelayGC(_winEventProc);
         }
 
         private void WinEventProc(HWINEVENTHOOK hWinEventHook, uint @event, HWND hwnd, int idObject, int idChild, uint idEventThread, uint dwmsEventTime)
