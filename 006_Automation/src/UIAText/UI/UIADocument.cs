@@ -37,7 +37,7 @@ namespace UIAText
 
 			_shouldTrackRanges = Application.ShouldTrackRanges && Application.EditorType != EditorType.RemoteDocumentOnlyText;
 			_docRange = CreateDocumentRange();
-			if (Application.EditorType != EditorType.RemoteDocumentOnlyText && Application.ShouldTrackRanges)
+			if (_shouldTrackRanges)
 			{
 				_vDoc = CreateVirtualDocument(_docRange);
 			}
