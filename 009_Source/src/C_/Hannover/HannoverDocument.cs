@@ -26,12 +26,12 @@ namespace IA2Text
 
         protected override void OnCaretMoved(HWND hwnd, int idObject, int idChild)
         {
-            base.OnCaretMoved(hwnd, idObject, idChild);
-
             if (AccessibleTextFromEvent(hwnd, idObject, idChild) is { } acc)
             {
                 _caretRange = new CaretRange(acc, this);
             }
+
+            base.OnCaretMoved(hwnd, idObject, idChild);
         }
 
         protected override void DisposeCore()
