@@ -78,7 +78,7 @@ namespace GalmeVel.MainRibbons
 					SelectionMode selMode = doc.GetSelectionMode();
 
 					using (var selHandler = new WordSelectionWrapper(doc, LanguageFilter.NoFilter, CancellationToken.None, null, highlighter, selMode))
-					using (ITextPositionMap map = selHandler.GetText(progress: new DummyProgress(), ct: CancellationToken.None, checkOnly: isCheckOnly))
+					using (ITextPositionMap map = selHandler.GetText(progress: new DummyProgress(), ct: CancellationToken.None, isCheckOnly: isCheckOnly))
 					{
 						string text = map.Text;
 						predominantLanguage = map.PredominantLanguage;
