@@ -6,7 +6,7 @@ namespace CalnoVex
     public static class OsVersion
     {
         [DllImport("ntdll.dll")]
-        private static extern int RtlGetVersion(out RTL_OSVERSIONINFOEX lpVersionInformation);
+        private static extern int RtlGetVersion(ref RTL_OSVERSIONINFOEX lpVersionInformation);
 
         private static readonly Version _version = InitVersion();
 
@@ -18,7 +18,7 @@ namespace CalnoVex
         {
             var osvi = new RTL_OSVERSIONINFOEX();
             osvi.dwOSVersionInfoSize = (uint)Marshal.SizeOf(osvi);
-            if (RtlGetVersion(out osvi) != 0)
+            if (RtlGetVersion(ref osvi) != 0)
                 return Environment.OSVersion.Version;
             return new Version((int)osvi.dwMajorVersion, (int)osvi.dwMinorVersion, (int)osvi.dwBuildNumber);
         }
