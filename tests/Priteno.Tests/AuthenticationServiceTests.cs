@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Web;
 using BrideDor;
 using BrideDor.Messages;
 using BrideDor.PritenoService;
@@ -57,6 +60,27 @@ namespace Priteno.Tests
                 Assert.Null(service.User.Details);
                 Assert.False(new PritenoSettings().IsSessionSet());
                 Assert.Equal(new[] { "in 7", "out" }, events);
+            }
+        }
+
+        [Fact]
+        public async Task TheBrowserSignInTakesOnlyTheSessionSentToItsOwnRedirect()
+        {
+            using (var authenticator = new TalroMex.WebAuthenticator())
+            using (var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10)))
+            using (var browser = new WebClient())
+            {
+                string page = null;
+                authenticator.OpenBrowser = url => page = url;
+                var signIn = authenticator.AuthenticateAsync(TalroMex.WebAuthenticatorMode.LogIn, null, cts.Token);
+                var redirect = new Uri(HttpUtility.ParseQueryString(new Uri(page).Query)["redirectUri"]);
+
+                // Another page that calls the listener's port with a session of its own is not taken.
+                Assert.ThrowsAny<WebException>(() => browser.DownloadString($"http://127.0.0.1:{redirect.Port}/?sessionId=1&sessionName=other"));
+                browser.DownloadString(redirect + "?sessionId=42&sessionName=abc");
+
+                var result = await signIn;
+                Assert.Equal((42L, "abc"), (result.SessionId, result.SessionName));
             }
         }
 

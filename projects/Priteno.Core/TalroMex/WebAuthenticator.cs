@@ -12,8 +12,9 @@ namespace TalroMex
 {
     /// <summary>
     /// Signs the user in through the browser: opens the website's log-in (or sign-up) page of <see cref="PritenoSettings"/>
-    /// with a redirect to a listener on 127.0.0.1, and waits for the website to send the browser there with the new
-    /// session (<c>?sessionId=…&amp;sessionName=…</c>). Disposing it stops the wait.
+    /// with a redirect to a listener on 127.0.0.1, at a path made new for each sign-in that the listener alone takes, and
+    /// waits for the website to send the browser there with the new session (<c>?sessionId=…&amp;sessionName=…</c>).
+    /// Disposing it stops the wait.
     /// </summary>
     class WebAuthenticator : IDisposable
     {
@@ -76,7 +77,7 @@ namespace TalroMex
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            var uri = $"http://127.0.0.1:{port}/";
+            var uri = $"http://127.0.0.1:{port}/{Guid.NewGuid():N}/";
             _listener.Prefixes.Add(uri);
             _listener.Start();
             return uri;
